@@ -1,0 +1,15 @@
+using Assets.Scripts.Core.Network;
+using System.Collections.Generic;
+
+namespace Assets.Scripts.XocDia.Network.SL3_
+{
+    public class SL3_1_Request : RequestBase
+    {
+        /// <summary>
+        /// roomId is a string here, although SL3_0_Response returns it as an int.
+        /// </summary>
+        public string roomId { set; get; }
+        public List<int> lines { get; set; }
+        public int oneLinePrice { get; set; }
+    }
+}

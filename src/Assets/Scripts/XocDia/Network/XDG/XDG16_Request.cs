@@ -1,0 +1,12 @@
+using Assets.Scripts.Core.Network;
+
+namespace Assets.Scripts.XocDia.Network.XDG
+{
+    /// <summary>
+    /// Request carrying only the room id.
+    /// </summary>
+    public class XDG16_Request : RequestBase
+    {
+        public int roomId { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+using Assets.Scripts.Core.Network;
+namespace Assets.Scripts.XocDia.Network.XDG
+{
+    /// <summary>
+    /// Request carrying only the room id.
+    /// </summary>
+    public class XDG30_Request : RequestBase
+    {
+        public int roomId { get; set; }
+    }
+}

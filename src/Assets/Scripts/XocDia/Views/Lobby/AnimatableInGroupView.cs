@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Assets.Scripts.XocDia.Views.Lobby
+{
+	public class AnimatableInGroupView : MonoBehaviour
+	{
+		public RectTransform content;
+	}
+}

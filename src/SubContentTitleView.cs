@@ -1,0 +1,37 @@
+using TMPro;
+using UnityEngine;
+using UnityEngine.Events;
+
+public class SubContentTitleView : ViewBase
+{
+    protected bool show;
+    public TextMeshProUGUI text;
+
+    protected override void AwakeView()
+    {
+    }
+
+    public void SetTitle(string title)
+    {
+        text.text = title;
+    }
+
+    private void Start()
+    {
+    }
+
+    public virtual void OnMainContentChange(string title)
+    {
+        Debug.LogError("Top panel view update title: " + title);
+
+        // An empty title is written and the bar is shown; any real title hides it.
+        if (string.IsNullOrEmpty(title))
+        {
+            text.text = title;
+            Show();
+            return;
+        }
+
+        Hide();
+    }
+}
