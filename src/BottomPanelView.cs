@@ -175,7 +175,7 @@ public class BottomPanelView : ViewBase
 		}
 	}
 
-	public void ShowPlayerInfo(bool isShow)
+	public void ShowPlayerInfo(bool isShow = true)
 	{
 		this.playerInfoPanel.SetActive(isShow);
 	}

@@ -1,7 +1,7 @@
 using Assets.Scripts.Core.Network;
 using Assets.Scripts.XocDia.Controllers.Api.TRA;
 using Assets.Scripts.XocDia.Controllers.Entity;
-using Assets.Scripts.XocDia.Controllers.PushApi.ResponseDelegate;
+using static Assets.Scripts.XocDia.Controllers.PushApi.ResponseDelegate;
 using Assets.Scripts.XocDia.Network.TRA;
 using Facebook.Unity;
 using PathologicalGames;

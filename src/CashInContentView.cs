@@ -1,6 +1,5 @@
 using Assets.Scripts.XocDia.Views.Lobby;
 using Assets.Scripts.XocDia.Views.Lobby.Cash;
-using Toggle.Effects;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Events;

@@ -1,5 +1,5 @@
 using Assets.Scripts.XocDia.Controllers.Api.CAS;
-using Assets.Scripts.XocDia.Controllers.PushApi.ResponseDelegate;
+using static Assets.Scripts.XocDia.Controllers.PushApi.ResponseDelegate;
 using PathologicalGames;
 using System.Collections.Generic;
 using UnityEngine;

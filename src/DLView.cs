@@ -1,6 +1,6 @@
 using Assets.Scripts.XocDia.Controllers.Api.DLI;
 using Assets.Scripts.XocDia.Controllers.Api.TML;
-using Assets.Scripts.XocDia.Controllers.PushApi.ResponseDelegate;
+using static Assets.Scripts.XocDia.Controllers.PushApi.ResponseDelegate;
 using Assets.Scripts.XocDia.Network.DLI;
 using Assets.Scripts.XocDia.Network.TML;
 using PathologicalGames;

@@ -54,7 +54,7 @@ public class DialogManager : MonoBehaviour
     /// Unless isLoadingForever is set, the spinner hides itself after 10 seconds. A new call
     /// restarts the timer.
     /// </summary>
-    public static void ShowLoading(bool isShow, bool isLoadingForever = false)
+    public static void ShowLoading(bool isShow = true, bool isLoadingForever = false)
     {
         if (instance.objLoading != null)
         {

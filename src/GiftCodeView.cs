@@ -6,10 +6,9 @@ using UnityEngine;
 using UnityEngine.UI;
 using Assets.Scripts.XocDia.Controllers.Api.GIF;
 using Assets.Scripts.XocDia.Controllers.PushApi;
-using Assets.Scripts.XocDia.Controllers.Send.GIF;
 using Assets.Scripts.Core.Network;
 using Assets.Scripts.XocDia.Network.GIF;
-using Assets.Scripts.XocDia.Controllers.PushApi.ResponseDelegate;
+using static Assets.Scripts.XocDia.Controllers.PushApi.ResponseDelegate;
 using Assets.Scripts.XocDia.Network.SPN;
 
 /// <summary>

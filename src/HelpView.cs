@@ -1,4 +1,3 @@
-using Assets.Scripts.Utility;
 using TMPro;
 
 /// <summary>

@@ -5,7 +5,6 @@ using UnityEngine.Events;
 using System.Collections;
 using System.Collections.Generic;
 using Facebook.Unity;
-using Assets.Scripts.XocDia.Network.TOP;
 
 /// <summary>
 /// Slide-in table menu for help, sound, stand up and leave.

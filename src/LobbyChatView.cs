@@ -4,10 +4,9 @@ using UnityEngine;
 using UnityEngine.UI;
 using Assets.Scripts.XocDia.Controllers.Api.CHA;
 using Assets.Scripts.XocDia.Controllers.PushApi;
-using Assets.Scripts.XocDia.Controllers.Send.CHA;
 using Assets.Scripts.XocDia.Network;
 using Assets.Scripts.XocDia.Network.CHA;
-using Assets.Scripts.XocDia.Controllers.PushApi.ResponseDelegate;
+using static Assets.Scripts.XocDia.Controllers.PushApi.ResponseDelegate;
 
 /// <summary>
 /// Lobby chat: sends to room 696969, echoes the player's own line locally, and keeps at most

@@ -9,10 +9,9 @@ using UnityEngine.UI;
 using Assets.Scripts.XocDia.Controllers.Entity;
 using Assets.Scripts.XocDia.Controllers.Api.LBL;
 using Assets.Scripts.XocDia.Controllers.PushApi;
-using Assets.Scripts.XocDia.Controllers.Send.LBL;
 using Assets.Scripts.XocDia.Network;
 using Assets.Scripts.XocDia.Network.LBL;
-using Assets.Scripts.XocDia.Controllers.PushApi.ResponseDelegate;
+using static Assets.Scripts.XocDia.Controllers.PushApi.ResponseDelegate;
 using Assets.Scripts.Core.Network;
 
 /// <summary>

@@ -2,7 +2,6 @@ using Assets.Scripts.Core.Network;
 using Assets.Scripts.XocDia.Controllers;
 using Assets.Scripts.XocDia.Controllers.Api.LGI;
 using Assets.Scripts.XocDia.Controllers.Entity;
-using Assets.Scripts.XocDia.Controllers.Firsts;
 using Assets.Scripts.XocDia.Controllers.Login_Scene;
 using Assets.Scripts.XocDia.Network;
 using Facebook.Unity;

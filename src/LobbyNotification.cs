@@ -1,5 +1,4 @@
 using System.Collections;
-using Assets.Scripts.Core.Controllers;
 using Assets.Scripts.XocDia.Controllers.PushApi;
 using DG.Tweening;
 using UnityEngine;
@@ -60,12 +59,12 @@ public class LobbyNotification : ViewBase
             });
         }
 
-        internal void FadeIn(float delayTime)
+        internal void FadeIn(float delayTime = 0f)
         {
             canvasGroup.DOFade(1, 0.2f).SetDelay(delayTime);
         }
 
-        internal void FadeOut(float delayTime)
+        internal void FadeOut(float delayTime = 0f)
         {
             canvasGroup.DOFade(0, 0.2f).SetDelay(delayTime);
         }

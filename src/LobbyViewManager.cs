@@ -7,7 +7,6 @@ using Assets.Scripts.XocDia.Controllers.Api.NOT;
 using Assets.Scripts.XocDia.Controllers.Api.ROL;
 using Assets.Scripts.XocDia.Controllers.Entity;
 using Assets.Scripts.XocDia.Controllers.PushApi;
-using Assets.Scripts.XocDia.Controllers.Socket;
 using Assets.Scripts.XocDia.Network;
 using Assets.Scripts.XocDia.Network.ROM;
 using Core.Utilities;

@@ -87,9 +87,9 @@ public class LongHoCardView : MonoBehaviour
                         oriPos = card.gameObject.GetComponent<RectTransform>().localPosition;
                         if (index >= 1)
                         {
-                            var top = tranforms[index - 1];
-                            tmp.Set(oriPos.x, oriPos.y + top.gameObject.GetComponent<RectTransform>().rect.height + spacing);
-                            top.gameObject.GetComponent<RectTransform>().localPosition = tmp;
+                            var prev = tranforms[index - 1];
+                            tmp.Set(oriPos.x, oriPos.y + prev.gameObject.GetComponent<RectTransform>().rect.height + spacing);
+                            prev.gameObject.GetComponent<RectTransform>().localPosition = tmp;
                         }
                         if (index + 1 < max)
                         {

@@ -1,6 +1,5 @@
 using Assets.Scripts.XocDia.Controllers.Api.TML;
-using Assets.Scripts.XocDia.Controllers.PushApi.ResponseDelegate;
-using Assets.Scripts.XocDia.Network.EVT;
+using static Assets.Scripts.XocDia.Controllers.PushApi.ResponseDelegate;
 using Assets.Scripts.XocDia.Network.TML;
 using Assets.Scripts.XocDia.Views.Lobby;
 using PathologicalGames;
@@ -8,7 +7,6 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using Assets.Scripts.XocDia.Views.Lobby.NhiemVu;
-using Assets.Scripts.XocDia.Controllers.Api.RWD;
 using Assets.Scripts.XocDia.Controllers.Entity;
 
 /// <summary>

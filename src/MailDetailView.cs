@@ -1,7 +1,5 @@
 using Assets.Scripts.XocDia.Controllers.Api.TML;
-using Assets.Scripts.XocDia.Controllers.PushApi.ResponseDelegate;
-using Assets.Scripts.XocDia.Network.MYM;
-using Assets.Scripts.XocDia.Network.MYV;
+using static Assets.Scripts.XocDia.Controllers.PushApi.ResponseDelegate;
 using Assets.Scripts.XocDia.Network.TML;
 using UnityEngine;
 using UnityEngine.UI;

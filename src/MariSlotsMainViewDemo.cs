@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using DG.Tweening;
 using UnityEngine.UI;
-using Utilities;
 
 public class MariSlotsMainViewDemo : ViewBase
 {

@@ -1,5 +1,3 @@
-using Assets.Scripts.XocDia.Constant;
-using GameCore;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;

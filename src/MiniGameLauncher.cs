@@ -1,5 +1,3 @@
-using Assets.Scripts.Core.AssetBundle;
-using Assets.Scripts.XocDia.AssetBundles;
 using Assets.Scripts.XocDia.Controllers.Api.TXM;
 using Assets.Scripts.XocDia.Controllers.PushApi;
 using Assets.Scripts.XocDia.Network.TXM;

@@ -8,7 +8,7 @@ using Assets.Scripts.XocDia.Controllers.Api;
 using Assets.Scripts.XocDia.Controllers.Api.HIS;
 using Assets.Scripts.XocDia.Controllers.Entity;
 using Assets.Scripts.XocDia.Controllers.PushApi;
-using Assets.Scripts.XocDia.Controllers.PushApi.ResponseDelegate;
+using static Assets.Scripts.XocDia.Controllers.PushApi.ResponseDelegate;
 using Assets.Scripts.XocDia.Network.PKM;
 using Assets.Scripts.Core.Network;
 using Assets.Scripts.XocDia.Controllers.Api.PKM;

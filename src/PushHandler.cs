@@ -4,7 +4,6 @@ using Assets.Scripts.XocDia.Controllers.PushApi;
 using Assets.Scripts.XocDia.Views.Lobby;
 using Assets.Scripts.XocDia.Network.HUX;
 using Assets.Scripts.XocDia.Controllers.Entity;
-using Assets.Scripts.XocDia.Controllers.Api.HUX.Response;
 using Assets.Scripts.XocDia.Controllers.Api.HUX;
 
 /// <summary>

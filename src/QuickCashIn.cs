@@ -1,8 +1,7 @@
 using Assets.Scripts.Core.Network;
-using Assets.Scripts.XocDia.Audio;
-using Assets.Scripts.XocDia.Controllers.Api.Home;
 using Assets.Scripts.XocDia.Controllers.Api.TRA;
 using Assets.Scripts.XocDia.Controllers.Entity;
+using Assets.Scripts.XocDia.Controllers.PushApi;
 using Assets.Scripts.XocDia.Views.Lobby.NhiemVu;
 using Assets.Scripts.XocDia.Network.TRA;
 using PathologicalGames;
@@ -10,7 +9,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using Shared.Assets.Scripts;
 
 /// <summary>
 /// Quick top-up screen: phone card, SMS and in-app purchase items, all handled by one shared

@@ -9,7 +9,6 @@ using PathologicalGames;
 using UnityEngine.Events;
 using Assets.Scripts.XocDia;
 using Assets.Scripts.XocDia.Controllers.Entity;
-using Assets.Scripts.XocDia.Controllers.Util;
 using Assets.Scripts.XocDia.Network.INF;
 
 /// <summary>

@@ -10,7 +10,7 @@ using Assets.Scripts.Core.Network;
 using Assets.Scripts.XocDia.Network.HUX;
 using Assets.Scripts.XocDia.Controllers;
 using Assets.Scripts.XocDia.Controllers.Api;
-using Assets.Scripts.XocDia.Controllers.PushApi.ResponseDelegate;
+using static Assets.Scripts.XocDia.Controllers.PushApi.ResponseDelegate;
 using Assets.Scripts.XocDia.Controllers.Api.XHK;
 using Assets.Scripts.XocDia.Network.SLO;
 using Assets.Scripts.XocDia.Controllers.Api.ROM;

@@ -1,5 +1,4 @@
 using Assets.Scripts.XocDia.Controllers.Api.INF;
-using Assets.Scripts.XocDia.Controllers.Api.SPL;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -5,7 +5,7 @@ using Assets.Scripts.XocDia.Controllers.Api.PKJ;
 using Assets.Scripts.XocDia.Controllers.Api.ROM;
 using Assets.Scripts.XocDia.Controllers.Entity;
 using Assets.Scripts.XocDia.Controllers.PushApi;
-using Assets.Scripts.XocDia.Controllers.PushApi.ResponseDelegate;
+using static Assets.Scripts.XocDia.Controllers.PushApi.ResponseDelegate;
 using Assets.Scripts.XocDia.Network.PKJ;
 using AssemblyCSharp;
 using DG.Tweening;

@@ -7,7 +7,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using XocDia.Models.TaiXiu.Classes;
 using Assets.Scripts.XocDia.Network.TXM;
-using XocDia.Controllers.Models.Entity;
 using Assets.Scripts.XocDia.Controllers.Entity;
 using UnityEngine.UI.Extensions;
 using DG.Tweening;

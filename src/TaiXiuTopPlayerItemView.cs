@@ -1,16 +1,7 @@
 using Facebook.Unity;
 using UnityEngine;
-using XocDia.Controllers.Business.Service.Api.ApiClients;
-using XocDia.Controllers.Config;
-using XocDia.Controllers.Core;
 using XocDia.Models.TaiXiu.Classes;
-using XocDia.Controllers.Models.ApiModel.Request;
-using XocDia.Controllers.Models.ApiModel.Response;
-using XocDia.Controllers.Services.Api;
-using XocDia.Controllers.Business.Consumer;
-using XocDia.Controllers.Models.Entity;
 using UnityEngine.UI;
-using Assets.Scripts.XocDia.Controllers.Utilities;
 using Assets.Scripts.XocDia.Controllers.Api.Top;
 using Assets.Scripts.XocDia.Controllers.PushApi;
 

@@ -1,5 +1,5 @@
 using Assets.Scripts.XocDia.Controllers.Api.TML;
-using Assets.Scripts.XocDia.Controllers.PushApi.ResponseDelegate;
+using static Assets.Scripts.XocDia.Controllers.PushApi.ResponseDelegate;
 using Assets.Scripts.XocDia.Network.TML;
 using PathologicalGames;
 using System.Collections.Generic;

@@ -1,11 +1,4 @@
 using UnityEngine;
-using XocDia.Controllers.Business.Service.Api.ApiClients;
-using XocDia.Controllers.Config;
-using XocDia.Controllers.Core;
-using XocDia.Controllers.Models.Entity;
-using XocDia.Controllers.Models.ApiModel.Request;
-using XocDia.Controllers.Models.ApiModel.Response;
-using XocDia.Controllers.Services.Api;
 using Assets.Scripts.XocDia.Controllers.Api.TOL;
 using Assets.Scripts.XocDia.Controllers.PushApi;
 

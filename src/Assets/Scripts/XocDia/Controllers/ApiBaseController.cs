@@ -4,7 +4,6 @@ using Newtonsoft.Json;
 using Assets.Scripts.Core.Network;
 using Assets.Scripts.XocDia.Network;
 using static Assets.Scripts.XocDia.Controllers.PushApi.ResponseDelegate;
-using Assets.Scripts.Dialog.Controllers;
 
 namespace Assets.Scripts.XocDia.Controllers {
 	/// <summary>

@@ -1,9 +1,7 @@
 using Assets.Scripts.XocDia.Controllers;
 using Assets.Scripts.XocDia.Controllers.Entity;
 using Assets.Scripts.XocDia.Network.CRT;
-using Assets.Scripts.XocDia.Serializable;
 using TMPro;
-using Toggle.Effects;
 using UnityEngine;
 using UnityEngine.Events;
 

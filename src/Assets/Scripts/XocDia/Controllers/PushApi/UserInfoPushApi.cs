@@ -1,6 +1,5 @@
 namespace Assets.Scripts.XocDia.Controllers.PushApi
 {
-    using Assets.Scripts.XocDia.Models.Response;
     using Assets.Scripts.XocDia.Network.INF;
 
     /// <summary>

@@ -7,7 +7,7 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using Assets.Scripts.XocDia.Controllers.Entity;
-using Assets.Scripts.XocDia.Controllers.PushApi.ResponseDelegate;
+using static Assets.Scripts.XocDia.Controllers.PushApi.ResponseDelegate;
 using Assets.Scripts.XocDia.Views.Lobby;
 using PathologicalGames;
 using TMPro;

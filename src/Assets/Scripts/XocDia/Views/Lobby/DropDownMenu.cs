@@ -1,4 +1,3 @@
-using Assets.Scripts.XocDia.Constants;
 using Assets.Scripts.XocDia.Controllers;
 using UnityEngine;
 using UnityEngine.Events;

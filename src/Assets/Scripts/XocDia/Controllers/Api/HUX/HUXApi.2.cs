@@ -1,5 +1,4 @@
 using Assets.Scripts.Core.Network;
-using Assets.Scripts.Dialog.Controllers;
 using Assets.Scripts.XocDia.Controllers.Entity;
 using Assets.Scripts.XocDia.Network;
 using Assets.Scripts.XocDia.Network.HUX;

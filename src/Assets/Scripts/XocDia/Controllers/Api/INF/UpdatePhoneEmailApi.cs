@@ -1,4 +1,3 @@
-using Core.Network;
 using System;
 using UnityEngine;
 using Assets.Scripts.Core.Network;

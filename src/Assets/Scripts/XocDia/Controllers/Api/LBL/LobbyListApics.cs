@@ -1,4 +1,3 @@
-using Core.Api;
 using System;
 using Assets.Scripts.XocDia.Network.LBL;
 using Assets.Scripts.Core.Network;

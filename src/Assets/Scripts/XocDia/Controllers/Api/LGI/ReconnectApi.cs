@@ -1,4 +1,3 @@
-using Core.Network;
 using System;
 using Assets.Scripts.XocDia.Network.LGI;
 using Assets.Scripts.Core.Network;

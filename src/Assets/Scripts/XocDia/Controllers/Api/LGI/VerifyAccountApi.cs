@@ -1,4 +1,3 @@
-using Core.Network;
 using Assets.Scripts.Core.Network;
 using Assets.Scripts.XocDia.Network.LGI;
 using Assets.Scripts.XocDia.Network;

@@ -1,7 +1,6 @@
 using Assets.Scripts.Core.Network;
 using Assets.Scripts.XocDia.Network;
 using Assets.Scripts.XocDia.Network.TXM;
-using Core.Network;
 using UnityEngine;
 
 namespace Assets.Scripts.XocDia.Controllers.Api.LHO

@@ -1,6 +1,5 @@
 using Assets.Scripts.XocDia.Controllers.Api.Mis;
 using Assets.Scripts.XocDia.Controllers564654.Api.Mis;
-using Assets.Scripts.XocDia.Models.lobby;
 using Assets.Scripts.XocDia.Network.MIS;
 using Assets.Scripts.XocDia.Views;
 using Assets.Scripts.XocDia.Views.Lobby.NhiemVu;

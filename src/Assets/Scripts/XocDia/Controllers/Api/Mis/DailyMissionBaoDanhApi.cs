@@ -1,7 +1,6 @@
 using Assets.Scripts.Core;
 using Assets.Scripts.Core.Network;
 using Assets.Scripts.XocDia.Controllers.Entity;
-using Core.Network;
 using UnityEngine;
 
 namespace Assets.Scripts.XocDia.Controllers.Api.Mis

@@ -1,5 +1,4 @@
 using Assets.Scripts.XocDia.Controllers.Api.Mis;
-using Assets.Scripts.XocDia.Models.lobby;
 using Assets.Scripts.XocDia.Network.MIS;
 using Assets.Scripts.XocDia.Views;
 using Assets.Scripts.XocDia.Views.Lobby.NhiemVu;

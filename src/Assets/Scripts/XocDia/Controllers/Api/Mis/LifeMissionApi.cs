@@ -2,10 +2,8 @@ using Assets.Scripts.Core;
 using Assets.Scripts.Core.Network;
 using Assets.Scripts.XocDia.Controllers.Api.Mis;
 using Assets.Scripts.XocDia.Controllers.Entity;
-using Assets.Scripts.XocDia.Models.lobby;
 using Assets.Scripts.XocDia.Network.MIS;
 using Assets.Scripts.XocDia.Views.Lobby.NhiemVu;
-using Core.Network;
 using UnityEngine;
 
 namespace Assets.Scripts.XocDia.Controllers.Api.Mis

@@ -4,7 +4,6 @@ using Assets.Scripts.XocDia.Controllers.Api.Mis;
 using Assets.Scripts.XocDia.Controllers.Entity;
 using Assets.Scripts.XocDia.Network.MIS;
 using Assets.Scripts.XocDia.Views.Lobby.NhiemVu;
-using Core.Network;
 using UnityEngine;
 
 namespace Assets.Scripts.XocDia.Controllers.Api.Mis

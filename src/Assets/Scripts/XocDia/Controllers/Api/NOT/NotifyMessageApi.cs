@@ -1,7 +1,6 @@
 using Assets.Scripts.Core.Network;
 using Assets.Scripts.XocDia.Controllers.PushApi;
 using Assets.Scripts.XocDia.Network.NOT;
-using Core.Network;
 using System;
 
 namespace Assets.Scripts.XocDia.Controllers.Api.NOT

@@ -1,6 +1,5 @@
 using Assets.Scripts.Core.Network;
 using Assets.Scripts.XocDia.Network.PKM;
-using Core.Network;
 using UnityEngine;
 
 namespace Assets.Scripts.XocDia.Controllers.Api.PKM

@@ -2,7 +2,6 @@ using Assets.Scripts.Core.Network;
 using Assets.Scripts.XocDia.Controllers;
 using Assets.Scripts.XocDia.Controllers.Api.Ping;
 using Assets.Scripts.XocDia.Controllers.PushApi;
-using Core.Network;
 using UnityEngine;
 
 namespace Assets.Scripts.XocDia.Controllers.Api.Ping

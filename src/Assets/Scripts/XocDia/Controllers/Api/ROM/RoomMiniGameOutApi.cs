@@ -1,8 +1,6 @@
 using Assets.Scripts.Core.Network;
 using Assets.Scripts.Core;
 using Assets.Scripts.XocDia.Network.ROM;
-using Core.Network;
-using Assets.Scripts.XocDia.Controllers.SlotManager;
 using Assets.Scripts.XocDia.Controllers.Entity;
 
 namespace Assets.Scripts.XocDia.Controllers.Api.ROM

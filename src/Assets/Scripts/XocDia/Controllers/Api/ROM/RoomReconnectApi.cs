@@ -8,8 +8,6 @@ using Assets.Scripts.Core;
 using Assets.Scripts.XocDia.Network.ROM;
 using Assets.Scripts.XocDia.Controllers;
 using Assets.Scripts.XocDia.Controllers.Entity;
-using Assets.Scripts.XocDia.Networking.REG;
-using Core.Network;
 
 namespace Assets.Scripts.XocDia.Controllers.Api.ROM
 {

@@ -2,7 +2,6 @@ using System.Collections;
 using Assets.Scripts.Core.Network;
 using Assets.Scripts.XocDia.Controllers;
 using Assets.Scripts.XocDia.Controllers.Entity;
-using Assets.Scripts.XocDia.Serializable;
 using Facebook.Unity;
 using TMPro;
 using UnityEngine;

@@ -1,10 +1,9 @@
 using Assets.Scripts.XocDia.Controllers;
 using Assets.Scripts.XocDia.Controllers.Api.TRA;
 using Assets.Scripts.XocDia.Controllers.Entity;
-using Assets.Scripts.XocDia.Controllers.PushApi.ResponseDelegate;
+using static Assets.Scripts.XocDia.Controllers.PushApi.ResponseDelegate;
 using Assets.Scripts.XocDia.Network.TRA;
 using TMPro;
-using Toggle.Effects;
 using UnityEngine;
 using UnityEngine.Events;
 using XocDia.Views.Lobby.Cash;

@@ -1,0 +1,7 @@
+/// <summary>
+/// MasterAudio sound groups played through AudioManager.
+/// </summary>
+public enum SoundGroup
+{
+    Sound
+}
