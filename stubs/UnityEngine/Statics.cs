@@ -222,6 +222,7 @@ namespace UnityEngine
                 {
                     failure = e.InnerException?.Message ?? e.Message;
                 }
+                Console.WriteLine("[WWW] GET " + url + " -> " + (failure ?? body.Length + " bytes"));
                 finished = true;
             });
         }
