@@ -161,9 +161,10 @@ namespace Player
             return path;
         }
 
+        /// <summary>The active instance, else an inactive one: a scene's button reaches its target either way.</summary>
         static object Instance(Type type)
         {
-            Object found = Object.FindObjectOfType(type);
+            Object found = Object.FindObjectOfType(type) ?? Object.FindObjectOfType(type, true);
             if (found == null) throw new InvalidOperationException("no active " + type.Name);
             return found;
         }

@@ -68,6 +68,7 @@ namespace Player
                     Root("NetworkProcessor", typeof(NetworkProcessor));
                     Root("IncomeMessageProcessor", typeof(IncomeMessageProcessor));
                     Root("OutgoingMessageProcessor", typeof(OutgoingMessageProcessor));
+                    Root("TopManager", typeof(TopManager));
                     break;
             }
             Parts(scene);

@@ -57,8 +57,9 @@ public class ChangeBankInfoView : ViewBase
 		bankInfoApi.sendRequest();
 	}
 
-	void OnEnable()
+	protected override void OnEnable()
 	{
+		base.OnEnable();
 		// Resets the label on each open. When the bank list has already loaded, it is not
 		// rewritten here, so it keeps this placeholder until a bank is picked.
 		txtBankSelected.text = "Chọn ngân hàng";

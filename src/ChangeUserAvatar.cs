@@ -43,8 +43,9 @@ public class ChangeUserAvatar : UIPage
         });
     }
 
-    void OnEnable()
+    protected override void OnEnable()
     {
+        base.OnEnable();
         var avatar = ClientConfigs.User.avatar;
         // Parses the number after "avatar_", e.g. "avatar_05" gives index 4. Any other value falls
         // back to the first avatar.

@@ -79,8 +79,9 @@ public class ChangeUserInfoView : ViewBase
 		updateOTPApi.handlerError = UpdateOTPErrorResponse;
 	}
 		
-	void OnEnable()
+	protected override void OnEnable()
 	{
+		base.OnEnable();
 		// Every open starts on the phone form with the code form hidden.
 		objChangeInfo.SetActive(true);
 		objOTP.SetActive(false);

@@ -63,8 +63,9 @@ public class LobbyLoginView : ViewBase
         validatorsForgetPass.Add(new EmailValidator(emailForgetPass, "Email đăng ký"));
     }
 
-    private void OnEnable()
+    protected override void OnEnable()
     {
+        base.OnEnable();
         if(PlayerPrefs.HasKey("username"))
         {
             userNameTv.text = PlayerPrefs.GetString("username");

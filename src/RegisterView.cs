@@ -138,9 +138,9 @@ public class RegisterView : ViewBase {
             return;
         }
         DialogManager.ShowLoading();
-        // All three fields are lower-cased before sending, so upper and lower case are treated
-        // alike.
-        registerApi.sendRequest(userNameTv.text.ToLower(), pwsdTv.text.ToLower(), captchaTv.text.ToLower());
+        // The typed fields are lower-cased before sending, so upper and lower case are treated
+        // alike; this panel asks no display name (the name prompt follows the login).
+        registerApi.sendRequest(userNameTv.text.ToLower(), pwsdTv.text.ToLower(), captchaTv.text.ToLower(), string.Empty);
     }
 
     private bool TryCheckValidate() {
@@ -166,8 +166,8 @@ public class RegisterView : ViewBase {
     }
 
     public void handleOkResponse(OkResponse response) {
-        // This login sends the text as typed, not lower-cased like the registration request.
-        loginApi.sendRequest(userNameTv.text, pwsdTv.text);
+        // Lower-cased like the registration request, so the new account is found.
+        loginApi.sendRequest(userNameTv.text.ToLower(), pwsdTv.text.ToLower());
     }
 
     public void handleUserResponse(User response) {

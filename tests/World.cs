@@ -2,6 +2,8 @@ using System;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
+using Assets.Scripts.Core.Network;
 using GameServer;
 using Player;
 using UnityEngine;
@@ -21,6 +23,12 @@ namespace Tests
 
         public World(GameServerHost server = null, string prefs = null)
         {
+            // The game's statics outlive an earlier World in the same test run, as they never do in one app run.
+            Singleton<IncomeMessageProcessor>.Instance = null;
+            Singleton<OutgoingMessageProcessor>.Instance = null;
+            typeof(NetworkProcessor).GetField("isCheckingDisconnect", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+            TopManager.Instance = null;
+            ClientConfigs.User = null;
             Server = server ?? GameServerHost.Start(FreePortPair(), 1);
             Prefs = prefs ?? Path.Combine(Path.GetTempPath(), "xocdia-tests-" + Guid.NewGuid().ToString("N"));
             Player = new PlayerHost(Server.ConfigUrl, Prefs);

@@ -34,7 +34,7 @@ namespace GameServer
             response.hotline = settings.Hotline;
             response.facebookLink = settings.FacebookLink;
             response.stopGameIds = new List<string>();
-            response.smsMk = string.Empty;
+            response.smsMk = context.State.SmsMk;
             response.sms_config = SmsConfig();
             return response;
         }

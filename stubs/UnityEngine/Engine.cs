@@ -101,6 +101,8 @@ namespace UnityEngine
         static List<Component> sceneComponents;
         internal static string activeScene = "";
         static int fillDepth;
+        // Set while a pool builds a prefab: its references point inside the prefab, never at scene objects.
+        internal static bool prefabFill;
 
         // ---------- registry ----------
 
@@ -137,10 +139,10 @@ namespace UnityEngine
             return c;
         }
 
-        internal static IEnumerable<Object> FindAll(Type type)
+        internal static IEnumerable<Object> FindAll(Type type, bool includeInactive = false)
         {
-            if (type == typeof(GameObject)) return objects.Where(g => !g.destroyed && g.activeInHierarchy).ToList();
-            return components.Where(c => !c.destroyed && type.IsInstanceOfType(c) && c.owner.activeInHierarchy).ToList();
+            if (type == typeof(GameObject)) return objects.Where(g => !g.destroyed && (includeInactive || g.activeInHierarchy)).ToList();
+            return components.Where(c => !c.destroyed && type.IsInstanceOfType(c) && (includeInactive || c.owner.activeInHierarchy)).ToList();
         }
 
         internal static void Walk(GameObject g, Func<GameObject, bool> enter, Action<GameObject> visit)
@@ -469,7 +471,9 @@ namespace UnityEngine
             {
                 if (!fresh && t.Assembly != typeof(Object).Assembly)
                 {
-                    Component existing = components.FirstOrDefault(x => !x.destroyed && t.IsInstanceOfType(x));
+                    // One on the component's own object first (a page's view naming its page, an item its own parts).
+                    Component existing = host.owner.components.FirstOrDefault(x => x != host && !x.destroyed && t.IsInstanceOfType(x));
+                    if (existing == null && !prefabFill) existing = components.FirstOrDefault(x => !x.destroyed && t.IsInstanceOfType(x));
                     if (existing != null) return existing;
                 }
                 return Child(host, childName).AddComponent(t);
@@ -684,7 +688,9 @@ namespace UnityEngine
 
         internal static void ResetAll()
         {
-            foreach (GameObject root in objects.Where(g => g.transform.parentT == null).ToList()) DestroyNow(root);
+            // Objects made while others are torn down (e.g. a singleton asked for in OnDisable) go too.
+            for (int pass = 0; pass < 5 && objects.Count > 0; pass++)
+                foreach (GameObject root in objects.Where(g => g.transform.parentT == null).ToList()) DestroyNow(root);
             objects.Clear();
             components.Clear();
             tickers.Clear();
