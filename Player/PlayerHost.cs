@@ -92,13 +92,16 @@ namespace Player
         public object Click(string rest, TextWriter output)
         {
             string[] parts = rest.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-            SplitMember(parts[0], out Type type, out string name);
+            SplitMember(parts[0], out Type type, out int index, out string name);
             string[] args = parts.Skip(1).ToArray();
             MethodInfo method = type.GetMethods(All).Where(m => m.Name == name)
                 .OrderBy(m => Math.Abs(m.GetParameters().Length - args.Length)).FirstOrDefault();
             if (method == null) throw new MissingMethodException(type.Name, name);
-            object target = method.IsStatic ? null : Instance(type);
+            object target = method.IsStatic ? null : Instance(type, index);
             ParameterInfo[] ps = method.GetParameters();
+            // A text argument last takes the rest of the line, spaces and all.
+            if (ps.Length > 0 && args.Length > ps.Length && ps[ps.Length - 1].ParameterType == typeof(string))
+                args = args.Take(ps.Length - 1).Concat(new[] { string.Join(" ", args.Skip(ps.Length - 1)) }).ToArray();
             object[] values = new object[ps.Length];
             for (int i = 0; i < ps.Length; i++)
             {
@@ -117,8 +120,8 @@ namespace Player
             int space = rest.IndexOf(' ');
             string member = space < 0 ? rest : rest.Substring(0, space);
             string text = space < 0 ? string.Empty : rest.Substring(space + 1);
-            SplitMember(member, out Type type, out string name);
-            object target = Instance(type);
+            SplitMember(member, out Type type, out int index, out string name);
+            object target = Instance(type, index);
             FieldInfo field = FindField(type, name);
             object control = field.GetValue(target);
             PropertyInfo textProperty = control.GetType().GetProperty("text");
@@ -161,11 +164,14 @@ namespace Player
             return path;
         }
 
-        /// <summary>The active instance, else an inactive one: a scene's button reaches its target either way.</summary>
-        static object Instance(Type type)
+        /// <summary>The active instance, else an inactive one: a scene's button reaches its target either way.
+        /// Type[i] picks the i-th active instance, for the several seats or slots of one scene.</summary>
+        static object Instance(Type type, int index = 0)
         {
-            Object found = Object.FindObjectOfType(type) ?? Object.FindObjectOfType(type, true);
-            if (found == null) throw new InvalidOperationException("no active " + type.Name);
+            Object[] active = Object.FindObjectsOfType(type);
+            if (index < active.Length) return active[index];
+            Object found = index == 0 ? Object.FindObjectOfType(type, true) : null;
+            if (found == null) throw new InvalidOperationException("no active " + type.Name + (index > 0 ? "[" + index + "]" : ""));
             return found;
         }
 
@@ -179,10 +185,18 @@ namespace Player
             throw new MissingFieldException(type.Name, name);
         }
 
-        static void SplitMember(string text, out Type type, out string member)
+        static void SplitMember(string text, out Type type, out int index, out string member)
         {
             int dot = text.LastIndexOf('.');
-            type = FindType(text.Substring(0, dot));
+            string typeName = text.Substring(0, dot);
+            index = 0;
+            int bracket = typeName.IndexOf('[');
+            if (bracket > 0)
+            {
+                index = int.Parse(typeName.Substring(bracket + 1, typeName.Length - bracket - 2));
+                typeName = typeName.Substring(0, bracket);
+            }
+            type = FindType(typeName);
             member = text.Substring(dot + 1);
         }
 

@@ -75,6 +75,14 @@ public class CashInViewManager : MonoBehaviour
     }
 
 	/// <summary>
+	/// The cash-out page's "Chuyển Ring" button: the page to transfer Ring to another user.
+	/// </summary>
+	public void OnBtnTransferGoldClicked()
+	{
+		PageCashOut.ShowOtherPage(PageTransferGold);
+	}
+
+	/// <summary>
 	/// The bank transfer page needs all three bank fields set. Otherwise the user goes to the bank
 	/// details editor, but only when the lobby main view exists.
 	/// </summary>

@@ -128,7 +128,7 @@ public class CashOutView : ViewBase
         // The amount sent comes from the fixed table in GetPriceFromIndex, not from telPriceOut,
         // so the price button order must match that table.
         if (CheckValidate())
-            cashOutAPI.sendRequest(ClientConfigs.User.userId, GetTelNameFromIndex(telNameIndex), GetPriceFromIndex(telPrice), tbOTP.text.Trim());
+            cashOutAPI.sendRequest(ClientConfigs.User.userId, GetTelNameFromIndex(telNameIndex), GetPriceFromIndex(telPrice), 1);
     }
 
     bool CheckValidate()

@@ -11,7 +11,9 @@ using UnityEngine.UI;
 /// Asset bundles served from ServerConfigs.AssetBundleURL, or when that is not set from /bundles
 /// on the host of the server config: GET {bundles}/manifest gives {bundleName: hash},
 /// GET {bundles}/{bundleName} gives the bundle. The manifest is fetched on first use; a bundle is
-/// downloaded once per session and later requests for it finish at once.
+/// downloaded once per session and later requests for it finish at once. The hash of each bundle
+/// downloaded is kept in PlayerPrefs ("AssetBundle/{bundleName}"), so a later start whose manifest
+/// gives the same hash uses the cached bundle and downloads nothing.
 /// </summary>
 public static class LoadAssetBundle
 {
@@ -27,6 +29,8 @@ public static class LoadAssetBundle
         public List<UnityAction<int>> downloadingCallbacks = new List<UnityAction<int>>();
         public List<UnityAction<bool>> finishCallbacks = new List<UnityAction<bool>>();
     }
+
+    private const string CacheKeyPrefix = "AssetBundle/";
 
     private static Runner runner;
     private static string bundlesUrl;
@@ -149,43 +153,48 @@ public static class LoadAssetBundle
 
     /// <summary>
     /// One download per bundle: later requests for a bundle that is downloading join it, and
-    /// requests for a loaded bundle report 100 and finish at once.
+    /// requests for a bundle loaded or cached with the manifest's hash report 100 and finish at once.
     /// </summary>
     private static void LoadBundle(string bundleName, UnityAction<bool> finishCallback, UnityAction<int> downloadingCallback)
     {
-        CheckManifest();
-        if (loadedBundles.Contains(bundleName))
+        WaitManifest(delegate
         {
-            if (downloadingCallback != null)
+            string hash;
+            manifest.TryGetValue(bundleName, out hash);
+            if (loadedBundles.Contains(bundleName) || !string.IsNullOrEmpty(hash) && PlayerPrefs.GetString(CacheKeyPrefix + bundleName, string.Empty) == hash)
             {
-                downloadingCallback(100);
+                loadedBundles.Add(bundleName);
+                if (downloadingCallback != null)
+                {
+                    downloadingCallback(100);
+                }
+                finishCallback(true);
+                return;
             }
-            finishCallback(true);
-            return;
-        }
 
-        BundleRequest request;
-        if (downloading.TryGetValue(bundleName, out request))
-        {
+            BundleRequest request;
+            if (downloading.TryGetValue(bundleName, out request))
+            {
+                if (downloadingCallback != null)
+                {
+                    request.downloadingCallbacks.Add(downloadingCallback);
+                }
+                request.finishCallbacks.Add(finishCallback);
+                return;
+            }
+
+            request = new BundleRequest();
             if (downloadingCallback != null)
             {
                 request.downloadingCallbacks.Add(downloadingCallback);
             }
             request.finishCallbacks.Add(finishCallback);
-            return;
-        }
-
-        request = new BundleRequest();
-        if (downloadingCallback != null)
-        {
-            request.downloadingCallbacks.Add(downloadingCallback);
-        }
-        request.finishCallbacks.Add(finishCallback);
-        downloading[bundleName] = request;
-        GetRunner().StartCoroutine(IEDownloadBundle(bundleName, request));
+            downloading[bundleName] = request;
+            GetRunner().StartCoroutine(IEDownloadBundle(bundleName, hash, request));
+        });
     }
 
-    private static IEnumerator IEDownloadBundle(string bundleName, BundleRequest request)
+    private static IEnumerator IEDownloadBundle(string bundleName, string hash, BundleRequest request)
     {
         ReportProgress(request, 0);
         WWW www = new WWW(bundlesUrl + "/" + bundleName);
@@ -206,6 +215,11 @@ public static class LoadAssetBundle
         if (success)
         {
             loadedBundles.Add(bundleName);
+            if (!string.IsNullOrEmpty(hash))
+            {
+                PlayerPrefs.SetString(CacheKeyPrefix + bundleName, hash);
+                PlayerPrefs.Save();
+            }
             ReportProgress(request, 100);
         }
         else
@@ -241,28 +255,22 @@ public static class LoadAssetBundle
     }
 
     /// <summary>
-    /// Starts the manifest fetch on first use, and again when the bundle URL points to another
-    /// server (all state of the old server is dropped).
+    /// Starts the manifest fetch on first use, again when the bundle URL points to another server,
+    /// and again after a new start of the engine (every object, the coroutine host too, was
+    /// destroyed): all state of the old start is dropped.
     /// </summary>
     private static void CheckManifest()
     {
         string url = GetBundlesUrl();
-        bool runnerLost = runner == null;
-        if (bundlesUrl == url && !runnerLost)
+        if (bundlesUrl == url && runner != null)
         {
-            return;
-        }
-        if (bundlesUrl == url && manifestDone)
-        {
-            // Only the coroutine host is gone (every object was destroyed): pending downloads died
-            // with it.
-            downloading.Clear();
             return;
         }
 
         bundlesUrl = url;
         manifestDone = false;
         manifest.Clear();
+        manifestCallbacks.Clear();
         loadedBundles.Clear();
         downloading.Clear();
         GetRunner().StartCoroutine(IEFetchManifest(url));

@@ -61,7 +61,7 @@ public class MailContentView : BaseContentView
     {
         initApiNhan();
         mailReadId = mail.id;
-            api.sendRequest(mail.id);
+            api.sendRequest(mail.id, mail.type);
 
     }
 

@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 
+[RequireComponent(typeof(Image))]
 public class MariSlotsItemView : MonoBehaviour {
 	private Image sprSelect;
 	

@@ -236,13 +236,13 @@ public class MariSlotsMainView : UIPage
         // The pot display is seeded right away. A zeroed three-entry pot is used when no cached
         // data exists.
         BroadcastManager<HuInfo>.BroadcastRegister(OnHuUpdate);
-        if (ClientConfigs.PotData != null && ClientConfigs.PotData.GamePots != null && ClientConfigs.PotData.GamePots.ContainsKey("spn"))
+        if (ClientConfigs.PotData != null && ClientConfigs.PotData.GamePots != null && ClientConfigs.PotData.GamePots.ContainsKey("xes"))
         {
-            OnHuUpdate(ClientConfigs.PotData.GamePots["spn"]);
+            OnHuUpdate(ClientConfigs.PotData.GamePots["xes"]);
         }
         else
         {
-            OnHuUpdate(new HuInfo() { gameId = "spn", money = new long[3] });
+            OnHuUpdate(new HuInfo() { gameId = "xes", money = new long[3] });
         }
     }
     /// <summary>

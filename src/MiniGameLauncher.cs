@@ -125,8 +125,8 @@ public class MiniGameLauncher : ViewBase
                 if (response.result != null && response.result.Count == 3)
                 {
                     int sum = response.result.Sum();
-                    // Three dice sum to 3..18, so 12..18 shows objTai and 3..11 shows objXiu.
-                    if (sum > 11)
+                    // Three dice sum to 3..18, so 11..18 shows objTai and 3..10 shows objXiu.
+                    if (sum >= 11)
                     {
                         objTai.SetActive(true);
                         objXiu.SetActive(false);

@@ -217,6 +217,7 @@ public class MiniPokerMainView : MiniGameSelect
             {
                 ClientConfigs.User.money_k = response.moneyAfterBet;
             }
+            Broadcast.UpdateUserMoney(response.moneyAfterBet, moneyType);
             if (playAnimator != null)
             {
                 playAnimator.Play("Play", 0, 0);
@@ -451,11 +452,18 @@ public class MiniPokerMainView : MiniGameSelect
     }
 
     /// <summary>
-    /// roomInfo must be set, as its info.roomId is read; the enter handler runs again on reply.
+    /// Asks for the room by roomInfo's info.roomId, or enters it when roomInfo is not set yet; the
+    /// enter handler runs again on reply.
     /// </summary>
     public void CallReconnect()
     {
         isCanPlayPush = false;
+        if (roomInfo == null)
+        {
+            // Not in the room yet (its enter reply was lost with the connection): enter as OnEnable does.
+            pkmEnterApi.sendRequest(new object[] { });
+            return;
+        }
         pkmReconnectApi.sendRequest(new object[]
         {
             roomInfo.info.roomId
@@ -481,6 +489,8 @@ public class MiniPokerMainView : MiniGameSelect
         {
             ClientConfigs.User.money = user.money;
             ClientConfigs.User.money_k = user.money_k;
+            Broadcast.UpdateUserMoney(user.money);
+            Broadcast.UpdateUserMoney(user.money_k, MoneyType.MONEY_K);
         }
     }
 

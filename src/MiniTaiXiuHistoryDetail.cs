@@ -48,13 +48,18 @@ public class MiniTaiXiuHistoryDetail : UIPopUp
     }
 
     /// <summary>
-    /// Must be called before the popup is shown: OnEnable requests the round stored here.
+    /// Called before the popup is shown: OnEnable requests the round stored here. A popup that is
+    /// already open requests it at once.
     /// </summary>
     public void Init(RoundHistory history, int moneyType)
     {
         this.roundHistory = history;
         this.moneyType = moneyType;
         InitAPI();
+        if (gameObject.activeInHierarchy)
+        {
+            SendRequest();
+        }
     }
 
     void InitAPI()

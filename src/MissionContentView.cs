@@ -20,6 +20,19 @@ public class MissionContentView : BaseContentView
         tab = GetComponent<TabButtonManager>();
     }
 
+    /// <summary>
+    /// The lobby opens a page by activating it; a page opened again finds its tab view closed by
+    /// Hide, so it is shown again here.
+    /// </summary>
+    protected override void OnShowContentView(LobbyViewManager manager)
+    {
+        base.OnShowContentView(manager);
+        if (tab.currentContent != null && !tab.currentContent.gameObject.activeSelf)
+        {
+            Show();
+        }
+    }
+
     public override void Show(UnityAction callback = null)
     {
         tab.Show(callback);

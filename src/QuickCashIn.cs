@@ -189,7 +189,7 @@ public class QuickCashIn : UIPopUp
 
     public void OnNapCadClicked()
     {
-        this.traCadApi.sendRequest(new object[] { ClientConfigs.User.userId, this.pin.text, this.serial.text, this.cardType[this.currentCode] });
+        this.traCadApi.sendRequest(new object[] { ClientConfigs.User.userId, this.pin.text, this.serial.text, this.cardType[this.currentCode], 0 });
     }
     #endregion
 

@@ -53,7 +53,11 @@ public class RoomItemView : ViewBase
         txtMoney.text = roomEntity.minMoney.ToString();
     }
 
+    /// <summary>
+    /// Goes to a table of this room's bet, as a bet tile of the room-by-bet list does.
+    /// </summary>
     public void OnRoomItemClicked()
     {
+        LobbyViewManager.Instance.OnRoomClick(new RoomByBet(room.roomEntity.minBet, ClientConfigs.BetType), delegate { });
     }
 }

@@ -386,17 +386,16 @@ public class SlotsMariHKMainView : UIPage
         }
 
         BroadcastManager<HuInfo>.BroadcastRegister(OnHuUpdate);
-        // If no "spn" pot has been cached, an empty HuInfo with three zero amounts is used. Its
-        // gameId is "spn", so the "xhk" branch of OnHuUpdate(HuInfo) does nothing.
-        if (ClientConfigs.PotData.GamePots.ContainsKey("spn"))
+        // If no "xhk" pot has been cached, an empty HuInfo with three zero amounts is used.
+        if (ClientConfigs.PotData.GamePots.ContainsKey("xhk"))
         {
-            OnHuUpdate(ClientConfigs.PotData.GamePots["spn"]);
+            OnHuUpdate(ClientConfigs.PotData.GamePots["xhk"]);
         }
         else
         {
             OnHuUpdate(new HuInfo()
             {
-                gameId = "spn",
+                gameId = "xhk",
                 money = new long[3]
             });
         }

@@ -166,9 +166,10 @@ public class TaiXiuMiniView : ViewBase
 
 	internal RoundHistory GetNextHistory(string roundId, int page)
 	{
-		if (MiniTaiXiuMainView != null && MiniTaiXiuMainView.txmEntity != null && MiniTaiXiuMainView.txmEntity.HistoryKim != null && MiniTaiXiuMainView.txmEntity.HistoryKim.Count > 0)
+		// The rounds of the room being shown: the detail of a Xu round walks the Xu history.
+		var history = MiniTaiXiuMainView != null && MiniTaiXiuMainView.txmEntity != null ? (currentRoomId == 696969 ? MiniTaiXiuMainView.txmEntity.HistoryKim : MiniTaiXiuMainView.txmEntity.HistoryKimKhoa) : null;
+		if (history != null && history.Count > 0)
 		{
-			var history = MiniTaiXiuMainView.txmEntity.HistoryKim;
 			for (int i = 0; i < history.Count; i++)
 			{
 				if (history[i].roundId == roundId)

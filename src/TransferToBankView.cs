@@ -56,6 +56,7 @@ public class TransferToBankView : ViewBase
 
     void BankInfoResponse(BankInfo response)
     {
+        Banks = response.banks;
         if (response.banks != null)
         {
             for (int i = 0; i < response.banks.Count; i++)
@@ -85,11 +86,12 @@ public class TransferToBankView : ViewBase
 
     void OnPriceSelected(string price)
     {
-
+        OnPriceSelected(int.Parse(price));
     }
 
     void BankTransferConfirmResponse(Assets.Scripts.XocDia.Controllers.Api.BNK.BNK1_Response response)
     {
+        DialogManager.ShowPopupDialog(PopupDialog.DialogType.OK, "Thông báo", response.message);
     }
 
     void OnBankSelected(string bankId)

@@ -811,6 +811,10 @@ public class XocDiaGameManager : ViewBase, XocDiaActiveInterface
         {
             LogManager.LogError("user.money: " + player.money + ", cash: " + cash + ", currentStep.index: " +
                                 this.currentStep.index);
+            if (player.money < cash)
+            {
+                XocDiaMainView.Instance.ShowErrorInfomation("Đại gia không đủ tiền để đặt cược");
+            }
         }
     }
 

@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using Assets.Scripts.XocDia.Controllers.Api.XDG;
 using Assets.Scripts.XocDia.Controllers.Entity;
 using DG.Tweening;
 using UnityEngine;
@@ -59,6 +60,7 @@ public class XocDiaMainView : SceneBase, XocDiaUIInterface
     public bool IsMasterRegisted { get; set; }
 
     private XocDiaActiveInterface active;
+    private PlayerStandApi playerStandApi;
     private Dictionary<string, Player> players = new Dictionary<string, Player>();
     private int currentStepIndex;
     private float stepEndTime;
@@ -68,6 +70,9 @@ public class XocDiaMainView : SceneBase, XocDiaUIInterface
     {
         base.AwakeView();
         Instance = this;
+        playerStandApi = new PlayerStandApi();
+        playerStandApi.attackViewBase(this);
+        playerStandApi.handler = playerStandView.ShowPlayerViewLeft;
         CurrentStep = Steps.Start;
         IsMasterRegisted = false;
         ClientConfigs.Stage = UserStage.VIEW;
@@ -206,19 +211,11 @@ public class XocDiaMainView : SceneBase, XocDiaUIInterface
     }
 
     /// <summary>
-    /// Lists the players of the room who have no seat.
+    /// Lists the players of the room who have no seat, as the server has them now (XDG 11).
     /// </summary>
     public void OnBtnPlayerStandClicked()
     {
-        List<Player> standing = new List<Player>();
-        foreach (var player in players.Values)
-        {
-            if (GetSeatFromUserId(player.userId) == null)
-            {
-                standing.Add(player);
-            }
-        }
-        playerStandView.ShowPlayerViewLeft(standing);
+        playerStandApi.sendRequest(XocDiaGameManager.Instance.GetRoomId());
     }
 
     /// <summary>
@@ -484,10 +481,13 @@ public class XocDiaMainView : SceneBase, XocDiaUIInterface
             }, null, "Mua", "Không");
     }
 
+    /// <summary>
+    /// slotId -1: the master kept both sides (cân cửa).
+    /// </summary>
     public void NotifyMasterSellSlotSuccess(int slotId)
     {
         XocDiaBottomView.Instance.DisableMasterButtonController();
-        DialogManager.ShowNotification("Đã bán cửa " + GetSlotName(slotId));
+        DialogManager.ShowNotification(slotId < 0 ? "Nhà cái cân cửa" : "Đã bán cửa " + GetSlotName(slotId));
     }
 
     public void PushMasterSellSlotSuccess(int slotId)

@@ -26,6 +26,7 @@ namespace Tests
             // The game's statics outlive an earlier World in the same test run, as they never do in one app run.
             Singleton<IncomeMessageProcessor>.Instance = null;
             Singleton<OutgoingMessageProcessor>.Instance = null;
+            Singleton<IEnumeratorHelper>.Instance = null;
             typeof(NetworkProcessor).GetField("isCheckingDisconnect", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
             TopManager.Instance = null;
             ClientConfigs.User = null;

@@ -35,25 +35,10 @@ namespace GameServer
             response.facebookLink = settings.FacebookLink;
             response.stopGameIds = new List<string>();
             response.smsMk = context.State.SmsMk;
-            response.sms_config = SmsConfig();
+            response.sms_config = State.CashSmsConfig();
             return response;
         }
 
-        private static SmsConfig SmsConfig()
-        {
-            SmsConfig config = new SmsConfig();
-            config.smsNumber = "8785";
-            config.smsRegisterNumber = "8785";
-            config.smsRegisterContent = "DK [optional]";
-            config.smsFormat = new SmsFormat { viettel = "NAP [smsId] [optional]", mobiphone = "NAP [smsId] [optional]", vinaphone = "NAP [smsId] [optional]" };
-            config.smsType = new List<SmsType>
-            {
-                new SmsType { smsId = "S10", price = 10000, kim = 8000, kimVip = 9000 },
-                new SmsType { smsId = "S20", price = 20000, kim = 16000, kimVip = 18000 },
-                new SmsType { smsId = "S50", price = 50000, kim = 40000, kimVip = 45000 }
-            };
-            return config;
-        }
 
         /// <summary>
         /// An unknown session id gives user null (and no session), so the client shows login.
@@ -66,6 +51,7 @@ namespace GameServer
             {
                 context.Session.SessionId = request.sessionId;
                 response.sessionId = request.sessionId;
+                user.chd = context.State.CanSpinZodiac(user) ? 1 : 0;
                 response.user = user;
                 response.gameId = user.gameId;
                 response.roomId = user.roomId;

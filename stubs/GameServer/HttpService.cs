@@ -12,12 +12,19 @@ namespace GameServer
     /// <summary>
     /// HTTP on 127.0.0.1, port Port + 1:
     /// GET /config gives the client its server (HTTPConfig); GET /bundles/manifest gives
-    /// {bundleName: hash}; GET /bundles/{name} gives a small blank placeholder bundle.
+    /// {bundleName: hash}; GET /bundles/{name} gives a blank placeholder bundle, sent in a few
+    /// chunks as a download takes a moment; PUT /bundles/{name} with a new hash as the body
+    /// publishes a new version of that bundle (its hash changes in the manifest).
     /// </summary>
     public class HttpService
     {
+        private const int BundleChunks = 8;
+        private const int BundleChunkSize = 2048;
+        private const int BundleChunkPauseMs = 25;
+
         private readonly GameServerHost host;
         private readonly HttpListener listener = new HttpListener();
+        private readonly Dictionary<string, string> bundleHashes = new Dictionary<string, string>();
         private volatile bool stopped;
 
         public HttpService(GameServerHost host)
@@ -67,12 +74,30 @@ namespace GameServer
         private void Serve(HttpListenerContext context)
         {
             string path = context.Request.Url.AbsolutePath;
+            string bundle = path.StartsWith("/bundles/", StringComparison.Ordinal) ? Uri.UnescapeDataString(path.Substring("/bundles/".Length)) : null;
             int status = 200;
             byte[] body;
             string contentType = "application/json";
+            bool paced = false;
             try
             {
-                if (context.Request.HttpMethod != "GET")
+                if (context.Request.HttpMethod == "PUT" && bundle != null && host.Settings.BundleNames().Contains(bundle))
+                {
+                    string hash;
+                    using (System.IO.StreamReader reader = new System.IO.StreamReader(context.Request.InputStream, Encoding.UTF8))
+                    {
+                        hash = reader.ReadToEnd().Trim();
+                    }
+
+                    lock (bundleHashes)
+                    {
+                        bundleHashes[bundle] = hash;
+                    }
+
+                    contentType = "text/plain";
+                    body = Encoding.UTF8.GetBytes(bundle + " " + hash);
+                }
+                else if (context.Request.HttpMethod != "GET")
                 {
                     status = 405;
                     body = Encoding.UTF8.GetBytes("method not allowed");
@@ -85,11 +110,13 @@ namespace GameServer
                 {
                     body = Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(BuildManifest()));
                 }
-                else if (path.StartsWith("/bundles/", StringComparison.Ordinal) && host.Settings.BundleNames().Contains(Uri.UnescapeDataString(path.Substring("/bundles/".Length))))
+                else if (bundle != null && host.Settings.BundleNames().Contains(bundle))
                 {
-                    string name = Uri.UnescapeDataString(path.Substring("/bundles/".Length));
                     contentType = "application/octet-stream";
-                    body = Encoding.UTF8.GetBytes("placeholder bundle " + name + " " + host.Settings.BundleHash + "\n");
+                    body = new byte[BundleChunks * BundleChunkSize];
+                    byte[] head = Encoding.UTF8.GetBytes("placeholder bundle " + bundle + " " + BundleHash(bundle) + "\n");
+                    Array.Copy(head, body, head.Length);
+                    paced = true;
                 }
                 else
                 {
@@ -111,7 +138,16 @@ namespace GameServer
                 context.Response.StatusCode = status;
                 context.Response.ContentType = contentType;
                 context.Response.ContentLength64 = body.Length;
-                context.Response.OutputStream.Write(body, 0, body.Length);
+                for (int offset = 0; offset < body.Length; offset += BundleChunkSize)
+                {
+                    context.Response.OutputStream.Write(body, offset, Math.Min(BundleChunkSize, body.Length - offset));
+                    context.Response.OutputStream.Flush();
+                    if (paced && offset + BundleChunkSize < body.Length)
+                    {
+                        Thread.Sleep(BundleChunkPauseMs);
+                    }
+                }
+
                 context.Response.Close();
             }
             catch (Exception e)
@@ -139,7 +175,7 @@ namespace GameServer
             tel.telServiceIn = new List<int> { 0, 1, 2 };
             tel.telServiceOut = new List<int> { 0, 1, 2 };
             tel.telPriceIn = new List<long> { 10000, 20000, 50000, 100000, 200000, 500000 };
-            tel.telPriceOut = new List<long> { 20000, 50000, 100000, 200000, 500000 };
+            tel.telPriceOut = new List<long> { 50000, 100000, 200000, 500000 };
             tel.telPriceInMultiply = 1f;
             tel.telPriceOutMultiply = 1.2f;
 
@@ -157,10 +193,22 @@ namespace GameServer
             Dictionary<string, string> manifest = new Dictionary<string, string>();
             foreach (string name in host.Settings.BundleNames())
             {
-                manifest[name] = host.Settings.BundleHash;
+                manifest[name] = BundleHash(name);
             }
 
             return manifest;
+        }
+
+        /// <summary>
+        /// The hash of the bundle's version: the one published with PUT, else --bundle-hash.
+        /// </summary>
+        public string BundleHash(string name)
+        {
+            lock (bundleHashes)
+            {
+                string hash;
+                return bundleHashes.TryGetValue(name, out hash) ? hash : host.Settings.BundleHash;
+            }
         }
     }
 }

@@ -47,7 +47,7 @@ namespace GameServer
         {
             List<string> names = new List<string>
             {
-                "scene_lobby", "scene_dogracing", "lobby", "card", "taixiu", "minipoker", "vqmm",
+                "scene_lobby", "scene_dogracing", "lobby", "card", "xocdia", "taixiu", "minipoker", "vqmm",
                 "slotsmari", "slotsmarihk", "superpoker", "pokerlongho"
             };
             for (int i = 0; i < SlotBundleCount; i++)

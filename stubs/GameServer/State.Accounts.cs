@@ -101,6 +101,7 @@ namespace GameServer
         {
             string sessionId = RandomText("0123456789abcdef", 32);
             user.sessionId = sessionId;
+            user.chd = CanSpinZodiac(user) ? 1 : 0;
             Sessions[sessionId] = user;
             return sessionId;
         }
@@ -133,7 +134,7 @@ namespace GameServer
             return new ActiveConfig
             {
                 vip = true, cashout = true, money_k = true, ex_money = true, level = true, mission_tab = true,
-                iap = false, none_iap = true, mail_cashout = true, support = true, popup_mission = true, popup_ads = false,
+                iap = true, none_iap = true, mail_cashout = true, support = true, popup_mission = true, popup_ads = false,
                 notify = true, cashin_card = true, cashin_sms = true, cashout_bank = true, cashout_card = true, daily = true,
                 shop = true, shop_link = string.Empty
             };

@@ -93,9 +93,17 @@ namespace PathologicalGames
             GameObject go = new GameObject(prefabName);
             go.SetActive(false);
             go.transform.SetParent(transform, false);
-            foreach (Type type in components)
+            Engine.prefabFill = true;
+            try
             {
-                go.AddComponent(type);
+                foreach (Type type in components)
+                {
+                    go.AddComponent(type);
+                }
+            }
+            finally
+            {
+                Engine.prefabFill = false;
             }
             return go.transform;
         }

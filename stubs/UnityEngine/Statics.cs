@@ -212,9 +212,19 @@ namespace UnityEngine
             {
                 try
                 {
-                    using (HttpResponseMessage response = await client.GetAsync(url))
+                    using (HttpResponseMessage response = await client.GetAsync(url, HttpCompletionOption.ResponseHeadersRead))
+                    using (Stream stream = await response.Content.ReadAsStreamAsync())
                     {
-                        body = await response.Content.ReadAsByteArrayAsync();
+                        long length = response.Content.Headers.ContentLength ?? 0;
+                        var received = new MemoryStream();
+                        byte[] buffer = new byte[4096];
+                        int n;
+                        while ((n = await stream.ReadAsync(buffer, 0, buffer.Length)) > 0)
+                        {
+                            received.Write(buffer, 0, n);
+                            if (length > 0) fraction = Math.Min(1f, (float)received.Length / length);
+                        }
+                        body = received.ToArray();
                         if (!response.IsSuccessStatusCode) failure = (int)response.StatusCode + " " + response.ReasonPhrase;
                     }
                 }
@@ -230,7 +240,8 @@ namespace UnityEngine
         public string url { get; }
         public bool isDone => finished;
         public override bool keepWaiting => !finished;
-        public float progress => finished ? 1f : 0f;
+        volatile float fraction;
+        public float progress => finished ? 1f : fraction;
         public string error => finished ? failure : null;
         public byte[] bytes => finished ? body : new byte[0];
         public string text => finished ? Encoding.UTF8.GetString(body) : "";

@@ -1,8 +1,8 @@
 namespace Assets.Scripts.XocDia.Network.TXM
 {
     /// <summary>
-    /// Step of a Tai Xiu round: state is "IDLENEWROUND", "BET", "BALANCE" or "PAY"; time is the
-    /// length of the step and currentTime what is left of it, in seconds.
+    /// Step of a Tai Xiu round: state is "IDLENEWROUND", "BET", "CAN" (balancing) or "PAY"; time is
+    /// the length of the step and currentTime how much of it has passed, in milliseconds.
     /// </summary>
     public class TXMStep
     {

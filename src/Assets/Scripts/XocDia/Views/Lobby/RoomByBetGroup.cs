@@ -39,6 +39,7 @@ namespace Assets.Scripts.XocDia.Views.Lobby
 
         private void OnApiResponse(List<long> response)
         {
+            OnResponse(build(response.ToArray()));
         }
 
         public override void OnLoadData()
@@ -58,7 +59,8 @@ namespace Assets.Scripts.XocDia.Views.Lobby
             // changeLobby is true every load goes to the server.
             if (changeLobby)
             {
-                api.sendRequest(lobbyId);
+                // The bet list is asked by money type.
+                api.sendRequest(type);
             }
             else if (changeType)
             {

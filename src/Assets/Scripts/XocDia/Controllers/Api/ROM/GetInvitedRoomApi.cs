@@ -21,12 +21,12 @@ namespace Assets.Scripts.XocDia.Controllers.Api.ROM
         }
 
         /// <summary>
-        /// input[0] sets both roomId and seatId, so the two are always equal.
+        /// input[0] is the room id, input[1] the seat the invitation offers.
         /// </summary>
         internal override void addParameterForRequest(ROM4_Request request, object[] input)
         {
             request.roomId = (int)input[0];
-            request.seatId = (int)input[0];
+            request.seatId = (int)input[1];
         }
 
         internal override void OnDestroy()

@@ -123,15 +123,15 @@ namespace Assets.Scripts.XocDia.Controllers.Api.XES
         }
 
         /// <summary>
-        /// Replaces the view-level error routing with the caller's handler plus an OK pop-up, so
-        /// the error reaches both.
+        /// Replaces the view-level error routing with an OK pop-up plus the caller's handler, so
+        /// the error reaches both; the handler's own dialog (the cash-in offer) comes last, on top.
         /// </summary>
         public override void HandleErrorMessage(ErrorMessage errorMessage) {
+            DialogManager.ShowPopupDialog(PopupDialog.DialogType.OK, "Lỗi", errorMessage.message, null, null, null, null);
             if (handlerError != null)
             {
                 handlerError(errorMessage);
             }
-            DialogManager.ShowPopupDialog(PopupDialog.DialogType.OK, "Lỗi", errorMessage.message, null, null, null, null);
         }
     }
 

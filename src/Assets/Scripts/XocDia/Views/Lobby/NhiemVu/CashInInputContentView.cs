@@ -124,7 +124,7 @@ namespace Assets.Scripts.XocDia.Views.Lobby.NhiemVu
 
             initNapTheApi();
             // The card name is lower-cased before sending.
-            napTheApi.sendRequest(ClientConfigs.User.userId, pin.text, seri.text, card.name.ToLower());
+            napTheApi.sendRequest(ClientConfigs.User.userId, pin.text, seri.text, card.name.ToLower(), 0);
         }
 
         public void bind(CardType data, int index)
