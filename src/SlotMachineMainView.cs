@@ -546,6 +546,12 @@ public class SlotMachineMainView : ViewBase
 
     void VQMMSpinResponse(SLOVQMMSpin_Response response)
     {
+        // A slice of free spins (item type 2) adds to the machine's own.
+        if (response.item != null && response.item.type == 2)
+        {
+            freeCount += (int)response.item.value;
+            txtFreeSpin.text = freeCount.ToString();
+        }
         if (vqmmCallback != null)
         {
             vqmmCallback(response);

@@ -198,6 +198,7 @@ public class VQMMMainView : MiniGameSelect
             ClientConfigs.User.money = response.user.money;
             ClientConfigs.User.money_k = response.user.money_k;
             Broadcast.UpdateUserMoney(ClientConfigs.User.money, 0);
+            Broadcast.UpdateUserMoney(ClientConfigs.User.money_k, 1);
         }
         isSpinning = false;
     }

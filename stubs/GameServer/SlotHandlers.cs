@@ -29,6 +29,7 @@ namespace GameServer
 
         public void Register(HandlerTable table)
         {
+            table.Host.State.SlotRandom = new Random(table.Host.Settings.Seed);
             table.Add<SLO0_Request>("slo", 0, (context, request) =>
                 context.State.SlotMachineRoom(context.State.SlotEnter(Accounts.UserOf(context), State.SlotMachineGameId, request.subGameId, request.moneyType, context.Session.Id)));
             table.Add<SLO99_Request>("slo", 99, (context, request) =>

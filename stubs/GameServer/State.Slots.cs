@@ -179,6 +179,12 @@ namespace GameServer
         public Func<int, int, int> WheelSlice;
         public Func<int> DoubleNumber;
 
+        /// <summary>
+        /// The slot games' own stream of the server's seed (SlotHandlers sets it), so a seed replays the same
+        /// spins whatever the lobby's timers draw meanwhile.
+        /// </summary>
+        public Random SlotRandom;
+
         public Dictionary<int, SlotRoom> SlotRooms = new Dictionary<int, SlotRoom>();
         private int nextSlotRoomId = 5000;
         private readonly Dictionary<string, long[]> slotPotSeeds = new Dictionary<string, long[]>();
@@ -410,7 +416,7 @@ namespace GameServer
 
         private int Draw(int[] weights)
         {
-            int roll = Random.Next(weights.Sum());
+            int roll = SlotRandom.Next(weights.Sum());
             for (int i = 0; i < weights.Length; i++)
             {
                 roll -= weights[i];
@@ -526,7 +532,7 @@ namespace GameServer
             int freeSymbols = results.Sum(column => column.Count(s => s == SlotFreeSpin));
             if (scatters >= 3)
             {
-                string bonus = SlotScatterBonus != null ? SlotScatterBonus() : SlotScatterBonuses[Random.Next(SlotScatterBonuses.Length)];
+                string bonus = SlotScatterBonus != null ? SlotScatterBonus() : SlotScatterBonuses[SlotRandom.Next(SlotScatterBonuses.Length)];
                 room.Bonus = NewBonus(bonus, stake);
             }
 
@@ -624,7 +630,7 @@ namespace GameServer
             {
                 case "0":
                     bonus.Left = TreasurePicks;
-                    bonus.Prizes = TreasureMultipliers.OrderBy(m => Random.Next()).ToList();
+                    bonus.Prizes = TreasureMultipliers.OrderBy(m => SlotRandom.Next()).ToList();
                     break;
                 case "1":
                     bonus.Left = MiniSlotSpins;
@@ -778,7 +784,7 @@ namespace GameServer
                 throw new GameError(1, "Lựa chọn không hợp lệ.");
             }
 
-            int number = DoubleNumber != null ? DoubleNumber() : Random.Next(10);
+            int number = DoubleNumber != null ? DoubleNumber() : SlotRandom.Next(10);
             if ((number >= 5) == (content == "1"))
             {
                 room.FreeCount += bonus.FreeWon;
@@ -795,7 +801,7 @@ namespace GameServer
         private int BonusWheelTurn(SlotRoom room, out object reply)
         {
             SlotBonus bonus = room.Bonus;
-            int index = WheelSlice != null ? WheelSlice(-1, BonusWheel.Length) : Random.Next(BonusWheel.Length);
+            int index = WheelSlice != null ? WheelSlice(-1, BonusWheel.Length) : SlotRandom.Next(BonusWheel.Length);
             int slice = BonusWheel[index];
             SLOVQMMItem item;
             if (slice > 0)
@@ -869,7 +875,7 @@ namespace GameServer
             VQMMItem[] items = new VQMMItem[VqmmPrizes.Length];
             for (int wheel = 0; wheel < VqmmPrizes.Length; wheel++)
             {
-                int index = WheelSlice != null ? WheelSlice(wheel, VqmmPrizes[wheel].Length) : Random.Next(VqmmPrizes[wheel].Length);
+                int index = WheelSlice != null ? WheelSlice(wheel, VqmmPrizes[wheel].Length) : SlotRandom.Next(VqmmPrizes[wheel].Length);
                 int value = VqmmPrizes[wheel][index];
                 if (value > 0)
                 {
