@@ -27,7 +27,9 @@ public class DogCageItemView : MonoBehaviour
     {
         this.dogRacingView = target;
         this.data = data;
-        this.lstSlot = lstSlot;
+        // Own copies: pending stakes are added here, while the view's room info keeps the server's,
+        // and the bet sent is the difference.
+        this.lstSlot = lstSlot.ConvertAll(slot => new DRSlot() { rank = slot.rank, id = slot.id, rate = slot.rate, totalBet = slot.totalBet, totalUserBet = slot.totalUserBet });
         txtDogName.text = data.dogName;
         dogStatsGraph.SetData(data);
         txtDogStatsValue.text = data.avg.ToString("0.0");
@@ -35,6 +37,17 @@ public class DogCageItemView : MonoBehaviour
         {
             // lstDogCageBet needs at least as many entries as lstSlot.
             lstDogCageBet[i].SetData(lstSlot[i].rate, lstSlot[i].totalBet, lstSlot[i].totalUserBet);
+            // The server's stakes in the table's money type are the confirmed ones; nothing is pending.
+            if (target.moneyType == 0)
+            {
+                lstCurrentBet[i] = lstSlot[i].totalUserBet;
+                lstTempBet[i] = 0;
+            }
+            else
+            {
+                lstCurrentBetK[i] = lstSlot[i].totalUserBet;
+                lstTempBetK[i] = 0;
+            }
         }
     }
 

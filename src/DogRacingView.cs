@@ -55,6 +55,18 @@ public class DogRacingView : SceneBase
         "Phập"
     };
     private float startRacingTime;
+    /// <summary>
+    /// Set once the dogs start running for the current race (ShowDogRuningAnim).
+    /// </summary>
+    private bool isDogRunning;
+    /// <summary>
+    /// Seconds from the start of the racing clip until the gates open, when the clip's event starts the dogs.
+    /// </summary>
+    private float racingStartTime = 2;
+    /// <summary>
+    /// Pending couple (forest) stakes by index in roomInfo.drForestSlots, not yet sent.
+    /// </summary>
+    private Dictionary<int, long> forestBets = new Dictionary<int, long>();
     private float XSize = 512;
     private float finishSpeed = 600;
     /// <summary>
@@ -111,12 +123,32 @@ public class DogRacingView : SceneBase
         DRGEnterApi.sendRequest(QuinRoomId);
     }
 
+    /// <summary>
+    /// The room of the money type played: KingRoomId plays Ring, QuinRoomId Xu.
+    /// </summary>
+    private int CurrentRoomId
+    {
+        get
+        {
+            return moneyType == 0 ? KingRoomId : QuinRoomId;
+        }
+    }
+
     private void HandleGameEnterResponse(DRG0_Response response)
     {
+        // The cages show the room of the money type played; the other room's reply is not shown.
+        if (response.roomId != CurrentRoomId)
+        {
+            return;
+        }
         roomInfo = response.info;
+        forestBets.Clear();
         lstDog = response.info.dogs;
         // Default stake until a bet button picks another.
-        currentBetSelected = 100;
+        if (currentBetSelected <= 0)
+        {
+            currentBetSelected = 100;
+        }
 
         for (int i = 0; i < lstDog.Count; ++i)
         {
@@ -137,26 +169,104 @@ public class DogRacingView : SceneBase
         }
 
         UpdateMoney();
+        UpdateTotalMoney();
     }
 
+    /// <summary>
+    /// The table after the player's own bet: its stakes are now the server's, and the money left.
+    /// </summary>
     private void HandleBetSlotResponse(DRG1_Response response)
     {
+        roomInfo = response;
+        forestBets.Clear();
+        for (int i = 0; i < lstDogCage.Count; ++i)
+        {
+            lstDogCage[i].SetData(this, lstDog[i], new List<DRSlot>() { response.drSlots[i * 3], response.drSlots[i * 3 + 1], response.drSlots[i * 3 + 2] });
+        }
+        SetUserMoney(response.user);
+        UpdateTotalMoney();
     }
 
+    /// <summary>
+    /// The race is over: the player's money after the pay, and the win if any.
+    /// </summary>
     private void HandleResultPushPush(DRG6_Push response)
     {
+        // The place slots won name the first three dogs (stt is the dog's number, from 1).
+        string[] places = { "Về nhất", "Về nhì", "Về ba" };
+        List<string> podium = new List<string>();
+        foreach (SlotWin slot in response.slotWins)
+        {
+            if (roomInfo != null && roomInfo.drSlots.Exists(s => s.id == slot.id) && slot.rank >= 1 && slot.rank <= places.Length && slot.stt >= 1 && slot.stt <= lstDog.Count)
+            {
+                podium.Add(places[slot.rank - 1] + ": " + lstDog[slot.stt - 1].dogName);
+            }
+        }
+        DialogManager.ShowNotification(string.Join(", ", podium.ToArray()));
+        SetUserMoney(response.user);
+        if (response.win > 0)
+        {
+            DialogManager.ShowReceiveMoney("+" + StringClass.FormatFormMoney(response.win) + (moneyType == 0 ? " Ring" : " Xu"));
+        }
     }
 
+    /// <summary>
+    /// results is the finishing order (dog indexes, winner first): the race runs to it.
+    /// </summary>
     private void HandleStartRacingPush(DRG5_Push response)
     {
+        if (response.results == null || response.results.Count != lstDogRacingAnim.Count)
+        {
+            return;
+        }
+        finishRank = response.results;
+        isDogRunning = false;
+        StartRacing();
+        StartCoroutine(WaitDogRun());
     }
 
+    /// <summary>
+    /// The racing clip's event starts the dogs when the gates open; if it has not come by then,
+    /// they start here.
+    /// </summary>
+    IEnumerator WaitDogRun()
+    {
+        yield return new WaitForSeconds(racingStartTime);
+        if (!isDogRunning)
+        {
+            ShowDogRuningAnim();
+        }
+    }
+
+    /// <summary>
+    /// Another player's bet: the slots' totals change, the player's own stakes stay as they are.
+    /// </summary>
     private void HandleBetPush(DRG1_Response response)
     {
+        for (int i = 0; i < lstDogCage.Count; ++i)
+        {
+            for (int j = 0; j < lstDogCage[i].lstDogCageBet.Count && i * 3 + j < response.drSlots.Count; ++j)
+            {
+                lstDogCage[i].lstDogCageBet[j].txtTotalBet.text = StringClass.FormatFormMoney(response.drSlots[i * 3 + j].totalBet);
+            }
+        }
     }
 
+    /// <summary>
+    /// A new round (BET): the finish pop-up closes, the betting table comes back and the room's
+    /// table is fetched afresh.
+    /// </summary>
     private void HandleStepPush(DRStep response)
     {
+        if (response.drState != "BET")
+        {
+            return;
+        }
+        if (objUIRacing.activeSelf)
+        {
+            StartCoroutine(HideFinishPopUp());
+        }
+        DRGEnterApi.sendRequest(CurrentRoomId);
     }
 
     public void OnBtnBackToLobbyClicked()
@@ -186,7 +296,7 @@ public class DogRacingView : SceneBase
     {
         List<DrSlotBet> currentBetData = GetBetData();
         List<DrSlotBet> forestBetData = GetForestBetData();
-        DRGBetApi.sendRequest(KingRoomId, currentBetData, forestBetData);
+        DRGBetApi.sendRequest(CurrentRoomId, currentBetData, forestBetData);
     }
 
     public void OnBtnCancelBetClicked()
@@ -204,6 +314,7 @@ public class DogRacingView : SceneBase
         {
             moneyType = 0;
             ChangeMoneyType(moneyType);
+            DRGEnterApi.sendRequest(CurrentRoomId);
         }
     }
   
@@ -218,6 +329,7 @@ public class DogRacingView : SceneBase
         {
             moneyType = 1;
             ChangeMoneyType(moneyType);
+            DRGEnterApi.sendRequest(CurrentRoomId);
         }
     }
 
@@ -263,6 +375,32 @@ public class DogRacingView : SceneBase
         dogProfileView.ShowDogInfo(lstDog[currentDogSelected]);
     }
 
+    /// <summary>
+    /// Adds the selected chip to the couple (forest) slot at that index of the room's list: its two
+    /// dogs must finish first and second in that order.
+    /// </summary>
+    public void OnBtnBetForestClicked(int forestIndex)
+    {
+        if (roomInfo == null || forestIndex < 0 || forestIndex >= roomInfo.drForestSlots.Count)
+        {
+            return;
+        }
+        long bet;
+        forestBets.TryGetValue(forestIndex, out bet);
+        forestBets[forestIndex] = bet + currentBetSelected;
+        txtTotalMoneyBet.text = StringClass.FormatFormMoney(roomInfo.totalUserBet + PendingForestBet());
+    }
+
+    private long PendingForestBet()
+    {
+        long total = 0;
+        foreach (long bet in forestBets.Values)
+        {
+            total += bet;
+        }
+        return total;
+    }
+
     public void OnBtnSelectBetClicked(int betMoney)
     {
         currentBetSelected = betMoney;
@@ -285,6 +423,7 @@ public class DogRacingView : SceneBase
 
     public void ShowDogRuningAnim()
     {
+        isDogRunning = true;
 
         float clipTime = animClipRacing.length;
         // Time left in the race clip, measured from StartRacing, so the dogs finish together with
@@ -431,8 +570,18 @@ public class DogRacingView : SceneBase
 
     private void UpdateTotalMoney()
     {
-        long totalMoneyBet = 0;
+        long totalMoneyBet = roomInfo != null ? roomInfo.totalUserBet : 0;
         txtTotalMoneyBet.text = StringClass.FormatFormMoney(totalMoneyBet);
+    }
+
+    private void SetUserMoney(User user)
+    {
+        if (user != null)
+        {
+            ClientConfigs.User.money = user.money;
+            ClientConfigs.User.money_k = user.money_k;
+        }
+        UpdateMoney();
     }
 
     private void UpdateMoney()
@@ -470,7 +619,14 @@ public class DogRacingView : SceneBase
     private List<DrSlotBet> GetForestBetData()
     {
         List<DrSlotBet> betData = new List<DrSlotBet>();
-        
+        foreach (KeyValuePair<int, long> bet in forestBets)
+        {
+            betData.Add(new DrSlotBet()
+            {
+                slotId = roomInfo.drForestSlots[bet.Key].id,
+                bet = bet.Value
+            });
+        }
         return betData;
     }
     #endregion

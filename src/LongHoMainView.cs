@@ -47,6 +47,14 @@ public class LongHoMainView : MiniGameSelect
     public Text txtCurrentBet;
     public GameObject objLongWin;
     public GameObject objHoWin;
+    public Text txtLongResult;
+    public Text txtHoResult;
+
+    /// <summary>
+    /// Each side's five cards make a poker hand; the pay push names it by index (longResultType,
+    /// hoResultType), the stronger hand wins.
+    /// </summary>
+    static readonly string[] HandNames = { "Mậu thầu", "Đôi", "Thú", "Sám cô", "Sảnh", "Thùng", "Cù lũ", "Tứ quý", "Thùng phá sảnh" };
 
     LhoEnterApi lhoEnterApi;
     LhoReconnectApi lhoReconnectApi;
@@ -174,6 +182,7 @@ public class LongHoMainView : MiniGameSelect
         if (response.step != null)
         {
             CurrentStep = GetStep(response.step.state);
+            ShowStepText();
             StartCountDown(response.step);
         }
         objLongWin.SetActive(false);
@@ -199,13 +208,25 @@ public class LongHoMainView : MiniGameSelect
         }
         CurrentStep = GetStep(response.step.state);
         txtRoundId.text = "#" + response.roundId;
+        if (CurrentStep == Steps.Bet)
+        {
+            // New round: totals start from zero and last round's winner marks and hands go.
+            roomInfo.reset();
+            objLongWin.SetActive(false);
+            objHoWin.SetActive(false);
+            txtLongResult.text = string.Empty;
+            txtHoResult.text = string.Empty;
+        }
+        ShowStepText();
+        UpdateTotals();
+        StartCountDown(response.step);
+    }
+
+    void ShowStepText()
+    {
         switch (CurrentStep)
         {
             case Steps.Bet:
-                // New round: totals start from zero and last round's winner marks go.
-                roomInfo.reset();
-                objLongWin.SetActive(false);
-                objHoWin.SetActive(false);
                 txtStepText.text = "Đặt cược";
                 break;
             case Steps.Balance:
@@ -215,8 +236,6 @@ public class LongHoMainView : MiniGameSelect
                 txtStepText.text = string.Empty;
                 break;
         }
-        UpdateTotals();
-        StartCountDown(response.step);
     }
 
     void StartCountDown(TXMStep step)
@@ -338,6 +357,9 @@ public class LongHoMainView : MiniGameSelect
         SetCards(response.hoResult, lstHoCard);
         yield return new WaitForSeconds(2);
 
+        txtLongResult.text = HandText(response.longResultType, response.longResult);
+        txtHoResult.text = HandText(response.hoResultType, response.hoResult);
+
         objLongWin.SetActive(response.dragon);
         objHoWin.SetActive(!response.dragon);
         AddHistory(new RoundHistory { roundId = response.roundId, result = response.dragon ? 0 : 1 }, true);
@@ -354,6 +376,30 @@ public class LongHoMainView : MiniGameSelect
         {
             views[i].SetUpResult(cards[i]);
         }
+    }
+
+    /// <summary>
+    /// The hand's name and its cards, e.g. "Đôi: A♥ A♠ 10♦ 7♣ 2♥".
+    /// </summary>
+    string HandText(int resultType, string[] cards)
+    {
+        string text = resultType >= 0 && resultType < HandNames.Length ? HandNames[resultType] : string.Empty;
+        if (cards == null)
+        {
+            return text;
+        }
+        string[] numbers = { "", "A", "2", "3", "4", "5", "6", "7", "8", "9", "10", "J", "Q", "K" };
+        string[] suits = { "♥", "♦", "♣", "♠" };
+        List<string> names = new List<string>();
+        foreach (string name in cards)
+        {
+            Card card = new Card(name);
+            if (card.CardNumber > 0 && card.CardNumber < numbers.Length && card.CardType >= 0 && card.CardType < suits.Length)
+            {
+                names.Add(numbers[card.CardNumber] + suits[card.CardType]);
+            }
+        }
+        return text + ": " + string.Join(" ", names.ToArray());
     }
 
     void UpdateUser(LHO5_Push response)
