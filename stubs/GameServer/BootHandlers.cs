@@ -55,6 +55,11 @@ namespace GameServer
                 response.user = user;
                 response.gameId = user.gameId;
                 response.roomId = user.roomId;
+                SlotRoom slotRoom;
+                if (context.State.SlotRooms.TryGetValue(user.roomId, out slotRoom) && slotRoom.User == user)
+                {
+                    response.subGameId = slotRoom.SubGameId;
+                }
             }
             else
             {
