@@ -140,6 +140,11 @@ namespace Player
             var tile = Child(parent, name, typeof(GrayScale), typeof(GameDownload)).GetComponent<GameDownload>();
             tile.GameId = game;
             tile.GameIndex = index;
+            // The maintenance badge: shown while the server has the game stopped.
+            var badge = Add<Text>(tile.gameObject, "objBaoTri");
+            badge.text = "Bảo trì";
+            badge.gameObject.SetActive(false);
+            tile.objBaoTri = badge.gameObject;
             return tile;
         }
 
