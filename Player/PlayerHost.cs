@@ -129,7 +129,7 @@ namespace Player
             if (output != null) output.WriteLine("typed " + type.Name + "." + name);
         }
 
-        /// <summary>show [Type]: the path and text of every active text control (under that instance).</summary>
+        /// <summary>show [Type]: the path and text of every active text control and progress bar (under that instance).</summary>
         public string Show(string typeName)
         {
             Transform under = null;
@@ -137,9 +137,12 @@ namespace Player
             var sb = new StringBuilder();
             foreach (var component in Object.FindObjectsOfType<Component>())
             {
-                if (!IsTextControl(component)) continue;
+                bool slider = component is Slider;
+                if (!slider && !IsTextControl(component)) continue;
                 if (under != null && !IsUnder(component.transform, under)) continue;
-                string text = (string)component.GetType().GetProperty("text").GetValue(component);
+                // A progress bar shows as its value, e.g. a download at 0.42.
+                string text = slider ? ((Slider)component).value.ToString("0.##", CultureInfo.InvariantCulture)
+                    : (string)component.GetType().GetProperty("text").GetValue(component);
                 if (string.IsNullOrEmpty(text)) continue;
                 sb.Append(Path(component.transform)).Append(": ").AppendLine(text);
             }
