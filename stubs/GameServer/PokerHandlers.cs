@@ -7,6 +7,7 @@ using Assets.Scripts.XocDia.Controllers.PushApi;
 using Assets.Scripts.XocDia.Network.HIS;
 using Assets.Scripts.XocDia.Network.PKJ;
 using Assets.Scripts.XocDia.Network.PKM;
+using Assets.Scripts.XocDia.Network.ROM;
 using Newtonsoft.Json;
 
 namespace GameServer
@@ -32,6 +33,25 @@ namespace GameServer
             table.Add<PKJ6_Request>("pkj", 6, (context, request) => context.State.SuperPokerDouble(Accounts.UserOf(context), request.roomId));
             table.Add<PKJ7_Request>("pkj", 7, (context, request) => SuperPokerPaid(context, context.State.SuperPokerBigOrSmall(Accounts.UserOf(context), request.roomId, request.big)));
             table.Add<PKJ9_Request>("pkj", 9, (context, request) => SuperPokerPaid(context, context.State.SuperPokerCollect(Accounts.UserOf(context), request.roomId)));
+
+            // Closing Super Poker leaves its room through rom 8, as the other mini rooms do; an unfinished
+            // hand is paid first. Other rooms go on to the handler registered before.
+            Handler otherRoomOut = table.Find("rom", 8);
+            table.Add<ROM8_Request>("rom", 8, (context, request) =>
+            {
+                if (request.roomId != State.SuperPokerRingRoom && request.roomId != State.SuperPokerXuRoom)
+                {
+                    return otherRoomOut != null ? otherRoomOut(context) : Accounts.UserOf(context);
+                }
+
+                User user = Accounts.UserOf(context);
+                if (context.State.SuperPokerSettle(user) > 0)
+                {
+                    Accounts.PushUserInfo(context, user);
+                }
+
+                return user;
+            });
         }
 
         private static object MiniPokerEnter(RequestContext context)
