@@ -569,6 +569,7 @@ public class MariSlotsMainView : UIPage
         if (response != null)
         {
             ClientConfigs.User.UpdateUser(response);
+            Broadcast.UpdateUserInfo();
         }
         isSpinning = false;
         ClearRound();

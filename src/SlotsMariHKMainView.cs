@@ -733,6 +733,7 @@ public class SlotsMariHKMainView : UIPage
         if (response != null)
         {
             ClientConfigs.User.UpdateUser(response);
+            Broadcast.UpdateUserInfo();
         }
         isSpinning = false;
 
