@@ -7,6 +7,7 @@ using System.Net.Sockets;
 using System.Numerics;
 using System.Threading;
 using Assets.Scripts.Core.Network;
+using Assets.Scripts.XocDia.Controllers.Entity;
 using Newtonsoft.Json;
 
 namespace GameServer
@@ -113,6 +114,7 @@ namespace GameServer
             }
 
             stopped = true;
+            Handlers.StopTimers();
             listener.Stop();
             http.Stop();
             foreach (ClientSession session in Clients())
@@ -262,6 +264,58 @@ namespace GameServer
             foreach (ClientSession session in Clients())
             {
                 session.PushRaw(code, type, json);
+            }
+        }
+
+        /// <summary>
+        /// Pushes data to the connections (ClientSession.Id) listed.
+        /// </summary>
+        public void PushTo(HashSet<int> connections, string code, int type, object data)
+        {
+            foreach (ClientSession session in Clients())
+            {
+                if (connections.Contains(session.Id))
+                {
+                    session.Push(code, type, data);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Sends a game's round pushes, in order, to each connection that has its session key and
+        /// entered the push's room (watchers: the rooms of each ClientSession.Id; room 0 reaches every
+        /// connection), except the push's ExceptConnection.
+        /// </summary>
+        public void Deliver(List<RoundPush> pushes, Dictionary<int, HashSet<int>> watchers)
+        {
+            if (pushes.Count == 0)
+            {
+                return;
+            }
+
+            foreach (ClientSession session in Clients())
+            {
+                if (session.Key == null)
+                {
+                    continue;
+                }
+
+                User user = Accounts.UserOrNull(State, session);
+                HashSet<int> rooms;
+                watchers.TryGetValue(session.Id, out rooms);
+                foreach (RoundPush push in pushes)
+                {
+                    if ((push.RoomId != 0 && (rooms == null || !rooms.Contains(push.RoomId))) || push.ExceptConnection == session.Id)
+                    {
+                        continue;
+                    }
+
+                    object data = push.Data(user);
+                    if (data != null)
+                    {
+                        session.Push(push.Code, push.Type, data);
+                    }
+                }
             }
         }
     }

@@ -1,6 +1,7 @@
 // Game server stand-in (the real game server is not available here): request handlers by (code, type).
 using System;
 using System.Collections.Generic;
+using System.Threading;
 using Assets.Scripts.Core.Network;
 using Newtonsoft.Json;
 
@@ -18,6 +19,15 @@ namespace GameServer
         public State State
         {
             get { return Host.State; }
+        }
+
+        /// <summary>
+        /// Answers now, so pushes sent after this reach the client after the reply; the handler then
+        /// returns null so nothing more is sent.
+        /// </summary>
+        public void Reply(object response)
+        {
+            Session.Reply(Packet, new ResponseObject { status = true, data = JsonConvert.SerializeObject(response) });
         }
     }
 
@@ -39,6 +49,7 @@ namespace GameServer
     public class HandlerTable
     {
         private readonly Dictionary<string, Handler> handlers = new Dictionary<string, Handler>();
+        private readonly List<Timer> timers = new List<Timer>();
 
         public HandlerTable(GameServerHost host)
         {
@@ -77,6 +88,57 @@ namespace GameServer
         public int Count
         {
             get { return handlers.Count; }
+        }
+
+        /// <summary>
+        /// Runs tick every period (milliseconds) under the host's Sync, logging what fails as "[error] what: ...".
+        /// It stops when the host stops; the timer holds the host weakly, so it also ends when the host is gone.
+        /// </summary>
+        public void Every(int milliseconds, string what, Action<GameServerHost> tick)
+        {
+            WeakReference<GameServerHost> server = new WeakReference<GameServerHost>(Host);
+            Timer timer = null;
+            timer = new Timer(unused =>
+            {
+                GameServerHost host;
+                if (!server.TryGetTarget(out host))
+                {
+                    timer?.Dispose();
+                    return;
+                }
+
+                try
+                {
+                    lock (host.Sync)
+                    {
+                        tick(host);
+                    }
+                }
+                catch (Exception e)
+                {
+                    host.Log("[error] " + what + ": " + e);
+                }
+            }, null, milliseconds, milliseconds);
+            lock (timers)
+            {
+                timers.Add(timer);
+            }
+        }
+
+        /// <summary>
+        /// Ends every timer of Every (when the server stops).
+        /// </summary>
+        public void StopTimers()
+        {
+            lock (timers)
+            {
+                foreach (Timer timer in timers)
+                {
+                    timer.Dispose();
+                }
+
+                timers.Clear();
+            }
         }
     }
 }

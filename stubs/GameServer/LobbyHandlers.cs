@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
 using Assets.Scripts.XocDia.Controllers.Api.EVN;
 using Assets.Scripts.XocDia.Controllers.Api.TML;
 using Assets.Scripts.XocDia.Controllers.Api.TOL;
@@ -28,18 +27,11 @@ namespace GameServer
     /// </summary>
     public class LobbyHandlers : IHandlers
     {
-        /// <summary>
-        /// Weak, so the ticker does not keep a stopped server alive; it ends when the server is
-        /// gone.
-        /// </summary>
-        private WeakReference<GameServerHost> server;
-        private Timer ticker;
         private DateTime lastPotPush = DateTime.UtcNow;
         private DateTime lastBotChat = DateTime.UtcNow;
 
         public void Register(HandlerTable table)
         {
-            server = new WeakReference<GameServerHost>(table.Host);
             table.Add<NOT0_Request>("not", 0, News);
             table.Add<EmptyRequest>("evn", 0, Events);
             table.Add<TML0_Request>("tml", 0, Mails);
@@ -58,7 +50,7 @@ namespace GameServer
                 Accounts.UserOf(context);
                 return new TolResponse();
             });
-            ticker = new Timer(Tick, null, 1000, 1000);
+            table.Every(1000, "lobby ticker", Tick);
         }
 
         /// <summary>
@@ -69,8 +61,8 @@ namespace GameServer
             List<KeyValuePair<ClientSession, User>> list = new List<KeyValuePair<ClientSession, User>>();
             foreach (ClientSession session in host.Clients())
             {
-                User user;
-                if (session.SessionId != null && host.State.Sessions.TryGetValue(session.SessionId, out user) && user != null)
+                User user = Accounts.UserOrNull(host.State, session);
+                if (user != null)
                 {
                     list.Add(new KeyValuePair<ClientSession, User>(session, user));
                 }
@@ -196,43 +188,33 @@ namespace GameServer
         /// Once a second: the pots grow and are pushed to everyone (hux 11), and now and then a bot
         /// says something in the lobby room. Only while clients are connected.
         /// </summary>
-        private void Tick(object unused)
+        private void Tick(GameServerHost host)
         {
-            GameServerHost host;
-            if (!server.TryGetTarget(out host))
-            {
-                ticker.Dispose();
-                return;
-            }
-
             if (host.Clients().Count == 0)
             {
                 return;
             }
 
-            lock (host.Sync)
+            State state = host.State;
+            DateTime now = DateTime.UtcNow;
+            if (state.PotPushSeconds > 0 && (now - lastPotPush).TotalSeconds >= state.PotPushSeconds)
             {
-                State state = host.State;
-                DateTime now = DateTime.UtcNow;
-                if (state.PotPushSeconds > 0 && (now - lastPotPush).TotalSeconds >= state.PotPushSeconds)
+                lastPotPush = now;
+                List<SLOPot_Response> pots = state.GrowPots();
+                foreach (ClientSession session in host.Clients().Where(s => s.Key != null))
                 {
-                    lastPotPush = now;
-                    List<SLOPot_Response> pots = state.GrowPots();
-                    foreach (ClientSession session in host.Clients().Where(s => s.Key != null))
-                    {
-                        session.Push("hux", 11, pots);
-                    }
+                    session.Push("hux", 11, pots);
                 }
+            }
 
-                if (state.BotChatSeconds > 0 && (now - lastBotChat).TotalSeconds >= state.BotChatSeconds)
+            if (state.BotChatSeconds > 0 && (now - lastBotChat).TotalSeconds >= state.BotChatSeconds)
+            {
+                lastBotChat = now;
+                string name = state.BotNames[state.Random.Next(state.BotNames.Count)];
+                CHA0_Push push = new CHA0_Push { userId = "bot", userName = "bot", displayName = name, message = state.BotLines[state.Random.Next(state.BotLines.Count)], roomId = State.LobbyChatRoom, type = 1 };
+                foreach (KeyValuePair<ClientSession, User> pair in LoggedIn(host))
                 {
-                    lastBotChat = now;
-                    string name = state.BotNames[state.Random.Next(state.BotNames.Count)];
-                    CHA0_Push push = new CHA0_Push { userId = "bot", userName = "bot", displayName = name, message = state.BotLines[state.Random.Next(state.BotLines.Count)], roomId = State.LobbyChatRoom, type = 1 };
-                    foreach (KeyValuePair<ClientSession, User> pair in LoggedIn(host))
-                    {
-                        pair.Key.Push("CHA", 0, push);
-                    }
+                    pair.Key.Push("CHA", 0, push);
                 }
             }
         }

@@ -1,8 +1,6 @@
 // Game server stand-in (the real game server is not available here): Slots Mari (xes) and Slots Mari HK (xhk) handlers, leaving their rooms (rom 8) and the HK bonus game's time-out (mni 0).
-using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
 using Assets.Scripts.XocDia.Controllers.Entity;
 using Assets.Scripts.XocDia.Network.HUX;
 using Assets.Scripts.XocDia.Network.ROM;
@@ -19,11 +17,6 @@ namespace GameServer
     /// </summary>
     public class MariHandlers : IHandlers
     {
-        /// <summary>
-        /// Weak, so the timer does not keep a stopped server alive; it ends when the server is gone.
-        /// </summary>
-        private WeakReference<GameServerHost> server;
-        private Timer timer;
         private Handler otherRoomOut;
 
         public void Register(HandlerTable table)
@@ -56,8 +49,7 @@ namespace GameServer
             otherRoomOut = table.Find("rom", 8);
             table.Add<ROM8_Request>("rom", 8, RoomOut);
 
-            server = new WeakReference<GameServerHost>(table.Host);
-            timer = new Timer(Tick, null, 100, 100);
+            table.Every(100, "mari bonus", EndBonuses);
         }
 
         private object RoomOut(RequestContext context, ROM8_Request request)
@@ -102,28 +94,6 @@ namespace GameServer
             return response;
         }
 
-        private void Tick(object unused)
-        {
-            GameServerHost host;
-            if (!server.TryGetTarget(out host))
-            {
-                timer.Dispose();
-                return;
-            }
-
-            try
-            {
-                lock (host.Sync)
-                {
-                    EndBonuses(host);
-                }
-            }
-            catch (Exception e)
-            {
-                host.Log("[error] mari bonus: " + e);
-            }
-        }
-
         /// <summary>
         /// Tells each player whose tapping game is over, on every connection they are logged in on.
         /// </summary>
@@ -132,10 +102,9 @@ namespace GameServer
             List<MariSeat> ended = host.State.EndMariBonuses();
             foreach (MariSeat seat in ended)
             {
-                foreach (ClientSession session in host.Clients().Where(s => s.Key != null && s.SessionId != null))
+                foreach (ClientSession session in host.Clients().Where(s => s.Key != null))
                 {
-                    User user;
-                    if (host.State.Sessions.TryGetValue(session.SessionId, out user) && user == seat.User)
+                    if (Accounts.UserOrNull(host.State, session) == seat.User)
                     {
                         session.Push("mni", 0, new MiniGameTimeout { gameId = State.XhkGameId });
                     }

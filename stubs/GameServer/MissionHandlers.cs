@@ -25,8 +25,8 @@ namespace GameServer
 
         private static User CurrentUser(RequestContext context)
         {
-            User user;
-            if (context.Session.SessionId == null || !context.State.Sessions.TryGetValue(context.Session.SessionId, out user) || user == null)
+            User user = Accounts.UserOrNull(context);
+            if (user == null)
             {
                 throw new GameError(401, "Đại gia vui lòng đăng nhập");
             }
@@ -38,8 +38,8 @@ namespace GameServer
         {
             foreach (ClientSession session in context.Host.Clients())
             {
-                User other;
-                if (session.SessionId != null && context.State.Sessions.TryGetValue(session.SessionId, out other) && other != null && other.userId == user.userId)
+                User other = Accounts.UserOrNull(context.State, session);
+                if (other != null && other.userId == user.userId)
                 {
                     session.Push("inf", 0, new INF0_Push { user = user });
                 }

@@ -1,14 +1,11 @@
 // Game server stand-in (the real game server is not available here): Mini Poker (PKM/pkm, its history HIS 3) and
 // Super Poker (pkj) handlers and their pushes.
-using System.Collections.Generic;
-using Assets.Scripts.Core.Network;
 using Assets.Scripts.XocDia.Controllers.Entity;
 using Assets.Scripts.XocDia.Controllers.PushApi;
 using Assets.Scripts.XocDia.Network.HIS;
 using Assets.Scripts.XocDia.Network.PKJ;
 using Assets.Scripts.XocDia.Network.PKM;
 using Assets.Scripts.XocDia.Network.ROM;
-using Newtonsoft.Json;
 
 namespace GameServer
 {
@@ -57,23 +54,15 @@ namespace GameServer
         private static object MiniPokerEnter(RequestContext context)
         {
             Accounts.UserOf(context);
-            Reply(context, context.State.MiniPokerEnter(context.Session.Id));
+            context.Reply(context.State.MiniPokerEnter(context.Session.Id));
             context.Session.Push("pkm", 2, MiniPokerStep(context.State));
             return null;
-        }
-
-        /// <summary>
-        /// Answers now, so pushes that follow come after the reply, as the room's steps follow the entry.
-        /// </summary>
-        private static void Reply(RequestContext context, object response)
-        {
-            context.Session.Reply(context.Packet, new ResponseObject { status = true, data = JsonConvert.SerializeObject(response) });
         }
 
         private static object MiniPokerBet(RequestContext context, PKM3_Request request)
         {
             PKM3_Response response = context.State.MiniPokerBet(Accounts.UserOf(context), request.roomId, request.bet, request.moneyType);
-            Push(context, context.State.MiniPokerPlayers, "pkm", 2, MiniPokerStep(context.State));
+            context.Host.PushTo(context.State.MiniPokerPlayers, "pkm", 2, MiniPokerStep(context.State));
             if (response.payHu > 0)
             {
                 context.Host.PushAll("hux", 11, context.State.Pots());
@@ -92,7 +81,7 @@ namespace GameServer
         {
             if (response != null)
             {
-                Reply(context, response);
+                context.Reply(response);
                 context.Session.Push("hux", 0, context.State.SuperPokerPot());
                 context.Session.Push("pkj", 2, new PKJ2_Push { winUserMoney = context.State.SuperPokerPaid });
             }
@@ -119,21 +108,10 @@ namespace GameServer
 
         private static void SuperPokerPushes(RequestContext context, bool paid)
         {
-            Push(context, context.State.SuperPokerPlayers, "hux", 0, context.State.SuperPokerPot());
+            context.Host.PushTo(context.State.SuperPokerPlayers, "hux", 0, context.State.SuperPokerPot());
             if (paid)
             {
-                Push(context, context.State.SuperPokerPlayers, "pkj", 2, new PKJ2_Push { winUserMoney = context.State.SuperPokerPaid });
-            }
-        }
-
-        private static void Push(RequestContext context, HashSet<int> players, string code, int type, object data)
-        {
-            foreach (ClientSession client in context.Host.Clients())
-            {
-                if (players.Contains(client.Id))
-                {
-                    client.Push(code, type, data);
-                }
+                context.Host.PushTo(context.State.SuperPokerPlayers, "pkj", 2, new PKJ2_Push { winUserMoney = context.State.SuperPokerPaid });
             }
         }
     }

@@ -3,7 +3,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Assets.Scripts.Core.Network;
 using Assets.Scripts.XocDia.Controllers.Entity;
 using Assets.Scripts.XocDia.Controllers.PushApi;
 using Assets.Scripts.XocDia.Network.HIS;
@@ -13,7 +12,6 @@ using Assets.Scripts.XocDia.Network.SL3;
 using Assets.Scripts.XocDia.Network.SL3_;
 using Assets.Scripts.XocDia.Network.SLO;
 using Assets.Scripts.XocDia.Network.SPN;
-using Newtonsoft.Json;
 
 namespace GameServer
 {
@@ -98,7 +96,7 @@ namespace GameServer
                 HashSet<int> players = new HashSet<int>(context.State.SlotRooms.Values
                     .Where(r => r.GameId == room.GameId && r.SubGameId == room.SubGameId)
                     .SelectMany(r => r.Sessions));
-                Push(context, players, "hux", 10, pot);
+                context.Host.PushTo(players, "hux", 10, pot);
             });
         }
 
@@ -121,7 +119,7 @@ namespace GameServer
                 step = new SPNStep { state = "SPIN", index = 0, time = 0, currentTime = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() },
                 roomId = State.VqmmRoom, winUserMoney = state.VqmmPaid, roundId = state.VqmmRound.ToString()
             };
-            Push(context, players, "spn", 2, push);
+            context.Host.PushTo(players, "spn", 2, push);
         }
 
         /// <summary>
@@ -129,20 +127,9 @@ namespace GameServer
         /// </summary>
         private static object ReplyThenPush(RequestContext context, object response, Action push)
         {
-            context.Session.Reply(context.Packet, new ResponseObject { status = true, data = JsonConvert.SerializeObject(response) });
+            context.Reply(response);
             push();
             return null;
-        }
-
-        private static void Push(RequestContext context, HashSet<int> players, string code, int type, object data)
-        {
-            foreach (ClientSession client in context.Host.Clients())
-            {
-                if (players.Contains(client.Id))
-                {
-                    client.Push(code, type, data);
-                }
-            }
         }
     }
 }

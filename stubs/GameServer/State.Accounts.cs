@@ -152,10 +152,29 @@ namespace GameServer
         /// </summary>
         public static User UserOf(RequestContext context)
         {
-            User user;
-            if (context.Session.SessionId == null || !context.State.Sessions.TryGetValue(context.Session.SessionId, out user))
+            User user = UserOrNull(context);
+            if (user == null)
             {
                 throw new GameError(2, "Đại gia cần phải đăng nhập");
+            }
+
+            return user;
+        }
+
+        /// <summary>
+        /// The User of this connection's session, or null when nobody is logged in.
+        /// </summary>
+        public static User UserOrNull(RequestContext context)
+        {
+            return UserOrNull(context.State, context.Session);
+        }
+
+        public static User UserOrNull(State state, ClientSession session)
+        {
+            User user;
+            if (session.SessionId == null || !state.Sessions.TryGetValue(session.SessionId, out user))
+            {
+                return null;
             }
 
             return user;
@@ -196,8 +215,7 @@ namespace GameServer
             push.up = new Assets.Scripts.XocDia.Network.INF.Up { avatar = user.avatar, displayName = user.displayName };
             foreach (ClientSession client in context.Host.Clients())
             {
-                User other;
-                if (client.SessionId != null && context.State.Sessions.TryGetValue(client.SessionId, out other) && other == user)
+                if (UserOrNull(context.State, client) == user)
                 {
                     client.Push("inf", 0, push);
                 }

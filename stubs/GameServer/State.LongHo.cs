@@ -11,9 +11,9 @@ using Assets.Scripts.XocDia.Network.TXM;
 namespace GameServer
 {
     /// <summary>
-    /// A push a game's rounds want sent to the connections that entered RoomId, except
-    /// ExceptConnection: Data gives its content for the user logged in there (null when nobody is),
-    /// or null to skip that connection.
+    /// A push a game's rounds want sent to the connections that entered RoomId (any connection when 0),
+    /// except ExceptConnection: Data gives its content for the user logged in there (null when nobody
+    /// is), or null to skip that connection (GameServerHost.Deliver).
     /// </summary>
     public class RoundPush
     {

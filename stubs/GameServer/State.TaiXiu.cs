@@ -74,18 +74,6 @@ namespace GameServer
         public List<TaiXiuRound> History = new List<TaiXiuRound>();
     }
 
-    /// <summary>
-    /// A push the rounds want sent, to the connections that entered RoomId (any connection when 0):
-    /// Data gives its content for the user logged in there (null when nobody is), or null to skip it.
-    /// </summary>
-    public class TaiXiuPush
-    {
-        public int RoomId;
-        public string Code;
-        public int Type;
-        public Func<User, object> Data;
-    }
-
     public partial class State
     {
         public const string TaiXiuGameId = "TXM";
@@ -132,12 +120,7 @@ namespace GameServer
         /// </summary>
         public Dictionary<int, HashSet<int>> TaiXiuWatchers = new Dictionary<int, HashSet<int>>();
 
-        /// <summary>
-        /// Runs the rounds while set (TaiXiuHandlers).
-        /// </summary>
-        public System.Threading.Timer TaiXiuTimer;
-
-        private List<TaiXiuPush> taiXiuPushes = new List<TaiXiuPush>();
+        private List<RoundPush> taiXiuPushes = new List<RoundPush>();
         private Random houseRandom;
         private int lastRoundId = 520000;
         private long lastTaiXiuTick;
@@ -179,10 +162,10 @@ namespace GameServer
         /// <summary>
         /// The pushes made since the last call, in order.
         /// </summary>
-        public List<TaiXiuPush> TakeTaiXiuPushes()
+        public List<RoundPush> TakeTaiXiuPushes()
         {
-            List<TaiXiuPush> pushes = taiXiuPushes;
-            taiXiuPushes = new List<TaiXiuPush>();
+            List<RoundPush> pushes = taiXiuPushes;
+            taiXiuPushes = new List<RoundPush>();
             return pushes;
         }
 
@@ -763,7 +746,7 @@ namespace GameServer
 
         private void PushRoom(int roomId, string code, int type, Func<User, object> data)
         {
-            taiXiuPushes.Add(new TaiXiuPush { RoomId = roomId, Code = code, Type = type, Data = data });
+            taiXiuPushes.Add(new RoundPush { RoomId = roomId, Code = code, Type = type, Data = data });
         }
 
         private void PushTo(User target, string code, int type, object data)

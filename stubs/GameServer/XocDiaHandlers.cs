@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
 using Assets.Scripts.XocDia.Controllers.Entity;
 using Assets.Scripts.XocDia.Network;
 using Assets.Scripts.XocDia.Network.HIS;
@@ -22,15 +21,8 @@ namespace GameServer
     {
         private static readonly string[] SlotNames = { "Chẵn", "Lẻ", "4 Trắng", "4 Đỏ", "3 Trắng", "3 Đỏ" };
 
-        /// <summary>
-        /// Weak, so the timer does not keep a stopped server alive; it ends when the server is gone.
-        /// </summary>
-        private WeakReference<GameServerHost> server;
-        private Timer ticker;
-
         public void Register(HandlerTable table)
         {
-            server = new WeakReference<GameServerHost>(table.Host);
             table.Add<LBL0_Request>("lbl", 0, Lobbies);
             table.Add<ROL0_Request>("rol", 0, Rooms);
             table.Add<ROL1_Request>("rol", 1, (context, request) => State.XocDiaBetLevels.ToList());
@@ -52,22 +44,7 @@ namespace GameServer
             table.Add<XDG30_Request>("XDG", 30, SkipIdle);
             table.Add<HIS0_Request>("HIS", 0, (context, request) => context.State.XocDiaHistoryOf(Accounts.UserOf(context).userId, false, request.moneyType));
             table.Add<HIS0_Request>("HIS", 1, (context, request) => context.State.XocDiaHistoryOf(Accounts.UserOf(context).userId, true, request.moneyType));
-            ticker = new Timer(Tick, null, 100, 100);
-        }
-
-        private void Tick(object unused)
-        {
-            GameServerHost host;
-            if (!server.TryGetTarget(out host))
-            {
-                ticker.Dispose();
-                return;
-            }
-
-            lock (host.Sync)
-            {
-                host.State.XocDiaTick(DateTime.UtcNow);
-            }
+            table.Every(100, "xoc dia round", host => host.State.XocDiaTick(DateTime.UtcNow));
         }
 
         private static string Money(long money)
@@ -242,8 +219,8 @@ namespace GameServer
             List<KeyValuePair<ClientSession, User>> free = new List<KeyValuePair<ClientSession, User>>();
             foreach (ClientSession client in context.Host.Clients())
             {
-                User other;
-                if (client.IsClosed || client.SessionId == null || !state.Sessions.TryGetValue(client.SessionId, out other) || other == null)
+                User other = Accounts.UserOrNull(state, client);
+                if (client.IsClosed || other == null)
                 {
                     continue;
                 }
