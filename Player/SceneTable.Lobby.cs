@@ -196,6 +196,9 @@ namespace Player
             CashInPages(canvas);
             PersonalPopUp(canvas);
 
+            // The rules pop-up (Xoc Dia's rules, three pages).
+            Add<HelpView>(canvas, "HelpView");
+
             var honor = Add<TopHonorView>(canvas, "TopHonorView");
             honor.topHonorView = Add<UIPopUp>(honor.gameObject, "topHonorView");
             honor.scrollViewContainer = Child(honor.topHonorView.gameObject, "scrollViewContainer").transform;

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using Assets.Scripts.XocDia.Controllers.Entity;
 using Assets.Scripts.XocDia.Views.Lobby;
@@ -11,6 +10,7 @@ using UnityEngine.SceneManagement;
 using XocDia.Views.Lobby.Cash;
 using Xunit;
 using Object = UnityEngine.Object;
+using static Tests.World;
 using CashVipItemView = Assets.Scripts.XocDia.Views.Lobby.Cash.VipItemView;
 
 namespace Tests
@@ -24,29 +24,25 @@ namespace Tests
         const string Pin = "123456789012";
 
         /// <summary>A new account (user name and password) with that money and no Xu, and a session for it.</summary>
-        static User NewUser(GameServerHost server, string name, long money = 0, Action<User> setup = null, Action<ActiveConfig> config = null)
+        static User NewUser(World world, string name, long money = 0, Action<User> setup = null, Action<ActiveConfig> config = null)
         {
-            lock (server.Sync)
+            return world.NewUser(name, "matkhau1", name, user =>
             {
-                User user = server.State.CreateAccount(name, "matkhau1", name, 0).User;
                 user.money = money;
                 user.money_k = 0;
                 user.activeConfig = new ActiveConfig { iap = true, cashin_card = true, cashin_sms = true, shop = true, shop_link = "http://127.0.0.1/shop?u={0}&s={1}" };
                 if (config != null) config(user.activeConfig);
                 if (setup != null) setup(user);
-                server.State.OpenSession(user);
-                return user;
-            }
+                world.Server.State.OpenSession(user);
+            });
         }
 
         /// <summary>A client in the Lobby logged in as a new user with that money (the client restores its session, lgi 7).</summary>
         static World LoggedIn(string name, long money, out User user, Action<User> setup = null, Action<ActiveConfig> config = null)
         {
-            // Singleton<T> keeps a destroyed instance of an earlier test; World resets the message processors, not this one.
-            Singleton<IEnumeratorHelper>.Instance = null;
             var world = new World();
             world.Server.Log = line => { };
-            User created = user = NewUser(world.Server, name, money, setup, config);
+            User created = user = NewUser(world, name, money, setup, config);
             world.Until(() => SceneManager.GetActiveScene().name == "Lobby", "the Lobby");
             world.Click("NetworkProcessor.CheckReconnect " + user.sessionId);
             world.Until(() => ClientConfigs.User != null && ClientConfigs.User.userId == created.userId, "the restored session");
@@ -62,24 +58,6 @@ namespace Tests
             T view = Object.FindObjectOfType<T>();
             Assert.True(view != null, typeof(T).Name + " is not shown");
             return view;
-        }
-
-        static void Type(World world, string field, string text) { world.Player.TypeText(field + " " + text, null); }
-
-        static string Dialog() { return Object.FindObjectOfType<DialogManager>().popupDialog.lbContent.text; }
-
-        static void DialogOk(World world) { Object.FindObjectOfType<DialogManager>().popupDialog.OnBtnOKClicked(); world.Run(0.5); }
-
-        static long Money(GameServerHost server, User user) { lock (server.Sync) return user.money; }
-
-        static string Printed(Action action)
-        {
-            var old = Console.Out;
-            var text = new StringWriter();
-            Console.SetOut(text);
-            try { action(); }
-            finally { Console.SetOut(old); }
-            return text.ToString();
         }
 
         /// <summary>The legacy lobby's cash-in page (content 9) on one of its tabs: 0 channels, 1 history, 2 Xu, 3 VIP, 5 SMS.</summary>
@@ -106,8 +84,8 @@ namespace Tests
                 Open<CashInCardView>(world, "CashInViewManager.ShowPageCashInCard");
                 world.Click("CashInCardView.OnTelChanged 0");
                 world.Click("CashInCardView.OnPriceChanged 2");
-                Type(world, "CashInCardView.tbCardNumber", Pin);
-                Type(world, "CashInCardView.tbCardSeri", "10000000001");
+                world.Type("CashInCardView.tbCardNumber", Pin);
+                world.Type("CashInCardView.tbCardSeri", "10000000001");
                 world.Click("CashInCardView.OnBtnAcceptClicked");
                 world.Until(() => ClientConfigs.User.money == 50000, "the card's 50.000 Ring");
                 Assert.Equal("Nạp thành công, đại gia được nhận 50.000 Ring và được tặng 5.000 Xu", Dialog());
@@ -118,21 +96,21 @@ namespace Tests
                 world.Until(() => Object.FindObjectsOfType<CardTypeView>().Length == 8, "the channels (tra 3)");
                 ClickRow<CardTypeView>(world, 1);
                 world.Until(() => Object.FindObjectsOfType<MenhGiaItemView>().Length == 6, "the Vinaphone form's values (tra 4)");
-                Type(world, "CashInInputContentView.seri", "10000000002");
-                Type(world, "CashInInputContentView.pin", Pin);
+                world.Type("CashInInputContentView.seri", "10000000002");
+                world.Type("CashInInputContentView.pin", Pin);
                 world.Click("CashInInputContentView.OnBtnNaptheClicked");
                 world.Until(() => ClientConfigs.User.money > 50000, "the second card");
 
                 world.Click("TopManager.ShowQuickCashIn");
                 world.Run(0.5);
                 world.Click("QuickCashIn.OnCadClicked 1");
-                Type(world, "QuickCashIn.serial", "10000000003");
-                Type(world, "QuickCashIn.pin", Pin);
+                world.Type("QuickCashIn.serial", "10000000003");
+                world.Type("QuickCashIn.pin", Pin);
                 long before = ClientConfigs.User.money;
                 world.Click("QuickCashIn.OnNapCadClicked");
                 world.Until(() => ClientConfigs.User.money > before, "the third card");
 
-                Assert.Equal(Money(world.Server, user), ClientConfigs.User.money);
+                Assert.Equal(world.Money(user), ClientConfigs.User.money);
                 lock (world.Server.Sync)
                     Assert.Equal(new[] { "viettel", "vinaphone", "mobifone" }, world.Server.State.CashOf(user).CashIns.Select(h => h.telco));
             }
@@ -153,16 +131,16 @@ namespace Tests
                 Open<CashInCardView>(world, "CashInViewManager.ShowPageCashInCard");
                 world.Click("CashInCardView.OnTelChanged 0");
                 world.Click("CashInCardView.OnPriceChanged 0");
-                Type(world, "CashInCardView.tbCardNumber", Pin);
+                world.Type("CashInCardView.tbCardNumber", Pin);
                 world.Click("CashInCardView.OnBtnAcceptClicked");
                 world.Until(() => Dialog() == "Mã Seri không hợp lệ", "the empty serial's message");
 
-                Type(world, "CashInCardView.tbCardSeri", "10000000009");
+                world.Type("CashInCardView.tbCardSeri", "10000000009");
                 world.Click("CashInCardView.OnBtnAcceptClicked");
                 world.Until(() => ClientConfigs.User.money == 10000, "the card");
                 world.Click("CashInCardView.OnBtnAcceptClicked");
                 world.Until(() => Dialog() == "Thẻ đã được sử dụng", "the used card's message");
-                Assert.Equal(10000, Money(world.Server, user));
+                Assert.Equal(10000, world.Money(user));
             }
         }
 
@@ -186,7 +164,7 @@ namespace Tests
 
                 BillingAndroid.CompletePurchaseForTest("ring.20k", "token-1");
                 world.Until(() => Dialog() == "Giao dịch đã được xử lý", "the replayed purchase refused");
-                Assert.Equal(20000, Money(world.Server, user));
+                Assert.Equal(20000, world.Money(user));
             }
         }
 
@@ -207,8 +185,8 @@ namespace Tests
                 Open<CashInCardView>(world, "CashInViewManager.ShowPageCashInCard");
                 world.Click("CashInCardView.OnTelChanged 2");
                 world.Click("CashInCardView.OnPriceChanged 3");
-                Type(world, "CashInCardView.tbCardNumber", Pin);
-                Type(world, "CashInCardView.tbCardSeri", "10000000004");
+                world.Type("CashInCardView.tbCardNumber", Pin);
+                world.Type("CashInCardView.tbCardSeri", "10000000004");
                 world.Click("CashInCardView.OnBtnAcceptClicked");
                 world.Until(() => ClientConfigs.User.money == 100000, "the card");
 
@@ -230,7 +208,7 @@ namespace Tests
                 world.Until(() => Object.FindObjectsOfType<CashInExchangeItemView>().Length == 4, "the Xu packs (tra 9)");
                 Object.FindObjectsOfType<CashInExchangeItemView>()[1].OnBtnClick();
                 Assert.Equal(GameMessage.CashoutConfirm, Dialog());
-                DialogOk(world);
+                world.DialogOk();
                 world.Until(() => ClientConfigs.User.money_k == 52000, "the Xu bought (tra 10)");
                 Assert.Equal(100000, ClientConfigs.User.money);
 
@@ -242,7 +220,7 @@ namespace Tests
                 world.Until(() => ClientConfigs.User.money == 110000, "the VIP 1 reward (tra 8)");
                 row.OnButtonClick();
                 world.Until(() => Dialog() == "Đại gia đã nhận thưởng VIP 1", "the second claim refused");
-                Assert.Equal(110000, Money(world.Server, user));
+                Assert.Equal(110000, world.Money(user));
             }
         }
 
@@ -255,7 +233,7 @@ namespace Tests
                 Open<CashOutView>(world, "ShopView.OnBtnTieuClicked");
                 world.Click("CashOutView.OnTelNameChanged 1");
                 world.Click("CashOutView.OnTelPriceChanged 0");
-                Type(world, "CashOutView.tbOTP", "123456");
+                world.Type("CashOutView.tbOTP", "123456");
                 world.Click("CashOutView.OnBtnAcceptClicked");
                 world.Until(() => Dialog().StartsWith("Đổi thẻ thành công: thẻ Vinaphone 50.000 mã "), "the card (cas 3)");
                 Assert.Equal(70000, ClientConfigs.User.money);
@@ -272,7 +250,7 @@ namespace Tests
                 world.Until(() => detail != null && detail.menhGia.text == "50.000", "the card's detail (cas 2)");
                 Assert.Equal("Viettel", detail.type.text);
                 Assert.Equal("60.000", detail.cost.text);
-                Type(world, "CashOutDetailContentView.inputPass2", "pass2");
+                world.Type("CashOutDetailContentView.inputPass2", "pass2");
                 world.Click("CashOutDetailContentView.OnDoiClick");
                 world.Until(() => ClientConfigs.User.money == 10000, "the second card (cas 3)");
 
@@ -283,7 +261,7 @@ namespace Tests
                 Object.FindObjectOfType<ExchangeContentView>().ShowContent(1);
                 world.Until(() => Object.FindObjectsOfType<CashOutHistoryItemView>().Length == 2, "the cash-out history (cas 0)");
                 Assert.Equal(new[] { "Viettel", "Vinaphone" }, Object.FindObjectsOfType<CashOutHistoryItemView>().Select(h => h.type.text));
-                Assert.Equal(10000, Money(world.Server, user));
+                Assert.Equal(10000, world.Money(user));
             }
         }
 
@@ -292,28 +270,28 @@ namespace Tests
         {
             using (var world = LoggedIn("hoa", 100000, out User user))
             {
-                User other = NewUser(world.Server, "khoa", 5000);
+                User other = NewUser(world, "khoa", 5000);
                 Open<TransferGoldView>(world, "CashInViewManager.OnBtnTransferGoldClicked");
-                Type(world, "TransferGoldView.tbUserIdReceive", "khoa");
-                Type(world, "TransferGoldView.tbReinputUserId", "khoa");
-                Type(world, "TransferGoldView.tbGoldTransfer", "30000");
-                Type(world, "TransferGoldView.tbDescription", "qua");
+                world.Type("TransferGoldView.tbUserIdReceive", "khoa");
+                world.Type("TransferGoldView.tbReinputUserId", "khoa");
+                world.Type("TransferGoldView.tbGoldTransfer", "30000");
+                world.Type("TransferGoldView.tbDescription", "qua");
                 world.Click("TransferGoldView.OnBtnAcceptClicked");
                 world.Until(() => Dialog() == "Chuyển Ring thành công", "the transfer (tra 12)");
                 world.Until(() => ClientConfigs.User.money == 70000, "the sender's balance pushed (inf 0)");
-                Assert.Equal(35000, Money(world.Server, other));
+                Assert.Equal(35000, world.Money(other));
 
-                Type(world, "TransferGoldView.tbGoldTransfer", "70001");
+                world.Type("TransferGoldView.tbGoldTransfer", "70001");
                 world.Click("TransferGoldView.OnBtnAcceptClicked");
                 world.Until(() => Dialog() == "Số Ring không đủ, đại gia chỉ còn 70.000 Ring", "the transfer beyond the balance");
 
-                Type(world, "TransferGoldView.tbUserIdReceive", "nobody");
-                Type(world, "TransferGoldView.tbReinputUserId", "nobody");
-                Type(world, "TransferGoldView.tbGoldTransfer", "10");
+                world.Type("TransferGoldView.tbUserIdReceive", "nobody");
+                world.Type("TransferGoldView.tbReinputUserId", "nobody");
+                world.Type("TransferGoldView.tbGoldTransfer", "10");
                 world.Click("TransferGoldView.OnBtnAcceptClicked");
                 world.Until(() => Dialog() == "Người nhận nobody không tồn tại", "the unknown receiver");
-                Assert.Equal(70000, Money(world.Server, user));
-                Assert.Equal(35000, Money(world.Server, other));
+                Assert.Equal(70000, world.Money(user));
+                Assert.Equal(35000, world.Money(other));
             }
         }
 
@@ -333,7 +311,7 @@ namespace Tests
                 world.Until(() => ClientConfigs.User.money == 50000, "the balance pushed");
                 world.Click("TransferToBankView.OnBtnAcceptTransferClicked");
                 world.Until(() => Dialog().StartsWith("Đại gia vui lòng đợi"), "the cash-out cool-down");
-                Assert.Equal(50000, Money(world.Server, user));
+                Assert.Equal(50000, world.Money(user));
             }
         }
     }

@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Assets.Scripts.Core.Network;
 using Assets.Scripts.XocDia.Controllers.Entity;
 using Assets.Scripts.XocDia.Network.DRG;
 using GameServer;
-using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -26,30 +24,12 @@ namespace Tests
         /// <summary>A server whose steps wait for the test and whose races end in Order, a client in the lobby.</summary>
         static World Fresh()
         {
-            var server = GameServerHost.Start(World.FreePortPair(), 1);
-            lock (server.Sync)
+            var server = World.StartServer(s =>
             {
-                State s = server.State;
                 s.DogBetTime = s.DogRaceTime = s.DogResultTime = 3600000;
                 s.DogRaceOrder = () => Order;
-            }
-            var world = new World(server);
-            world.Until(() => SceneManager.GetActiveScene().name == "Lobby" && NetworkProcessor.NetWorkState == NetWorkState.CONNECTED, "the lobby");
-            world.Run(0.3);
-            return world;
-        }
-
-        static User LogIn(World world, string name)
-        {
-            Account account;
-            lock (world.Server.Sync) account = world.Server.State.CreateAccount(name, "secret1", "Ba " + name, 0);
-            var login = Object.FindObjectOfType<LobbyLoginView>(true);
-            for (Transform t = login.transform; t != null; t = t.parent) t.gameObject.SetActive(true);
-            world.Player.TypeText("LobbyLoginView.userNameTv " + name, null);
-            world.Player.TypeText("LobbyLoginView.pwsdTv secret1", null);
-            world.Click("LobbyLoginView.OnBtnLoginClicked");
-            world.Until(() => ClientConfigs.User != null && ClientConfigs.User.userName == name, "the login of " + name);
-            return account.User;
+            });
+            return new World(server).InLobby();
         }
 
         static void NextStep(World world)
@@ -62,7 +42,7 @@ namespace Tests
         {
             using (var world = Fresh())
             {
-                User user = LogIn(world, "dograce01");
+                User user = world.LogInAsNew("dograce01");
                 world.Click("LobbyMainView.OnBtnDogRacingClicked");
                 world.Until(() => LobbyMainView.Instance.GameDRG.IsAvailable, "the dog racing bundle");
                 world.Click("LobbyMainView.OnBtnDogRacingClicked");

@@ -1,6 +1,4 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Net.Http;
 using Assets.Scripts.Core.Network;
@@ -35,15 +33,8 @@ namespace Tests
 
         static void LogIn(World world, string name)
         {
-            lock (world.Server.Sync)
-            {
-                if (world.Server.State.FindUser(name) == null) world.Server.State.CreateAccount(name, "secret1", name, 0);
-            }
-            for (var t = Object.FindObjectOfType<LobbyLoginView>(true).transform; t != null; t = t.parent) t.gameObject.SetActive(true);
-            world.Player.TypeText("LobbyLoginView.userNameTv " + name, null);
-            world.Player.TypeText("LobbyLoginView.pwsdTv secret1", null);
-            world.Click("LobbyLoginView.OnBtnLoginClicked");
-            world.Until(() => ClientConfigs.User != null && ClientConfigs.User.userName == name, "the login");
+            lock (world.Server.Sync) if (world.Server.State.FindUser(name) == null) world.NewUser(name, "secret1", name);
+            world.LogIn(name);
         }
 
         /// <summary>Clicks the Tai Xiu tile until its bundle is on the device; returns the tile's progress values.</summary>
@@ -70,19 +61,17 @@ namespace Tests
 
         static GameServerHost Server(List<string> log)
         {
-            var server = GameServerHost.Start(World.FreePortPair(), 1);
+            var server = World.StartServer();
             server.Log = line => { lock (log) log.Add(line); };
             return server;
         }
-
-        static string NewPrefs() { return Path.Combine(Path.GetTempPath(), "xocdia-tests-" + Guid.NewGuid().ToString("N")); }
 
         [Fact]
         public void FirstStartDownloadsTheLobbyAndATileThenOpensItAndASecondStartDownloadsNothing()
         {
             var log = new List<string>();
             var server = Server(log);
-            string prefs = NewPrefs();
+            string prefs = World.NewPrefs();
             var splash = new List<string>();
             // A start ends as the process would: the next start resets the engine; the last disposes.
             var first = Start(server, prefs, splash);
@@ -117,7 +106,7 @@ namespace Tests
         {
             var log = new List<string>();
             var server = Server(log);
-            string prefs = NewPrefs();
+            string prefs = World.NewPrefs();
             {
                 var world = Start(server, prefs);
                 LogIn(world, "taixiu02");

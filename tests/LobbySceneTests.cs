@@ -1,11 +1,8 @@
 using System;
 using System.IO;
-using Assets.Scripts.Core.Network;
 using Assets.Scripts.XocDia.Views.Lobby;
 using Assets.Scripts.XocDia.Views.Lobby.Cash;
 using Assets.Scripts.XocDia.Views.Lobby.NhiemVu;
-using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 using Object = UnityEngine.Object;
 
@@ -24,14 +21,14 @@ namespace Tests
             {
                 using (var world = new World())
                 {
-                    world.Until(() => SceneManager.GetActiveScene().name == "Lobby" && NetworkProcessor.NetWorkState == NetWorkState.CONNECTED, "the lobby");
-                    lock (world.Server.Sync) world.Server.State.CreateAccount("sanhchinh", "matkhau1", "Sảnh chính", 0);
+                    world.InLobby();
+                    world.NewUser("sanhchinh", "matkhau1", "Sảnh chính");
                     // The logged-out panel's login button: the main page gives way to the login page.
                     var lobby = LobbyMainView.Instance;
                     lobby.GetComponent<UIPage>().ShowOtherPage(lobby.loginPage);
                     world.Run(0.5);
-                    world.Player.TypeText("LobbyLoginView.userNameTv sanhchinh", null);
-                    world.Player.TypeText("LobbyLoginView.pwsdTv matkhau1", null);
+                    world.Type("LobbyLoginView.userNameTv", "sanhchinh");
+                    world.Type("LobbyLoginView.pwsdTv", "matkhau1");
                     world.Click("LobbyLoginView.OnBtnLoginClicked");
                     world.Until(() => ClientConfigs.User != null && lobby.gameObject.activeInHierarchy, "the main page after the login");
                     world.Run(1);

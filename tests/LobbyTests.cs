@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -19,8 +18,8 @@ using Newtonsoft.Json;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
-using XocDia.Views.MiniGame;
 using Object = UnityEngine.Object;
+using static Tests.World;
 
 namespace Tests
 {
@@ -36,30 +35,10 @@ namespace Tests
         /// <summary>A new account logged in from the Lobby through the login view.</summary>
         static World LoggedIn(out User user, string name = "daigia01", Action<User> setup = null)
         {
-            var world = new World();
-            world.Until(() => SceneManager.GetActiveScene().name == "Lobby" && NetworkProcessor.NetWorkState == NetWorkState.CONNECTED, "the lobby");
-            world.Run(0.3);
-            lock (world.Server.Sync)
-            {
-                user = world.Server.State.CreateAccount(name, "matkhau1", "Đại gia " + name, 0).User;
-                if (setup != null) setup(user);
-            }
-            View<LobbyLoginView>();
-            world.Player.TypeText("LobbyLoginView.userNameTv " + name, null);
-            world.Player.TypeText("LobbyLoginView.pwsdTv matkhau1", null);
-            world.Click("LobbyLoginView.OnBtnLoginClicked");
-            world.Until(() => ClientConfigs.User != null && ClientConfigs.User.userName == name, "the login of " + name);
+            var world = new World().InLobby();
+            user = world.LogInAsNew(name, "matkhau1", "Đại gia " + name, setup);
             world.Run(1.5);
             return world;
-        }
-
-        /// <summary>The view the scene holds (opened if hidden), or one added as the scene table would.</summary>
-        static T View<T>() where T : Component
-        {
-            T view = SceneManager.GetActiveScene().GetRootGameObjects().Select(r => r.GetComponentInChildren<T>(true)).FirstOrDefault(v => v != null);
-            if (view == null) view = new GameObject(typeof(T).Name).AddComponent<T>();
-            for (Transform t = view.transform; t != null; t = t.parent) t.gameObject.SetActive(true);
-            return view;
         }
 
         static List<T> Active<T>() where T : Component
@@ -75,21 +54,6 @@ namespace Tests
         static string Popup()
         {
             return Object.FindObjectOfType<DialogManager>().popupDialog.GetComponentsInChildren<UnityEngine.UI.Text>().Select(t => t.text).Aggregate("", (a, b) => a + "|" + b);
-        }
-
-        static string Notification()
-        {
-            return Object.FindObjectOfType<DialogManager>().popupNotification.lbContent.text;
-        }
-
-        /// <summary>What Debug.Log / Application.OpenURL print while action runs.</summary>
-        static string Printed(Action action)
-        {
-            var was = Console.Out;
-            var text = new StringWriter();
-            Console.SetOut(text);
-            try { action(); } finally { Console.SetOut(was); }
-            return text.ToString();
         }
 
         // ---- 10. server notices ----

@@ -1,11 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Assets.Scripts.Core.Network;
 using Assets.Scripts.XocDia.Controllers.Entity;
 using GameServer;
-using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 using Object = UnityEngine.Object;
 
@@ -21,29 +18,8 @@ namespace Tests
         /// <summary>A server whose steps wait for the test, and a client in the lobby.</summary>
         static World Fresh()
         {
-            var server = GameServerHost.Start(World.FreePortPair(), 1);
-            lock (server.Sync)
-            {
-                State s = server.State;
-                s.LongHoBetTime = s.LongHoWaitTime = s.LongHoPayTime = s.LongHoIdleTime = 3600000;
-            }
-            var world = new World(server);
-            world.Until(() => SceneManager.GetActiveScene().name == "Lobby" && NetworkProcessor.NetWorkState == NetWorkState.CONNECTED, "the lobby");
-            world.Run(0.3);
-            return world;
-        }
-
-        static User LogIn(World world, string name)
-        {
-            Account account;
-            lock (world.Server.Sync) account = world.Server.State.CreateAccount(name, "secret1", "Ba " + name, 0);
-            var login = Object.FindObjectOfType<LobbyLoginView>(true);
-            for (Transform t = login.transform; t != null; t = t.parent) t.gameObject.SetActive(true);
-            world.Player.TypeText("LobbyLoginView.userNameTv " + name, null);
-            world.Player.TypeText("LobbyLoginView.pwsdTv secret1", null);
-            world.Click("LobbyLoginView.OnBtnLoginClicked");
-            world.Until(() => ClientConfigs.User != null && ClientConfigs.User.userName == name, "the login of " + name);
-            return account.User;
+            var server = World.StartServer(s => s.LongHoBetTime = s.LongHoWaitTime = s.LongHoPayTime = s.LongHoIdleTime = 3600000);
+            return new World(server).InLobby();
         }
 
         /// <summary>The launcher's Long Ho button (its bundle downloads first), until both rooms are entered.</summary>
@@ -70,7 +46,7 @@ namespace Tests
         {
             using (var world = Fresh())
             {
-                User user = LogIn(world, "longho01");
+                User user = world.LogInAsNew("longho01");
                 lock (world.Server.Sync) world.Server.State.LongHoDeck = () => LongWins;
                 var view = Open(world);
 

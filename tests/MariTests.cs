@@ -1,15 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using Assets.Scripts.Core.Network;
 using Assets.Scripts.XocDia.Controllers.Entity;
 using GameServer;
-using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 using XesSlot = Assets.Scripts.XocDia.Network.XES.Slot;
 using XhkSlot = Assets.Scripts.XocDia.Network.XHK.Slot;
+using static Tests.World;
 
 namespace Tests
 {
@@ -22,37 +20,10 @@ namespace Tests
     {
         // ---- helpers ----
 
+        /// <summary>A client in the lobby; the lobby's pots stand still, so the pot values are the Mari players' own.</summary>
         static World InLobby()
         {
-            var world = new World();
-            // The lobby's pots stand still, so the pot values are the Mari players' own.
-            lock (world.Server.Sync) world.Server.State.PotPushSeconds = 0;
-            world.Until(() => SceneManager.GetActiveScene().name == "Lobby" && NetworkProcessor.NetWorkState == NetWorkState.CONNECTED, "the lobby");
-            world.Run(0.3);
-            return world;
-        }
-
-        static T View<T>() where T : Component
-        {
-            T view = SceneManager.GetActiveScene().GetRootGameObjects().Select(r => r.GetComponentInChildren<T>(true)).FirstOrDefault(v => v != null);
-            for (Transform t = view.transform; t != null; t = t.parent) t.gameObject.SetActive(true);
-            return view;
-        }
-
-        static User LogIn(World world, string name, long money = State.StartMoney)
-        {
-            Account account;
-            lock (world.Server.Sync)
-            {
-                account = world.Server.State.CreateAccount(name, "secret1", "Ba " + name, 0);
-                account.User.money = money;
-            }
-            View<LobbyLoginView>();
-            world.Player.TypeText("LobbyLoginView.userNameTv " + name, null);
-            world.Player.TypeText("LobbyLoginView.pwsdTv secret1", null);
-            world.Click("LobbyMainView.OnBtnLoginClicked".Replace("LobbyMainView", "LobbyLoginView"));
-            world.Until(() => ClientConfigs.User != null && ClientConfigs.User.userName == name, "the login of " + name);
-            return account.User;
+            return new World(World.StartServer(s => s.PotPushSeconds = 0)).InLobby();
         }
 
         static void Server(World world, Action<State> change)
@@ -60,18 +31,11 @@ namespace Tests
             lock (world.Server.Sync) change(world.Server.State);
         }
 
-        static T Field<T>(object view, string name)
-        {
-            return (T)view.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(view);
-        }
-
         /// <summary>The lights whose highlight shows.</summary>
         static int[] Lit(List<MariSlotsItemView> lights)
         {
             return Enumerable.Range(0, lights.Count).Where(i => lights[i].GetComponent<UnityEngine.UI.Image>().color.a > 0).ToArray();
         }
-
-        static string Screen(World world, string under = null) { return world.Player.Show(under); }
 
         /// <summary>The lobby tile: the first click downloads the bundle, the next opens the game.</summary>
         static void OpenFromLobby(World world, string tile, Func<bool> open)
@@ -115,7 +79,7 @@ namespace Tests
         {
             using (var world = InLobby())
             {
-                User user = LogIn(world, "mari01");
+                User user = world.LogInAsNew("mari01");
                 user.debug = true;
                 ServerConfigs.IsShowWinUserMoney = true;
                 var view = OpenMari(world, 0, 1);
@@ -170,7 +134,7 @@ namespace Tests
         {
             using (var world = InLobby())
             {
-                User user = LogIn(world, "marihk01");
+                User user = world.LogInAsNew("marihk01");
                 Server(world, s => s.MariBonusTime = 3000);
                 var view = OpenHK(world, 0, 0);
                 Assert.Equal("1.000", view.txtTotalCredit.text);
@@ -224,7 +188,7 @@ namespace Tests
         {
             using (var world = InLobby())
             {
-                LogIn(world, "mari02", 3000);
+                world.LogInAsNew("mari02", setup: u => u.money = 3000);
                 var view = OpenMari(world, 0, 1);
                 Assert.Equal("3", view.txtTotalCredit.text);
                 for (int i = 0; i < 4; i++) world.Click("MariSlotsMainView.OnBtnBetSlotClicked 7");
@@ -235,8 +199,8 @@ namespace Tests
                 world.Click("MariSlotsMainView.OnBtnPlayClicked");
                 world.Until(() => !Field<bool>(view, "isSpn") && ClientConfigs.User.money == 0, "the losing spin");
                 world.Click("MariSlotsMainView.OnBtnPlayClicked");
-                world.Until(() => Screen(world, "DialogManager").Contains("Bạn không đủ Ring để cược"), "the refusal");
-                Assert.Contains("Nạp sau", Screen(world, "DialogManager"));
+                world.Until(() => world.Screen("DialogManager").Contains("Bạn không đủ Ring để cược"), "the refusal");
+                Assert.Contains("Nạp sau", world.Screen("DialogManager"));
                 Assert.False(Field<bool>(view, "isSpn"));
             }
         }
@@ -248,7 +212,7 @@ namespace Tests
         {
             using (var world = InLobby())
             {
-                User user = LogIn(world, "mari03");
+                User user = world.LogInAsNew("mari03");
                 var view = OpenMari(world, 1, 2);
                 world.Click("MariSlotsMainView.OnBtnBetSlotClicked 0");
                 Server(world, s => s.MariResults.Enqueue(12));
@@ -256,9 +220,9 @@ namespace Tests
                 world.Until(() => !Field<bool>(view, "isSpn") && view.txtWinMoney.text == "50", "the bar");
                 Assert.Equal(100000 - 10000 + 500000, ClientConfigs.User.money_k);
                 world.Click("MariSlotsMainView.OnBtnTopPlayerClicked");
-                world.Until(() => Screen(world, "TopHonorView").Contains("Thắng lớn"), "the top");
-                Assert.Contains("Ba mari03", Screen(world, "TopHonorView"));
-                Assert.Contains("500.000", Screen(world, "TopHonorView"));
+                world.Until(() => world.Screen("TopHonorView").Contains("Thắng lớn"), "the top");
+                Assert.Contains("Ba mari03", world.Screen("TopHonorView"));
+                Assert.Contains("500.000", world.Screen("TopHonorView"));
 
                 // The app comes back (lgi 7 hands over the user's game and room): the page opens in the room.
                 TopManager.Instance.RemoveSlotMari();

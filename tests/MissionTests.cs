@@ -1,14 +1,11 @@
 using System;
 using System.Linq;
-using Assets.Scripts.Core.Network;
 using Assets.Scripts.XocDia.Controllers.Entity;
-using Assets.Scripts.XocDia.Views.Lobby;
 using Assets.Scripts.XocDia.Views.Lobby.NhiemVu;
 using GameServer;
-using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 using Object = UnityEngine.Object;
+using static Tests.World;
 
 namespace Tests
 {
@@ -23,15 +20,8 @@ namespace Tests
         {
             var world = new World();
             world.Server.Log = line => { };
-            world.Until(() => SceneManager.GetActiveScene().name == "Lobby" && NetworkProcessor.NetWorkState == NetWorkState.CONNECTED, "the lobby");
-            world.Run(0.3);
-            lock (world.Server.Sync) user = world.Server.State.CreateAccount(name, "secret1", name, 0).User;
-            // The login page, as the lobby's login button opens it.
-            for (var t = Object.FindObjectOfType<LobbyLoginView>(true).transform; t != null; t = t.parent) t.gameObject.SetActive(true);
-            world.Player.TypeText("LobbyLoginView.userNameTv " + name, null);
-            world.Player.TypeText("LobbyLoginView.pwsdTv secret1", null);
-            world.Click("LobbyLoginView.OnBtnLoginClicked");
-            world.Until(() => ClientConfigs.User != null && ClientConfigs.User.userName == name, "the login of " + name);
+            world.InLobby();
+            user = world.LogInAsNew(name, "secret1", name);
             world.Run(0.5);
             return world;
         }
@@ -42,12 +32,6 @@ namespace Tests
             world.Click("BottomPanelView.OnBtnEventClicked");
             world.Until(() => Object.FindObjectOfType<MissionBaoDanhContentView>() != null && Object.FindObjectOfType<MissionBaoDanhContentView>().tvDayProgress.text != "", "the check-in days (mis 0)");
         }
-
-        static string Notification() { return Object.FindObjectOfType<DialogManager>().popupNotification.lbContent.text; }
-
-        static string Dialog() { return Object.FindObjectOfType<DialogManager>().popupDialog.lbContent.text; }
-
-        static long Money(World world, User user) { lock (world.Server.Sync) return user.money; }
 
         [Fact]
         public void CheckInPaysTheDaysRewardOnceADay()
@@ -67,7 +51,7 @@ namespace Tests
 
                 world.Click("MissionBaoDanhContentView.receiveMission");
                 world.Until(() => Dialog().StartsWith("Hôm nay đại gia đã điểm danh rồi"), "the second claim refused");
-                Assert.Equal(before + 1000, Money(world, user));
+                Assert.Equal(before + 1000, world.Money(user));
 
                 // Back to the games and to the missions again: the check-in page shows once more.
                 world.Click("LobbyViewManager.SetContentActive 0");
@@ -115,7 +99,7 @@ namespace Tests
             using (var world = LoggedIn("nhiemvu01", out User user))
             {
                 lock (world.Server.Sync) world.Server.State.CheckIn(user);
-                long money = Money(world, user);
+                long money = world.Money(user);
                 OpenMissions(world);
                 world.Click("TabButtonManager.ShowContentWithIndex 1");
                 var daily = Object.FindObjectOfType<MissionDailyContentView>();
@@ -136,7 +120,7 @@ namespace Tests
                 world.Click("MissionDailyContentView.OnPointSelected 20");
                 world.Click("GiftView.nhanClicked");
                 world.Until(() => Dialog() == "Đại gia đã nhận quà mốc 20 điểm hôm nay rồi", "the second claim refused");
-                Assert.Equal(money + 2000, Money(world, user));
+                Assert.Equal(money + 2000, world.Money(user));
             }
         }
 
@@ -145,7 +129,7 @@ namespace Tests
         {
             using (var world = LoggedIn("thanhtuu01", out User user))
             {
-                long money = Money(world, user);
+                long money = world.Money(user);
                 OpenMissions(world);
                 world.Click("TabButtonManager.ShowContentWithIndex 2");
                 var life = Object.FindObjectOfType<LifeMissionContentView>();
@@ -162,7 +146,7 @@ namespace Tests
 
                 rows[1].Nhan();
                 world.Until(() => Dialog() == "Đại gia chưa hoàn thành nhiệm vụ này", "an unfinished mission refused");
-                Assert.Equal(money + 5000, Money(world, user));
+                Assert.Equal(money + 5000, world.Money(user));
             }
         }
     }

@@ -1,11 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Assets.Scripts.Core.Network;
 using Assets.Scripts.XocDia.Controllers.Entity;
 using GameServer;
-using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -31,20 +28,12 @@ namespace Tests
         /// <summary>A logged-in user in the lobby; the server deals these decks in turn (the last one again).</summary>
         static World LoggedIn(string name, out User user, params List<string>[] decks)
         {
-            var world = new World();
             var queue = new Queue<List<string>>(decks);
-            if (decks.Length > 0) lock (world.Server.Sync) world.Server.State.PokerDeck = () => (queue.Count > 1 ? queue.Dequeue() : queue.Peek()).ToList();
-            world.Until(() => SceneManager.GetActiveScene().name == "Lobby" && NetworkProcessor.NetWorkState == NetWorkState.CONNECTED, "the lobby");
-            world.Run(0.3);
-            Account account;
-            lock (world.Server.Sync) account = world.Server.State.CreateAccount(name, "secret1", "Ba " + name, 0);
-            var login = SceneManager.GetActiveScene().GetRootGameObjects().Select(r => r.GetComponentInChildren<LobbyLoginView>(true)).First(v => v != null);
-            for (Transform t = login.transform; t != null; t = t.parent) t.gameObject.SetActive(true);
-            world.Player.TypeText("LobbyLoginView.userNameTv " + name, null);
-            world.Player.TypeText("LobbyLoginView.pwsdTv secret1", null);
-            world.Click("LobbyLoginView.OnBtnLoginClicked");
-            world.Until(() => ClientConfigs.User != null && ClientConfigs.User.userName == name, "the login of " + name);
-            user = account.User;
+            var world = new World(World.StartServer(s =>
+            {
+                if (decks.Length > 0) s.PokerDeck = () => (queue.Count > 1 ? queue.Dequeue() : queue.Peek()).ToList();
+            })).InLobby();
+            user = world.LogInAsNew(name);
             return world;
         }
 
@@ -73,18 +62,7 @@ namespace Tests
             return view;
         }
 
-        /// <summary>The texts under the first active view of that type, or nothing while none is open.</summary>
-        static string Screen(World world, string type)
-        {
-            try { return world.Player.Show(type); }
-            catch (InvalidOperationException) { return string.Empty; }
-        }
-
-        static string Dialog(World world) { return Screen(world, "DialogManager"); }
-
         static string Sprite(Image image) { return image.sprite == null ? null : image.sprite.name; }
-
-        static long Money(World world, User user) { lock (world.Server.Sync) return user.money; }
 
         // ---- Mini Poker: enter, step push, spin, cards, hand, pay, history, not enough money ----
 
@@ -104,17 +82,17 @@ namespace Tests
                 Assert.Equal(new[] { "Đôi J trở lên" }, view.lstResult.Where(r => r.activeSelf).Select(r => r.name));
                 Assert.Equal("+2.500", view.PopUpReceiveMoney.txtMoney.text);
                 Assert.Equal(101500, ClientConfigs.User.money);
-                Assert.Equal(101500, Money(world, user));
+                Assert.Equal(101500, world.Money(user));
                 world.Until(() => view.canPlay, "the end of the spin");
 
                 lock (world.Server.Sync) user.money = 500;
                 world.Click("MiniPokerMainView.OnBtnPlayClicked");
-                world.Until(() => Dialog(world).Contains("Đại gia không đủ tiền, vui lòng nạp thêm"), "the refusal");
+                world.Until(() => world.Screen("DialogManager").Contains("Đại gia không đủ tiền, vui lòng nạp thêm"), "the refusal");
                 Assert.True(view.canPlay);
 
                 world.Click("MiniPokerHistoryView.Show");
-                world.Until(() => Screen(world, "MiniPokerHistoryView").Contains("J♠ J♦ 2♥ 4♣ 9♥"), "the history row (HIS 3)");
-                string row = Screen(world, "MiniPokerHistoryView");
+                world.Until(() => world.Screen("MiniPokerHistoryView").Contains("J♠ J♦ 2♥ 4♣ 9♥"), "the history row (HIS 3)");
+                string row = world.Screen("MiniPokerHistoryView");
                 Assert.Contains("1.000", row);
                 Assert.Contains("2.500", row);
             }
@@ -136,7 +114,7 @@ namespace Tests
                 }
                 world.Until(() => view.isCanPlayPush, "the room and its step push");
                 world.Click("MiniPokerMainView.OnBtnPlayClicked");
-                world.Until(() => Money(world, user) < State.StartMoney || ClientConfigs.User.money != State.StartMoney, "a spin in the room");
+                world.Until(() => world.Money(user) < State.StartMoney || ClientConfigs.User.money != State.StartMoney, "a spin in the room");
 
                 world.Click("TopManager.CallAllGameReconnect");
                 world.Until(() => !view.isCanPlayPush, "the reconnect sent (pkm 99)");
@@ -182,9 +160,9 @@ namespace Tests
                 world.Run(1);
                 world.Click("SuperPokerMainView.OnBtnCollectClicked");
                 world.Until(() => ClientConfigs.User.money == 101700, "the collect (pkj 9)");
-                Assert.Equal(101700, Money(world, user));
+                Assert.Equal(101700, world.Money(user));
                 Assert.Equal("101.700", view.txtAllMoney.text);
-                world.Until(() => Screen(world, "ScrollDialog").Contains("Thắng 1.800"), "the win message");
+                world.Until(() => world.Screen("ScrollDialog").Contains("Thắng 1.800"), "the win message");
                 world.Until(() => view.btnDeal.interactable, "the next deal");
             }
         }
@@ -213,7 +191,7 @@ namespace Tests
 
                 world.Run(3);
                 world.Click("SuperPokerMainView.OnBtnDealClicked");
-                world.Until(() => Screen(world, "ScrollDialog").Contains("Thua cuộc"), "the lost hand (pkj 8)");
+                world.Until(() => world.Screen("ScrollDialog").Contains("Thua cuộc"), "the lost hand (pkj 8)");
                 world.Run(0.8);
                 lock (world.Server.Sync) Assert.Equal(new[] { "31", "51", "61", "d2", "c3" }, world.Server.State.SuperPokerRounds[user.userId].Cards);
                 Assert.Equal(new[] { "card_3_1", "card_5_1", "card_6_1", "card_13_2", "card_12_3" }, view.lstCards.Select(c => Sprite(c.cardSprite)));

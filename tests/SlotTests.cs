@@ -1,13 +1,11 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
-using Assets.Scripts.Core.Network;
 using Assets.Scripts.XocDia.Controllers.Entity;
 using GameServer;
-using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static Tests.World;
 
 namespace Tests
 {
@@ -19,28 +17,7 @@ namespace Tests
     {
         // ---- helpers ----
 
-        static World Fresh()
-        {
-            var world = new World();
-            world.Until(() => SceneManager.GetActiveScene().name == "Lobby" && NetworkProcessor.NetWorkState == NetWorkState.CONNECTED, "the lobby");
-            world.Run(0.3);
-            return world;
-        }
-
         static State Server(World world) { return world.Server.State; }
-
-        static User LogIn(World world, string name)
-        {
-            Account account;
-            lock (world.Server.Sync) account = Server(world).CreateAccount(name, "secret1", "Ba " + name, 0);
-            var login = SceneManager.GetActiveScene().GetRootGameObjects().Select(r => r.GetComponentInChildren<LobbyLoginView>(true)).First(v => v != null);
-            for (Transform t = login.transform; t != null; t = t.parent) t.gameObject.SetActive(true);
-            world.Player.TypeText("LobbyLoginView.userNameTv " + name, null);
-            world.Player.TypeText("LobbyLoginView.pwsdTv secret1", null);
-            world.Click("LobbyLoginView.OnBtnLoginClicked");
-            world.Until(() => ClientConfigs.User != null && ClientConfigs.User.userName == name, "the login of " + name);
-            return account.User;
-        }
 
         /// <summary>Slot machine 1 from its lobby tile (the first click downloads it), Ring, every line at 100.</summary>
         static SlotMachineMainView OpenMachine(World world)
@@ -63,19 +40,14 @@ namespace Tests
 
         static bool Lit(SlotLineRender line) { return line.GetComponent<Image>().sprite != line.disableSprite; }
 
-        static T Field<T>(object view, string name)
-        {
-            return (T)view.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
-        }
-
         // ---- slot machine: lines, stake, line pay ----
 
         [Fact]
         public void SpinOfTheOddLinesTakesTheirStakeAndPaysTheLineOfSevens()
         {
-            using (var world = Fresh())
+            using (var world = new World().InLobby())
             {
-                User user = LogIn(world, "slot01");
+                User user = world.LogInAsNew("slot01");
                 var main = OpenMachine(world);
                 lock (world.Server.Sync)
                     Server(world).SlotMachineReels = () => Reels(new[] { 1, 3, 5, 2, 4 }, new[] { 7, 7, 7, 7, 7 }, new[] { 2, 4, 6, 1, 3 });
@@ -111,9 +83,9 @@ namespace Tests
         [Fact]
         public void ThreeScattersOpenTheBonusWheelWhoseThreeTurnsPayTheirSlices()
         {
-            using (var world = Fresh())
+            using (var world = new World().InLobby())
             {
-                User user = LogIn(world, "slot02");
+                User user = world.LogInAsNew("slot02");
                 var main = OpenMachine(world);
                 lock (world.Server.Sync)
                 {
@@ -141,9 +113,9 @@ namespace Tests
         [Fact]
         public void TheMiniSlotSpinsThreeTimesAndPaysItsMiddleRow()
         {
-            using (var world = Fresh())
+            using (var world = new World().InLobby())
             {
-                User user = LogIn(world, "slot06");
+                User user = world.LogInAsNew("slot06");
                 var main = OpenMachine(world);
                 lock (world.Server.Sync)
                 {
@@ -170,9 +142,9 @@ namespace Tests
         [Fact]
         public void TreasurePaysItsThreeChestsAndTheDoubleDoublesTheFreeSpins()
         {
-            using (var world = Fresh())
+            using (var world = new World().InLobby())
             {
-                User user = LogIn(world, "slot03");
+                User user = world.LogInAsNew("slot03");
                 var main = OpenMachine(world);
                 lock (world.Server.Sync)
                 {
@@ -220,9 +192,9 @@ namespace Tests
         [Fact]
         public void Slot33SpinsItsEightLinesAndTheBonusRowDoublesTheWin()
         {
-            using (var world = Fresh())
+            using (var world = new World().InLobby())
             {
-                User user = LogIn(world, "slot04");
+                User user = world.LogInAsNew("slot04");
                 lock (world.Server.Sync)
                 {
                     Server(world).Slot33Reels = () => Reels(new[] { 1, 2, 3 }, new[] { 5, 5, 5 }, new[] { 3, 2, 1 });
@@ -253,9 +225,9 @@ namespace Tests
         [Fact]
         public void TheWheelGivesOneFreeTurnADayThenTakesItsBetAndListsTheSpins()
         {
-            using (var world = Fresh())
+            using (var world = new World().InLobby())
             {
-                User user = LogIn(world, "slot05");
+                User user = world.LogInAsNew("slot05");
                 lock (world.Server.Sync) Server(world).WheelSlice = (wheel, slices) => wheel == 0 ? 3 : 4;
                 world.Click("LobbyMainView.OnBtnVQMMClicked");
                 world.Until(() => LobbyMainView.Instance.GameVQMM.IsAvailable, "the VQMM bundle");

@@ -1,17 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
-using Assets.Scripts.Core.Network;
 using Assets.Scripts.XocDia.Controllers.Entity;
 using GameServer;
-using PathologicalGames;
-using UnityEngine;
-using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 using Xunit;
 using XocDia.Models.TaiXiu.Classes;
-using Object = UnityEngine.Object;
+using static Tests.World;
 
 namespace Tests
 {
@@ -29,10 +23,8 @@ namespace Tests
         /// <summary>A server whose round waits for the test; no house players; these dice.</summary>
         static World Fresh(params int[] dice)
         {
-            var server = GameServerHost.Start(World.FreePortPair(), 1);
-            lock (server.Sync)
+            var server = World.StartServer(s =>
             {
-                State s = server.State;
                 s.TaiXiuBetTime = s.TaiXiuBalanceTime = s.TaiXiuPayTime = s.TaiXiuIdleTime = 3600000;
                 s.TaiXiuRollAt = 1800000;
                 s.TaiXiuHouseBets = false;
@@ -40,35 +32,8 @@ namespace Tests
                 s.FindTaiXiuRoom(Ring).Round.Bets.Clear();
                 s.FindTaiXiuRoom(State.TaiXiuXuRoom).Round.Bets.Clear();
                 s.StormPool = s.StormStart;
-            }
-            Singleton<IncomeMessageProcessor>.Instance = null;
-            Singleton<OutgoingMessageProcessor>.Instance = null;
-            typeof(NetworkProcessor).GetField("isCheckingDisconnect", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
-            ClientConfigs.User = null;
-            var world = new World(server);
-            world.Until(() => SceneManager.GetActiveScene().name == "Lobby" && NetworkProcessor.NetWorkState == NetWorkState.CONNECTED, "the lobby");
-            world.Run(0.3);
-            return world;
-        }
-
-        static T View<T>() where T : Component
-        {
-            T view = SceneManager.GetActiveScene().GetRootGameObjects().Select(r => r.GetComponentInChildren<T>(true)).FirstOrDefault(v => v != null)
-                ?? new GameObject(typeof(T).Name).AddComponent<T>();
-            for (Transform t = view.transform; t != null; t = t.parent) t.gameObject.SetActive(true);
-            return view;
-        }
-
-        static User LogIn(World world, string name)
-        {
-            Account account;
-            lock (world.Server.Sync) account = world.Server.State.CreateAccount(name, "secret1", "Ba " + name, 0);
-            View<LobbyLoginView>();
-            world.Player.TypeText("LobbyLoginView.userNameTv " + name, null);
-            world.Player.TypeText("LobbyLoginView.pwsdTv secret1", null);
-            world.Click("LobbyLoginView.OnBtnLoginClicked");
-            world.Until(() => ClientConfigs.User != null && ClientConfigs.User.userName == name, "the login of " + name);
-            return account.User;
+            });
+            return new World(server).InLobby();
         }
 
         /// <summary>Opens Tai Xiu from the lobby tile (the first click downloads its bundle) in the Ring room's BET step.</summary>
@@ -133,8 +98,6 @@ namespace Tests
             world.Until(() => TaiXiuMiniView.Instance.objResult.activeSelf, "the result");
         }
 
-        static string Screen(World world, string under = null) { return world.Player.Show(under); }
-
         // ---- 1. open, bet, cancel, bet all; step push, refund, dice and pay ----
 
         [Fact]
@@ -142,7 +105,7 @@ namespace Tests
         {
             using (var world = Fresh(6, 5, 4))
             {
-                User user = LogIn(world, "taixiu01");
+                User user = world.LogInAsNew("taixiu01");
                 lock (world.Server.Sync)
                 {
                     world.Server.State.TaiXiuBetTime = 40000;
@@ -184,11 +147,11 @@ namespace Tests
         {
             using (var world = Fresh(1, 2, 3))
             {
-                User user = LogIn(world, "taixiu02");
+                User user = world.LogInAsNew("taixiu02");
                 var view = Open(world);
 
                 Bet(world, true, 200000);
-                world.Until(() => Screen(world, "DialogManager").Contains("Quý khách không đủ tiền để đặt cược."), "the refusal");
+                world.Until(() => world.Screen("DialogManager").Contains("Quý khách không đủ tiền để đặt cược."), "the refusal");
                 world.Run(0.3);
                 Assert.Empty(Round(world).Bets);
 
@@ -212,7 +175,7 @@ namespace Tests
         {
             using (var world = Fresh())
             {
-                LogIn(world, "taixiu03");
+                world.LogInAsNew("taixiu03");
                 Open(world);
                 world.Click("MiniTaiXiuMainView.OnBtnCloseClicked");
                 Assert.False(TaiXiuMiniView.Instance.gameObject.activeInHierarchy);
@@ -240,7 +203,7 @@ namespace Tests
         {
             using (var world = Fresh(6, 5, 4))
             {
-                LogIn(world, "taixiu04");
+                world.LogInAsNew("taixiu04");
                 var view = Open(world);
                 string round = Round(world).RoundId;
                 PlayRound(world, true, 10000, 20000);
@@ -273,15 +236,15 @@ namespace Tests
         {
             using (var world = Fresh(3, 3, 3))
             {
-                User user = LogIn(world, "taixiu05");
+                User user = world.LogInAsNew("taixiu05");
                 Open(world);
                 var main = MiniTaiXiuMainView.Instance;
                 world.Until(() => main.txtStorm.text == "1.000.000", "the storm pool (hux 9)");
 
                 world.Click("MiniTaiXiuMainView.OnBtnStormClicked");
-                world.Until(() => Screen(world, "DialogManager").Contains("Đăng ký săn Bão phiên #"), "the registration");
+                world.Until(() => world.Screen("DialogManager").Contains("Đăng ký săn Bão phiên #"), "the registration");
                 world.Click("MiniTaiXiuMainView.OnBtnStormClicked");
-                world.Until(() => Screen(world, "DialogManager").Contains("Đại gia đã đăng ký Bão phiên này rồi"), "the second registration refused");
+                world.Until(() => world.Screen("DialogManager").Contains("Đại gia đã đăng ký Bão phiên này rồi"), "the second registration refused");
 
                 // 1% of each Ring stake feeds the pool (hux 2 at balancing); three threes pay it to the registered player (hux 3).
                 Bet(world, false, 10000);
@@ -301,7 +264,7 @@ namespace Tests
         {
             using (var world = Fresh(6, 6, 5))
             {
-                LogIn(world, "taixiu06");
+                world.LogInAsNew("taixiu06");
                 Open(world);
                 PlayRound(world, true, 30000, 50000);
                 world.Until(() => ClientConfigs.User.money == 130000, "the pay");
@@ -317,7 +280,7 @@ namespace Tests
         {
             using (var world = Fresh())
             {
-                LogIn(world, "taixiu07");
+                world.LogInAsNew("taixiu07");
                 var view = Open(world);
                 Bet(world, false, 15000);
                 world.Until(() => view.txtTotalUserBetSmall.text == "15.000", "the bet reply");
@@ -341,7 +304,7 @@ namespace Tests
             using (var world = Fresh(5, 5, 1))
             {
                 lock (world.Server.Sync) world.Server.State.TaiXiuBetTime = 3600000 + 45000;
-                LogIn(world, "taixiu08");
+                world.LogInAsNew("taixiu08");
                 var badge = MiniGameLauncher.Instance;
                 lock (world.Server.Sync) world.Server.State.TaiXiuStepStart = world.Server.State.TaiXiuClock() - 3600000;
                 world.Click("MiniGameLauncher.SendRequestEnterRoom");

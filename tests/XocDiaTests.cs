@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Text;
 using System.Threading;
 using Assets.Scripts.Core.Network;
@@ -17,6 +15,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 using Object = UnityEngine.Object;
+using static Tests.World;
 
 namespace Tests
 {
@@ -127,41 +126,24 @@ namespace Tests
         const long Odds = 1000;
 
         /// <summary>A new account with its session open on the server.</summary>
-        static User NewUser(GameServerHost server, string name, long money = 100000)
+        static User NewUser(World world, string name, long money = 100000)
         {
-            lock (server.Sync)
+            return world.NewUser(name, "matkhau123", name, user =>
             {
-                var account = server.State.CreateAccount(name, "matkhau123", name, 0);
-                account.User.money = money;
-                server.State.OpenSession(account.User);
-                return account.User;
-            }
+                user.money = money;
+                world.Server.State.OpenSession(user);
+            });
         }
 
-        /// <summary>
-        /// A client in the lobby, logged in with the login form as a new user; rounds wait for the test to move
-        /// them. The statics a previous client leaves behind are reset first.
-        /// </summary>
+        /// <summary>A client in the lobby, logged in with the login form as a new user; rounds wait for the test to move them.</summary>
         static World InLobby(string name, out User user, long money = 100000)
         {
-            Singleton<IncomeMessageProcessor>.Instance = null;
-            Singleton<OutgoingMessageProcessor>.Instance = null;
-            typeof(NetworkProcessor).GetField("isCheckingDisconnect", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
-            ClientConfigs.User = null;
             ServerConfigs.ActiveConfig = new ActiveConfig();
-            var server = GameServerHost.Start(World.FreePortPair(), 1);
+            var server = World.StartServer(s => s.XocDiaStepSeconds = Enumerable.Repeat(1000.0, 9).ToArray());
             server.Log = line => { };
-            lock (server.Sync) server.State.XocDiaStepSeconds = Enumerable.Repeat(1000.0, 9).ToArray();
-            user = NewUser(server, name, money);
-            var world = new World(server);
-            world.Until(() => SceneManager.GetActiveScene().name == "Lobby" && NetworkProcessor.NetWorkState == NetWorkState.CONNECTED, "the lobby");
-            world.Run(0.3);
-            var login = SceneManager.GetActiveScene().GetRootGameObjects().Select(r => r.GetComponentInChildren<LobbyLoginView>(true)).First(v => v != null);
-            for (Transform t = login.transform; t != null; t = t.parent) t.gameObject.SetActive(true);
-            world.Player.TypeText("LobbyLoginView.userNameTv " + name, null);
-            world.Player.TypeText("LobbyLoginView.pwsdTv matkhau123", null);
-            world.Click("LobbyLoginView.OnBtnLoginClicked");
-            world.Until(() => ClientConfigs.User != null && ClientConfigs.User.userName == name, "the login of " + name);
+            var world = new World(server).InLobby();
+            user = NewUser(world, name, money);
+            world.LogIn(name, "matkhau123");
             world.Run(0.5);
             return world;
         }
@@ -207,18 +189,10 @@ namespace Tests
             lock (world.Server.Sync) world.Server.State.XocDiaNextStep(Room(world), DateTime.UtcNow);
         }
 
-        static string Dialog() { return Object.FindObjectOfType<DialogManager>().popupDialog.lbContent.text; }
-
-        static void DialogOk(World world) { Object.FindObjectOfType<DialogManager>().popupDialog.OnBtnOKClicked(); world.Run(0.5); }
-
-        static long Money(World world, User user) { lock (world.Server.Sync) return user.money; }
-
-        static string Notice() { return Object.FindObjectOfType<DialogManager>().popupNotification.lbContent.text; }
-
         /// <summary>A second player logged in on its own connection; in the table of that bet when atTable.</summary>
         static OtherPlayer Other(World world, string name, bool atTable = true)
         {
-            var other = new OtherPlayer(world.Server, NewUser(world.Server, name));
+            var other = new OtherPlayer(world.Server, NewUser(world, name));
             if (atTable) other.Request<XocDiaGamePlayInfo>("rom", 0, new { odds = Odds, moneyType = 0, gameId = "XDG" });
             return other;
         }
@@ -305,7 +279,7 @@ namespace Tests
                 world.Click("XocDiaBottomView.OnBtnDoubleBetClicked");
                 world.Until(() => bottom.txtCurrentBet.text == "10.000", "the double (XDG 15)");
                 Assert.Equal(5000, other.Push<MultiBet>("XDG", 15).bets.Single().bet);
-                Assert.Equal(90000, Money(world, user));
+                Assert.Equal(90000, world.Money(user));
 
                 StepTo(world, 3);
                 Assert.Equal(Steps.Balance, XocDiaMainView.Instance.CurrentStep);
@@ -319,7 +293,7 @@ namespace Tests
                 StepTo(world, 8);
                 long mine = 90000 + (red % 2 == 0 ? 20000 : 0), his = 90000 + (red % 2 == 1 ? 20000 : 0);
                 world.Until(() => bottom.txtMoney.text == StringClass.FormatFormMoney(mine), "the pay (XDG 12)");
-                Assert.Equal(mine, Money(world, user));
+                Assert.Equal(mine, world.Money(user));
                 Assert.Equal(mine, ClientConfigs.User.money);
                 Assert.Equal(his, other.User.money);
                 var pay = other.Push<PayResponse>("XDG", 12);
@@ -342,10 +316,10 @@ namespace Tests
                 even.OnSlotClicked();
                 world.Run(0.3);
                 Assert.Equal("Đại gia không đủ tiền để đặt cược", Dialog());
-                DialogOk(world);
+                world.DialogOk();
                 world.Click("XocDiaBottomView.OnBtnDoubleBetClicked");
                 world.Until(() => Dialog() == "Đại gia không đủ tiền để đặt cược" && Object.FindObjectOfType<PopupDialog>() != null, "the double refused (XDG 15)");
-                Assert.Equal(left, Money(world, user));
+                Assert.Equal(left, world.Money(user));
             }
         }
 
@@ -360,7 +334,7 @@ namespace Tests
                 var main = XocDiaMainView.Instance;
                 world.Click("XocDiaMainView.OnBtnMenuClicked");
                 world.Click("InGameMenuView.OnBtnStandUpClicked");
-                DialogOk(world);
+                world.DialogOk();
                 world.Until(() => ClientConfigs.Stage == UserStage.VIEW && main.lstSeat[1].player == null, "the stand-up (XDG 5)");
                 Assert.Equal(user.userId, other.Push<RoomPlayer>("XDG", 5).player.userId);
                 world.Click("XocDiaMainView.OnBtnPlayerStandClicked");
@@ -373,7 +347,7 @@ namespace Tests
                 // Seat 0: register as dealer; between rounds the seat is taken at once (XDG 6 to everyone).
                 main.lstSeat[0].OnBtnSeatClicked();
                 Assert.Equal("Đại gia có muốn đăng ký làm cái không?", Dialog());
-                DialogOk(world);
+                world.DialogOk();
                 world.Until(() => ClientConfigs.Stage == UserStage.MASTER && main.lstSeat[0].player != null, "the dealer's seat (XDG 10, XDG 6)");
                 Assert.Equal(user.userId, other.Push<XocDiaGamePlayInfo>("XDG", 6).seats[0].userId);
 
@@ -384,20 +358,20 @@ namespace Tests
                 StepTo(world, 4);
                 Assert.Equal(Steps.MasterSell, main.CurrentStep);
                 world.Click("XocDiaBottomView.OnBtnSellEvenClicked");
-                world.Until(() => Notice() == "Đã bán cửa Chẵn", "the sale (XDG 9)");
+                world.Until(() => Notification() == "Đã bán cửa Chẵn", "the sale (XDG 9)");
                 Assert.Equal(0, other.Push<Assets.Scripts.XocDia.Controllers.Entity.SellSlotResponse>("XDG", 9).slotId);
                 Assert.Equal(5, other.Push<BuySlotStepPush>("XDG", 24).step.index);
                 world.Run(4);
 
                 var bought = other.Request<User>("XDG", 7, InRoom(new { slotId = 0, userId = other.User.userId }));
                 Assert.Equal(80000, bought.money);
-                world.Until(() => Notice() == "hoa_xd đã mua cửa Chẵn" && main.btnOpenBowl.activeSelf, "the buyer (XDG 7) and the dealer's bowl");
+                world.Until(() => Notification() == "hoa_xd đã mua cửa Chẵn" && main.btnOpenBowl.activeSelf, "the buyer (XDG 7) and the dealer's bowl");
                 world.Click("XocDiaMainView.OnBtnOpenBowlClicked");
                 world.Until(() => XocDiaGameManager.Instance.currentStep.index == 7, "the bowl opened (XDG 16)");
                 StepTo(world, 8);
                 world.Run(2);
                 // The buyer pays or takes his own side: only the dealer's money is untouched.
-                Assert.Equal(100000, Money(world, user));
+                Assert.Equal(100000, world.Money(user));
                 Assert.Equal(100000, other.User.money);
 
                 // A new round: the dealer short of money leaves seat 0 (sys 0), a seated player short of it stands (sys 2).
@@ -431,13 +405,13 @@ namespace Tests
                 // Back in the lobby, the other player invites this one to seat 4 of its table.
                 world.Click("XocDiaMainView.OnBtnMenuClicked");
                 world.Click("InGameMenuView.OnBtnHomeClicked");
-                DialogOk(world);
+                world.DialogOk();
                 world.Until(() => SceneManager.GetActiveScene().name == "Lobby" && LobbyViewManager.Instance != null, "the lobby");
                 world.Run(0.5);
                 other.Request<XocDiaGamePlayInfo>("rom", 0, new { odds = Odds, moneyType = 0, gameId = "XDG" });
                 other.Request("rom", 3, new { roomId = room, minBet = Odds, maxBet = 20 * Odds, moneyType = 0, gameId = "XDG", seatId = 4 });
                 world.Until(() => Object.FindObjectOfType<DialogManager>() != null && Dialog() == "linh_xd mời đại gia vào bàn " + room + " (cược 1.000)", "the invitation (push rom 3)");
-                DialogOk(world);
+                world.DialogOk();
                 world.Until(() => SceneManager.GetActiveScene().name == "XocDia" && XocDiaMainView.Instance != null && XocDiaMainView.Instance.lstSeat[4].player != null, "the invited seat (rom 4)");
                 Assert.Equal(user.userId, XocDiaMainView.Instance.lstSeat[4].player.userId);
                 Assert.Equal(room, ClientConfigs.RoomId);
@@ -465,7 +439,7 @@ namespace Tests
                 world.Click("XocDiaMainView.OnBtnMenuClicked");
                 world.Click("InGameMenuView.OnBtnHomeClicked");
                 Assert.Equal("Đại gia có muốn rời khỏi bàn chơi?", Dialog());
-                DialogOk(world);
+                world.DialogOk();
                 world.Until(() => SceneManager.GetActiveScene().name == "Lobby", "the lobby (rom 1)");
                 Assert.Equal(user.userId, other.Push<RoomPlayer>("XDG", 1).player.userId);
                 Assert.Equal(0, user.roomId);
@@ -478,7 +452,7 @@ namespace Tests
                 StepTo(world, 8);
                 NextStep(world);
                 world.Until(() => Dialog() == GameMessage.KickFromRoomPush, "the kick (rom 6)");
-                DialogOk(world);
+                world.DialogOk();
                 world.Until(() => SceneManager.GetActiveScene().name == "Lobby", "the lobby after the kick");
 
                 // Without the smallest chip's money: sent out of the game (sys 4).
@@ -490,7 +464,7 @@ namespace Tests
                 StepTo(world, 8);
                 NextStep(world);
                 world.Until(() => Dialog() == "Đại gia không đủ tiền để tiếp tục chơi tại bàn này, vui lòng nạp thêm.", "sent out (sys 4)");
-                DialogOk(world);
+                world.DialogOk();
                 world.Until(() => SceneManager.GetActiveScene().name == "Lobby", "the lobby after sys 4");
             }
         }
@@ -513,7 +487,7 @@ namespace Tests
                 // The next round as dealer: the other player bets odd, the dealer keeps both sides and opens.
                 StepTo(world, 0);
                 main.lstSeat[0].OnBtnSeatClicked();
-                DialogOk(world);
+                world.DialogOk();
                 world.Until(() => ClientConfigs.Stage == UserStage.MASTER, "the dealer's seat");
                 StepTo(world, 2);
                 other.Request<Bet>("XDG", 3, InRoom(new { userId = other.User.userId, slotId = 1, bet = 5000L }));
@@ -612,7 +586,7 @@ namespace Tests
 
                 // With a dealer: the balancing step, then the dealer's bowl.
                 XocDiaMainView.Instance.lstSeat[0].OnBtnSeatClicked();
-                DialogOk(world);
+                world.DialogOk();
                 world.Until(() => ClientConfigs.Stage == UserStage.MASTER, "the dealer");
                 seen.Clear();
                 for (int i = 0; i < 6; i++)
