@@ -5,7 +5,7 @@ public class LongHoHistoryRoundItemView : MonoBehaviour
 {
     public Animator anim;
 
-    RoundHistory roundHistory;
+    protected RoundHistory roundHistory;
     /// <summary>
     /// Starts true and is reset on every Init, so a recycled item is clickable again after
     /// DisableClicked.
@@ -39,7 +39,7 @@ public class LongHoHistoryRoundItemView : MonoBehaviour
         }
     }
 
-    public void OnHistoryClicked()
+    public virtual void OnHistoryClicked()
     {
         if (isClicked)
         {

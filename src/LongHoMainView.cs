@@ -1,4 +1,3 @@
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using AssemblyCSharp;
@@ -148,21 +147,6 @@ public class LongHoMainView : MiniGameSelect
         }
     }
 
-    Steps GetStep(string state)
-    {
-        switch (state)
-        {
-            case "BET":
-                return Steps.Bet;
-            case "CAN":
-                return Steps.Balance;
-            case "PAY":
-                return Steps.Pay;
-            default:
-                return Steps.Start;
-        }
-    }
-
     void LhoEnterResponse(TXM0_Response response)
     {
         roomInfo.setInfo(response);
@@ -181,7 +165,7 @@ public class LongHoMainView : MiniGameSelect
         txtRoundId.text = "#" + response.roundId;
         if (response.step != null)
         {
-            CurrentStep = GetStep(response.step.state);
+            CurrentStep = MiniTaiXiuMainView.GetStep(response.step.state);
             ShowStepText();
             StartCountDown(response.step);
         }
@@ -206,7 +190,7 @@ public class LongHoMainView : MiniGameSelect
         {
             return;
         }
-        CurrentStep = GetStep(response.step.state);
+        CurrentStep = MiniTaiXiuMainView.GetStep(response.step.state);
         txtRoundId.text = "#" + response.roundId;
         if (CurrentStep == Steps.Bet)
         {
@@ -238,33 +222,12 @@ public class LongHoMainView : MiniGameSelect
         }
     }
 
+    /// <summary>
+    /// The round clock runs as Tai Xiu's: whole seconds left, shown with two digits.
+    /// </summary>
     void StartCountDown(TXMStep step)
     {
-        if (countDownCoroutine != null)
-        {
-            Singleton<IEnumeratorHelper>.Instance.StopCoroutine(countDownCoroutine);
-        }
-        // Step times are milliseconds: time is the step length, currentTime how much has passed.
-        float endTime = Time.realtimeSinceStartup + (step.time - step.currentTime) / 1000f;
-        countDownCoroutine = Singleton<IEnumeratorHelper>.Instance.StartCoroutine(CountDown(endTime));
-    }
-
-    IEnumerator CountDown(float endTime)
-    {
-        while (true)
-        {
-            int time = (int)Math.Ceiling(endTime - Time.realtimeSinceStartup);
-            if (time < 0)
-            {
-                time = 0;
-            }
-            txtCountDown.text = time.ToString("00");
-            if (time == 0)
-            {
-                yield break;
-            }
-            yield return new WaitForSeconds(0.2f);
-        }
+        countDownCoroutine = MiniTaiXiuMainView.RestartCountDown(countDownCoroutine, step, time => txtCountDown.text = time.ToString("00"));
     }
 
     /// <summary>
@@ -299,16 +262,7 @@ public class LongHoMainView : MiniGameSelect
         {
             roomInfo.userBet(response);
         }
-        int type = response.roomId == RoomKimId ? 0 : 1;
-        if (type == 0)
-        {
-            ClientConfigs.User.money = response.cash;
-        }
-        else
-        {
-            ClientConfigs.User.money_k = response.cash;
-        }
-        Broadcast.UpdateUserMoney(response.cash, type);
+        MiniTaiXiuMainView.SetUserMoney(response.roomId == RoomKimId ? 0 : 1, response.cash);
         UpdateTotals();
     }
 
@@ -407,9 +361,7 @@ public class LongHoMainView : MiniGameSelect
         string unit = response.roomId == RoomKimId ? " Ring" : " Xu";
         if (response.user != null)
         {
-            ClientConfigs.User.money = response.user.money;
-            ClientConfigs.User.money_k = response.user.money_k;
-            Broadcast.UpdateUserMoney(moneyType == 0 ? ClientConfigs.User.money : ClientConfigs.User.money_k, moneyType);
+            MiniTaiXiuMainView.UpdateUserMoney(response.user.money, response.user.money_k, moneyType);
         }
         if (response.winMoney > 0)
         {

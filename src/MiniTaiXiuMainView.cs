@@ -166,9 +166,9 @@ public class MiniTaiXiuMainView : ViewBase
 
     /// <summary>
     /// Server states: IDLENEWROUND (waiting for the next round), BET, CAN (balancing the sides)
-    /// and PAY (after the result, until the next round).
+    /// and PAY (after the result, until the next round). Long Ho's rounds have the same states.
     /// </summary>
-    Steps GetStep(string state)
+    public static Steps GetStep(string state)
     {
         switch (state)
         {
@@ -272,21 +272,27 @@ public class MiniTaiXiuMainView : ViewBase
         room.SlotSmall.NumberUserBet = 0;
     }
 
-    /// <summary>
-    /// Step times are in milliseconds: time is the length of the step and currentTime how much of
-    /// it has passed. The view gets the whole seconds left, counted on the real-time clock.
-    /// </summary>
     void StartCountDown(TXMStep step)
     {
-        if (countDownCoroutine != null)
-        {
-            Singleton<IEnumeratorHelper>.Instance.StopCoroutine(countDownCoroutine);
-        }
-        float endTime = Time.realtimeSinceStartup + (step.time - step.currentTime) / 1000f;
-        countDownCoroutine = Singleton<IEnumeratorHelper>.Instance.StartCoroutine(CountDown(endTime));
+        countDownCoroutine = RestartCountDown(countDownCoroutine, step, time => taiXiuMiniView.UpdateTimeView(time));
     }
 
-    IEnumerator CountDown(float endTime)
+    /// <summary>
+    /// Step times are in milliseconds: time is the length of the step and currentTime how much of
+    /// it has passed. The running count-down is stopped and showTime gets the whole seconds left,
+    /// counted on the real-time clock; Long Ho counts its rounds down the same way.
+    /// </summary>
+    public static Coroutine RestartCountDown(Coroutine running, TXMStep step, Action<int> showTime)
+    {
+        if (running != null)
+        {
+            Singleton<IEnumeratorHelper>.Instance.StopCoroutine(running);
+        }
+        float endTime = Time.realtimeSinceStartup + (step.time - step.currentTime) / 1000f;
+        return Singleton<IEnumeratorHelper>.Instance.StartCoroutine(CountDown(endTime, showTime));
+    }
+
+    static IEnumerator CountDown(float endTime, Action<int> showTime)
     {
         while (true)
         {
@@ -295,7 +301,7 @@ public class MiniTaiXiuMainView : ViewBase
             {
                 time = 0;
             }
-            taiXiuMiniView.UpdateTimeView(time);
+            showTime(time);
             if (time == 0)
             {
                 yield break;
@@ -373,10 +379,7 @@ public class MiniTaiXiuMainView : ViewBase
     {
         if (response.user != null && ClientConfigs.User != null)
         {
-            ClientConfigs.User.money = response.user.money;
-            ClientConfigs.User.money_k = response.user.money_k;
-            int moneyType = GetMoneyType(response.roomId);
-            Broadcast.UpdateUserMoney(moneyType == 0 ? ClientConfigs.User.money : ClientConfigs.User.money_k, moneyType);
+            UpdateUserMoney(response.user.money, response.user.money_k, GetMoneyType(response.roomId));
         }
         if (response.refundMoney > 0)
         {
@@ -421,10 +424,7 @@ public class MiniTaiXiuMainView : ViewBase
         }
         if (response.user != null && ClientConfigs.User != null)
         {
-            ClientConfigs.User.money = response.user.money;
-            ClientConfigs.User.money_k = response.user.money_k;
-            int moneyType = GetMoneyType(response.roomId);
-            Broadcast.UpdateUserMoney(moneyType == 0 ? ClientConfigs.User.money : ClientConfigs.User.money_k, moneyType);
+            UpdateUserMoney(response.user.money, response.user.money_k, GetMoneyType(response.roomId));
         }
         if (response.winMoney > 0)
         {
@@ -432,7 +432,21 @@ public class MiniTaiXiuMainView : ViewBase
         }
     }
 
-    void SetUserMoney(int moneyType, long money)
+    /// <summary>
+    /// Both balances as the server sent them; the views are told the one of moneyType. Long Ho's
+    /// pay push uses it too.
+    /// </summary>
+    public static void UpdateUserMoney(long money, long moneyK, int moneyType)
+    {
+        ClientConfigs.User.money = money;
+        ClientConfigs.User.money_k = moneyK;
+        Broadcast.UpdateUserMoney(moneyType == 0 ? ClientConfigs.User.money : ClientConfigs.User.money_k, moneyType);
+    }
+
+    /// <summary>
+    /// One balance (the cash left after a bet in Tai Xiu or Long Ho); nothing without a user.
+    /// </summary>
+    public static void SetUserMoney(int moneyType, long money)
     {
         if (ClientConfigs.User == null)
         {

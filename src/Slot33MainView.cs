@@ -169,8 +169,7 @@ public class Slot33MainView : MiniGameSelect
 
     public Sprite GetSlotSprite(int index, bool isFreeSpin)
     {
-        List<Sprite> sprites = isFreeSpin && index < lstFreeSpinSymbolSprite.Count ? lstFreeSpinSymbolSprite : lstSymbolSprite;
-        return index >= 0 && index < sprites.Count ? sprites[index] : null;
+        return SlotMachineMainView.PickSymbolSprite(lstSymbolSprite, lstFreeSpinSymbolSprite, index, isFreeSpin);
     }
 
     public Sprite GetBonusSprite(int index)
@@ -233,11 +232,7 @@ public class Slot33MainView : MiniGameSelect
 
     IEnumerator ShowSpinResult(SL3_1_Response response, bool isFreeSpin)
     {
-        for (int i = 0; i < lstReel.Count && response.results != null && i < response.results.Count; i++)
-        {
-            lstReel[i].Spin(response.results[i], spinTime, i * reelDelay, isFreeSpin);
-        }
-        yield return new WaitForSeconds(0.2f + spinTime + (lstReel.Count - 1) * reelDelay + 0.3f);
+        yield return new WaitForSeconds(SlotMachineMainView.SpinReels(lstReel, response.results, spinTime, reelDelay, isFreeSpin));
 
         if (response.extraResult != null)
         {
@@ -256,14 +251,7 @@ public class Slot33MainView : MiniGameSelect
             UpdateMoneyText();
             Broadcast.UpdateUserMoney(GetAvailableMoney(), moneyType);
         }
-        if (response.payHu > 0)
-        {
-            TopEffect.ShowPotEffect(response.payHu);
-        }
-        else if (response.win > 0)
-        {
-            DialogManager.ShowReceiveMoney("+" + StringClass.FormatFormMoney(response.win));
-        }
+        SlotMachineMainView.ShowWin(response.payHu, response.win);
         freeCount = response.freeCount;
         txtFreeSpin.text = freeCount.ToString();
         isSpinning = false;

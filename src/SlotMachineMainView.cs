@@ -211,7 +211,16 @@ public class SlotMachineMainView : ViewBase
 
     public Sprite GetSlotSprite(int index, bool isFreeSpin)
     {
-        List<Sprite> sprites = isFreeSpin && index < lstFreeSpinSymbolSprite.Count ? lstFreeSpinSymbolSprite : lstSymbolSprite;
+        return PickSymbolSprite(lstSymbolSprite, lstFreeSpinSymbolSprite, index, isFreeSpin);
+    }
+
+    /// <summary>
+    /// The free-spin set replaces a symbol's sprite when it has one; Slot 33 picks its sprites the
+    /// same way.
+    /// </summary>
+    public static Sprite PickSymbolSprite(List<Sprite> symbolSprites, List<Sprite> freeSpinSymbolSprites, int index, bool isFreeSpin)
+    {
+        List<Sprite> sprites = isFreeSpin && index < freeSpinSymbolSprites.Count ? freeSpinSymbolSprites : symbolSprites;
         return index >= 0 && index < sprites.Count ? sprites[index] : null;
     }
 
@@ -358,29 +367,17 @@ public class SlotMachineMainView : ViewBase
     }
 
     /// <summary>
-    /// Each reel stops reelDelay after the previous one; when the last has landed the paid lines
-    /// light up and the win and money are shown.
+    /// When the last reel has landed the paid lines light up and the win and money are shown.
     /// </summary>
     IEnumerator ShowSpinResult(SLO1_Response response, bool isFreeSpin)
     {
-        for (int i = 0; i < lstReel.Count && i < response.results.Count; i++)
-        {
-            lstReel[i].Spin(response.results[i], spinTime, i * reelDelay, isFreeSpin);
-        }
-        yield return new WaitForSeconds(0.2f + spinTime + (lstReel.Count - 1) * reelDelay + 0.3f);
+        yield return new WaitForSeconds(SpinReels(lstReel, response.results, spinTime, reelDelay, isFreeSpin));
 
         ShowLines(response.lineResults);
         txtWin.text = StringClass.FormatFormMoney(response.win);
         UpdateMoney(response.user);
         txtWinUserMoney.text = StringClass.FormatFormMoney(response.winUserMoney);
-        if (response.payHu > 0)
-        {
-            TopEffect.ShowPotEffect(response.payHu);
-        }
-        else if (response.win > 0)
-        {
-            DialogManager.ShowReceiveMoney("+" + StringClass.FormatFormMoney(response.win));
-        }
+        ShowWin(response.payHu, response.win);
         freeCount = response.freeCount;
         txtFreeSpin.text = freeCount.ToString();
         isSpinning = false;
@@ -416,6 +413,34 @@ public class SlotMachineMainView : ViewBase
             {
                 lstLineRender[index].SetImageEnable(true);
             }
+        }
+    }
+
+    /// <summary>
+    /// Each reel stops reelDelay after the previous one; returns the seconds until the last has
+    /// landed. The bonus mini slot and Slot 33 spin their reels the same way.
+    /// </summary>
+    public static float SpinReels(List<ReelView> reels, List<List<int>> results, float spinTime, float reelDelay, bool isFreeSpin)
+    {
+        for (int i = 0; i < reels.Count && results != null && i < results.Count; i++)
+        {
+            reels[i].Spin(results[i], spinTime, i * reelDelay, isFreeSpin);
+        }
+        return 0.2f + spinTime + (reels.Count - 1) * reelDelay + 0.3f;
+    }
+
+    /// <summary>
+    /// A pot win gets the pot effect, any other win the received-money popup (Slot 33 too).
+    /// </summary>
+    public static void ShowWin(long payHu, long win)
+    {
+        if (payHu > 0)
+        {
+            TopEffect.ShowPotEffect(payHu);
+        }
+        else if (win > 0)
+        {
+            DialogManager.ShowReceiveMoney("+" + StringClass.FormatFormMoney(win));
         }
     }
 
@@ -493,11 +518,7 @@ public class SlotMachineMainView : ViewBase
 
     IEnumerator ShowMiniSlotResult(SLOSlotSpin_Response response)
     {
-        for (int i = 0; i < lstMiniReel.Count && response.results != null && i < response.results.Count; i++)
-        {
-            lstMiniReel[i].Spin(response.results[i], spinTime, i * reelDelay);
-        }
-        yield return new WaitForSeconds(0.2f + spinTime + (lstMiniReel.Count - 1) * reelDelay + 0.3f);
+        yield return new WaitForSeconds(SpinReels(lstMiniReel, response.results, spinTime, reelDelay, false));
         txtMiniGameWin.text = StringClass.FormatFormMoney(response.win);
         if (response.finish)
         {
