@@ -38,7 +38,9 @@ namespace Player
                 return;
             }
             if (scene != "Lobby") return;
-            Root("DialogManager", typeof(DialogManager));
+            // The dialogs' canvas draws through the scene's camera, which places the tool tip.
+            var dialogs = Root("DialogManager", typeof(Canvas), typeof(DialogManager));
+            dialogs.GetComponent<Canvas>().worldCamera = Root("Main Camera", typeof(Camera)).GetComponent<Camera>();
             var canvas = Root("LobbyCanvas");
             var main = LobbyMain(canvas);
             LobbyPages(canvas, main);
