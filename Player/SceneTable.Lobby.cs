@@ -51,6 +51,7 @@ namespace Player
             // The lobby's pages slide in from the right, the way ShowPage() opens them.
             foreach (var page in canvas.GetComponentsInChildren<UIPage>(true)) page.DirectionToShow = Direction.RightToLeft;
             legacy.GetComponentInChildren<LobbyContentView>(true).lobbyRoomView = main.lobbyRoomView;
+            TopPopUps();
         }
 
         static void LobbyPools()
@@ -251,6 +252,23 @@ namespace Player
             Child(personal.objVIP, "LevelView", typeof(LevelView));
             personal.objChangeInfo = Child(go, "objChangeInfo", typeof(UIPage), typeof(ChangeUserInfoView));
             personal.objGiftCode = Child(go, "objGiftCode", typeof(GiftCodeView));
+        }
+
+        /// <summary>
+        /// The quick top-up and SMS pop-ups that TopManager shows over any scene: it takes them from its own children,
+        /// so they are built there, closed. The quick top-up's card choice opens its own card form.
+        /// </summary>
+        static void TopPopUps()
+        {
+            var top = TopManager.Instance;
+            if (top == null || top.GetComponentInChildren<QuickCashIn>(true) != null) return;
+            var quick = Add<QuickCashIn>(top.gameObject, "QuickCashIn");
+            quick.cadView = Add<UIPopUp>(quick.gameObject, "cadView");
+            quick.cadView.gameObject.SetActive(false);
+            quick.cadTypeText = Add<Text>(quick.cadView.gameObject, "cadTypeText");
+            quick.serial = Add<InputField>(quick.cadView.gameObject, "serial");
+            quick.pin = Add<InputField>(quick.cadView.gameObject, "pin");
+            Add<SmsPopUp>(top.gameObject, "SmsPopUp");
         }
 
         // ---------------------------------------------------------------- [L'] LobbyViewManager
