@@ -214,6 +214,8 @@ namespace Player
             cash.PageCashIn = Page(go, "PageCashIn", typeof(CashInView));
             cash.PageCashInCard = Page(go, "PageCashInCard", typeof(CashInCardView));
             cash.PageBuySilver = Page(go, "PageBuySilver");
+            // The Xu packs: the page's one tab shows the exchange view, which then loads them.
+            Tabs(cash.PageBuySilver.gameObject, new[] { "Đổi Xu" }, ListOf<CashInExchangeView>(cash.PageBuySilver.gameObject, "CashIn", "CashInExchangeItem"));
             cash.PageCashInIAP = Page(go, "PageCashInIAP", typeof(CashInIAPView));
             cash.PageCashInSMS = Page(go, "PageCashInSMS");
             cash.PageTransferGold = Page(go, "PageTransferGold", typeof(TransferGoldView));
