@@ -17,6 +17,15 @@ using CashVipItemView = Assets.Scripts.XocDia.Views.Lobby.Cash.VipItemView;
 
 namespace Player
 {
+    /// <summary>The VIP row's progress bar runs 0-100, as VipItemView writes a percentage into it.</summary>
+    public class VipProgressRange : MonoBehaviour
+    {
+        void Awake()
+        {
+            GetComponent<CashVipItemView>().slider.maxValue = 100;
+        }
+    }
+
     public static partial class SceneTable
     {
         /// <summary>The legacy lobby's content pages, in SetContentActive's order (9 is the cash-in page).</summary>
@@ -89,7 +98,7 @@ namespace Player
             Pool("CashIn", "CardTypeItem", typeof(UICallbackButton), typeof(CardTypeView));
             Pool("CashIn", "CashInHistoryItem", typeof(CashInHistoryItemView));
             Pool("CashIn", "CashInExchangeItem", typeof(CashInExchangeItemView));
-            Pool("CashIn", "VipItem", typeof(CashVipItemView));
+            Pool("CashIn", "VipItem", typeof(CashVipItemView), typeof(VipProgressRange));
             Pool("CashIn", "MenhGiaItem", typeof(TextMeshProUGUI), typeof(UICallbackButton), typeof(MenhGiaItemView));
             Pool("CashIn", "SmsItem", typeof(UICallbackButton), typeof(SmsItemView));
 
