@@ -18,7 +18,6 @@ namespace Player
         static partial void Accounts(string scene);
         static partial void LobbyServices(string scene);
         static partial void Cash(string scene);
-        static partial void Missions(string scene);
         static partial void XocDia(string scene);
         static partial void TaiXiu(string scene);
         static partial void Poker(string scene);
@@ -41,7 +40,6 @@ namespace Player
             Accounts(scene);
             LobbyServices(scene);
             Cash(scene);
-            Missions(scene);
             XocDia(scene);
             TaiXiu(scene);
             Poker(scene);
