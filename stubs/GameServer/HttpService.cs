@@ -14,13 +14,19 @@ namespace GameServer
     /// GET /config gives the client its server (HTTPConfig); GET /bundles/manifest gives
     /// {bundleName: hash}; GET /bundles/{name} gives a blank placeholder bundle, sent in a few
     /// chunks as a download takes a moment; PUT /bundles/{name} with a new hash as the body
-    /// publishes a new version of that bundle (its hash changes in the manifest).
+    /// publishes a new version of that bundle (its hash changes in the manifest); GET /events/{page}.png
+    /// gives a blank placeholder image, as the event pages' art is not here.
     /// </summary>
     public class HttpService
     {
         private const int BundleChunks = 8;
         private const int BundleChunkSize = 2048;
         private const int BundleChunkPauseMs = 25;
+
+        /// <summary>
+        /// A blank (transparent) 1x1 PNG.
+        /// </summary>
+        private static readonly byte[] BlankPng = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAAC0lEQVR4nGNgAAIAAAUAAXpeqz8AAAAASUVORK5CYII=");
 
         private readonly GameServerHost host;
         private readonly HttpListener listener = new HttpListener();
@@ -109,6 +115,11 @@ namespace GameServer
                 else if (path == "/bundles/manifest")
                 {
                     body = Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(BuildManifest()));
+                }
+                else if (path.StartsWith("/events/", StringComparison.Ordinal) && path.EndsWith(".png", StringComparison.Ordinal))
+                {
+                    contentType = "image/png";
+                    body = BlankPng;
                 }
                 else if (bundle != null && host.Settings.BundleNames().Contains(bundle))
                 {
