@@ -1,4 +1,4 @@
-// Stand-in for the Facebook.Unity SDK (a sign-in service, not available here): init succeeds, login gives a stand-in token, share and invite report success.
+// Stand-in for the Facebook.Unity SDK (a sign-in service, not available here): init succeeds, login gives the device's stand-in user and token, share and invite report success.
 using System;
 using System.Collections.Generic;
 
@@ -136,7 +136,8 @@ namespace Facebook.Unity
 
         public static void LogInWithReadPermissions(IEnumerable<string> permissions = null, FacebookDelegate<ILoginResult> callback = null)
         {
-            string id = Guid.NewGuid().ToString("N");
+            // One stand-in user per device, so a later login returns to the same account.
+            string id = UnityEngine.SystemInfo.deviceUniqueIdentifier;
             AccessToken.CurrentAccessToken = new AccessToken(TokenPrefix + id, id, DateTime.UtcNow.AddDays(60), permissions ?? new List<string>());
             StandInResult result = new StandInResult();
             result.AccessToken = AccessToken.CurrentAccessToken;
