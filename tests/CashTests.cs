@@ -157,12 +157,14 @@ namespace Tests
                 Assert.Contains("PurchaseDebug: PurchaseItem ring.20k", log);
                 world.Run(1);
                 Assert.Equal(0, ClientConfigs.User.money);
+                // The Player's click does not reach the billing stand-in's hook; only this test's own call does.
+                Assert.ThrowsAny<Exception>(() => world.Click("BillingService.CompletePurchaseForTest ring.20k t1"));
 
-                BillingAndroid.CompletePurchaseForTest("ring.20k", "token-1");
+                BillingService.Connected.CompletePurchaseForTest("ring.20k", "token-1");
                 world.Until(() => ClientConfigs.User.money == 20000, "the purchase credited (tra 1)");
                 Assert.StartsWith("Nạp thành công, đại gia được nhận 20.000 Ring", Dialog());
 
-                BillingAndroid.CompletePurchaseForTest("ring.20k", "token-1");
+                BillingService.Connected.CompletePurchaseForTest("ring.20k", "token-1");
                 world.Until(() => Dialog() == "Giao dịch đã được xử lý", "the replayed purchase refused");
                 Assert.Equal(20000, world.Money(user));
             }
