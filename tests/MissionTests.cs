@@ -125,6 +125,23 @@ namespace Tests
         }
 
         [Fact]
+        public void ASpinCountsForThePlayRoundsMission()
+        {
+            using (var world = LoggedIn("choivan01", out User user))
+            {
+                world.Click("LobbyMainView.OnBtnMiniPokerClicked");
+                world.Until(() => LobbyMainView.Instance.GamePKM.IsAvailable, "the Mini Poker bundle");
+                world.Click("LobbyMainView.OnBtnMiniPokerClicked");
+                world.Until(() => MiniPokerMainView.Instance != null && MiniPokerMainView.Instance.isCanPlayPush, "the Mini Poker room (pkm 2)");
+                world.Click("MiniPokerMainView.OnBtnPlayClicked");
+                OpenMissions(world);
+                world.Click("TabButtonManager.ShowContentWithIndex 1");
+                var daily = Object.FindObjectOfType<MissionDailyContentView>();
+                world.Until(() => daily.listView.GetComponentsInChildren<DailyMissionItemView>().Any(i => i.title.text == "Chơi 10 ván bất kỳ" && i.resultPoint.text == "1/10"), "the spin counted (mis 2)");
+            }
+        }
+
+        [Fact]
         public void LifeTimeMissionPaysOnceWhenDone()
         {
             using (var world = LoggedIn("thanhtuu01", out User user))

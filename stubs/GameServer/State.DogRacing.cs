@@ -374,6 +374,7 @@ namespace GameServer
             List<User> players = room.Bets.Select(b => b.User).Distinct().ToList();
             foreach (User user in players)
             {
+                MissionPlayed(user);
                 if (won(user) > 0)
                 {
                     Accounts.ChangeMoney(user, won(user), room.MoneyType);

@@ -420,6 +420,7 @@ namespace GameServer
             Deal(round, deck);
             foreach (User user in round.Bets.Select(b => b.User).Distinct())
             {
+                MissionPlayed(user);
                 long won = round.Won(user);
                 if (won > 0)
                 {

@@ -582,6 +582,7 @@ namespace GameServer
 
             Accounts.ChangeMoney(user, win * seat.CreditPrice, moneyType);
             SettleMari(game, seat, stakeCredits * seat.CreditPrice, win * seat.CreditPrice, payHu);
+            MissionPlayed(user);
 
             response.win = (int)win;
             response.canDouble = win > 0;
@@ -754,6 +755,7 @@ namespace GameServer
             }
 
             SettleMari(game, seat, stakeCredits * seat.CreditPrice, won * seat.CreditPrice, payHu);
+            MissionPlayed(user);
             response.payHu = payHu;
             response.winUserMoney = game.WinUserMoney;
             last.canDouble = last.win > 0 && seat.Bonus == null;

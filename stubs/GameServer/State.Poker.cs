@@ -312,6 +312,7 @@ namespace GameServer
                 created = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds(), results = cards, bet = bet, winMoney = received, payHu = payHu
             };
             MiniPokerSpins.Add(new MiniPokerSpin { UserId = user.userId, MoneyType = moneyType, Row = row });
+            MissionPlayed(user);
 
             return new PKM3_Response
             {
@@ -380,6 +381,7 @@ namespace GameServer
 
             SuperPokerSettle(user);
             Accounts.ChangeMoney(user, -bet, moneyType);
+            MissionPlayed(user);
             if (moneyType == 0)
             {
                 PokerPot("spn").money[0] += bet / 100;

@@ -398,6 +398,7 @@ namespace GameServer
                 FeedPot(room, level, stake);
             }
 
+            MissionPlayed(room.User);
             return stake;
         }
 
@@ -891,6 +892,7 @@ namespace GameServer
 
             VqmmPaid += items[0].gift.value;
             VqmmRound++;
+            MissionPlayed(user);
             VqmmSpins.Add(new WheelSpin
             {
                 UserId = user.userId,

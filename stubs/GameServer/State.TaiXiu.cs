@@ -531,6 +531,7 @@ namespace GameServer
                     room.History.RemoveAt(0);
                 }
 
+                round.Bets.Where(b => b.User != null).Select(b => b.User).Distinct().ToList().ForEach(MissionPlayed);
                 Dictionary<string, long> wins = new Dictionary<string, long>();
                 foreach (TaiXiuBet bet in round.Bets.Where(b => b.SlotId == round.BigOrSmall && b.Stake > 0))
                 {

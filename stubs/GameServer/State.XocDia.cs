@@ -678,6 +678,7 @@ namespace GameServer
 
         private void XocDiaAddHistory(User user, XocDiaHistory history)
         {
+            MissionPlayed(user);
             List<XocDiaHistory> list;
             if (!XocDiaHistories.TryGetValue(user.userId, out list))
             {
