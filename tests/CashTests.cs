@@ -160,6 +160,7 @@ namespace Tests
                 // The Player's click does not reach the billing stand-in's hook; only this test's own call does.
                 Assert.ThrowsAny<Exception>(() => world.Click("BillingService.CompletePurchaseForTest ring.20k t1"));
 
+                lock (world.Server.Sync) world.Server.State.StoreKey = BillingService.StorePublicKey;
                 BillingService.Connected.CompletePurchaseForTest("ring.20k", "token-1");
                 world.Until(() => ClientConfigs.User.money == 20000, "the purchase credited (tra 1)");
                 Assert.StartsWith("Nạp thành công, đại gia được nhận 20.000 Ring", Dialog());

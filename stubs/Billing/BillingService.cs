@@ -13,6 +13,16 @@ public class BillingService
 {
     internal static BillingService Connected { get; private set; }
 
+    /// <summary>
+    /// The store's signing key, made at start; tests hand its public half to the server stand-in.
+    /// </summary>
+    private static readonly RSA store = RSA.Create(2048);
+
+    internal static byte[] StorePublicKey
+    {
+        get { return store.ExportSubjectPublicKeyInfo(); }
+    }
+
     private readonly string packageName;
     private readonly Action<string, string> paid;
 
@@ -41,7 +51,7 @@ public class BillingService
     /// <summary>
     /// Test hook: answers a purchase as paid. signedData is the store's purchase JSON (orderId,
     /// packageName, productId, purchaseTime in Unix ms, purchaseState 0, purchaseToken) and the
-    /// signature is the base64 SHA-256 of signedData, standing in for the store's RSA signature.
+    /// signature is the store key's base64 RSA SHA-256 signature of signedData.
     /// </summary>
     internal void CompletePurchaseForTest(string productId, string token)
     {
@@ -54,6 +64,6 @@ public class BillingService
             purchaseState = 0,
             purchaseToken = token
         });
-        paid(signedData, Convert.ToBase64String(SHA256.HashData(Encoding.UTF8.GetBytes(signedData))));
+        paid(signedData, Convert.ToBase64String(store.SignData(Encoding.UTF8.GetBytes(signedData), HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1)));
     }
 }

@@ -125,14 +125,13 @@ namespace GameServer
         }
 
         /// <summary>
-        /// tra 1: the store's purchase data must carry its signature (the billing stand-in signs
-        /// with SHA-256), name a product of tra 3, be paid and not credited before.
+        /// tra 1: the store's purchase data must carry the store's RSA signature, name a product of
+        /// tra 3, be paid and not credited before.
         /// </summary>
         private object StoreCashIn(RequestContext context, TRA1_Request request)
         {
             User user = Accounts.UserOf(context);
-            string expected = request.signedData == null ? null : Convert.ToBase64String(SHA256.HashData(Encoding.UTF8.GetBytes(request.signedData)));
-            if (expected == null || expected != request.signature)
+            if (!StoreSigned(context.State.StoreKey, request.signedData, request.signature))
             {
                 throw new GameError(1, "Giao dịch không hợp lệ");
             }
@@ -152,6 +151,27 @@ namespace GameServer
             }
 
             return Credit(context, user, "visa", product.price, user.vip > 0 ? product.kimVip : product.kim);
+        }
+
+        private static bool StoreSigned(byte[] storeKey, string signedData, string signature)
+        {
+            if (storeKey == null || signedData == null || signature == null)
+            {
+                return false;
+            }
+
+            using (RSA rsa = RSA.Create())
+            {
+                rsa.ImportSubjectPublicKeyInfo(storeKey, out _);
+                try
+                {
+                    return rsa.VerifyData(Encoding.UTF8.GetBytes(signedData), Convert.FromBase64String(signature), HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
+                }
+                catch (FormatException)
+                {
+                    return false;
+                }
+            }
         }
 
         /// <summary>

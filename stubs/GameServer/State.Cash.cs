@@ -77,6 +77,12 @@ namespace GameServer
         public HashSet<string> UsedCards = new HashSet<string>();
         public HashSet<string> UsedPurchases = new HashSet<string>();
 
+        /// <summary>
+        /// The store's public key (SubjectPublicKeyInfo) that purchase signatures are checked with; without
+        /// one, as here where no store is connected, no purchase verifies. Tests set it from the billing stand-in.
+        /// </summary>
+        public byte[] StoreKey;
+
         public TimeSpan CashOutCoolDown = TimeSpan.FromMinutes(5);
 
         /// <summary>
