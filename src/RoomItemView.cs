@@ -58,6 +58,6 @@ public class RoomItemView : ViewBase
     /// </summary>
     public void OnRoomItemClicked()
     {
-        LobbyViewManager.Instance.OnRoomClick(new RoomByBet(room.roomEntity.minBet, ClientConfigs.BetType), delegate { });
+        LobbyViewManager.Instance.OnRoomClick(new RoomByBet(room.roomEntity.minBet, int.Parse(room.roomEntity.lobbyId)), delegate { });
     }
 }

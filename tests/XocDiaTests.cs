@@ -247,6 +247,23 @@ namespace Tests
             }
         }
 
+        [Fact]
+        public void ARoomOfTheKimKhoaLobbyEntersATableOfItsMoneyType()
+        {
+            using (var world = InLobby("khoa_xd", out User user))
+            {
+                // The last table was a Kim one; the room picked is in the Kim khoá lobby.
+                ClientConfigs.BetType = 0;
+                world.Until(() => Object.FindObjectsOfType<LobbyItemView>().Length == 2, "the lobby list (lbl 0)");
+                Object.FindObjectsOfType<LobbyItemView>().Single(l => l.itemTitle.text == "Kim khoá").OnLobbyItemClicked();
+                world.Until(() => Object.FindObjectsOfType<RoomItemView>().Count(r => Field<Room>(r, "room").roomEntity.lobbyId == "1") == State.XocDiaBetLevels.Length, "the Kim khoá rooms (rol 0)");
+                Object.FindObjectsOfType<RoomItemView>().First(r => r.txtBet.text == "1000").OnRoomItemClicked();
+                world.Until(() => XocDiaMainView.Instance != null && ClientConfigs.RoomId > 0, "the table (rom 0)");
+                Assert.Equal(1, Room(world).MoneyType);
+                Assert.Equal(1, ClientConfigs.BetType);
+            }
+        }
+
         // ---- 42. bet, cancel, re-bet, double; the round ----
 
         [Fact]
