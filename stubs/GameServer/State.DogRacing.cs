@@ -59,6 +59,11 @@ namespace GameServer
         public Dictionary<int, DogRacingRoom> DogRooms;
 
         /// <summary>
+        /// The room each user plays (user id -> room id): the last one entered or bet in.
+        /// </summary>
+        public Dictionary<string, int> DogPlayRooms = new Dictionary<string, int>();
+
+        /// <summary>
         /// The order of the race being run or last run.
         /// </summary>
         public List<int> DogResult;
@@ -308,6 +313,11 @@ namespace GameServer
             DogRacingRoom room = FindDogRoom(roomId);
             WatchRoom(connectionId, roomId);
             WatchRoom(connectionId, DogRacingRingRoom);
+            if (user != null)
+            {
+                DogPlayRooms[user.userId] = roomId;
+            }
+
             return new DRG0_Response
             {
                 roomId = roomId, moneyType = room.MoneyType, winUserMoney = room.LastPaid, betValues = new long[] { 100, 1000, 5000, 10000, 50000 },
@@ -344,6 +354,7 @@ namespace GameServer
             }
 
             Accounts.ChangeMoney(user, -all.Sum(b => b.bet), room.MoneyType);
+            DogPlayRooms[user.userId] = roomId;
             room.Bets.AddRange(all.Select(b => new DogRacingBet { User = user, SlotId = b.slotId, Bet = b.bet }));
             roundPushes.Add(new RoundPush { RoomId = roomId, ExceptConnection = connectionId, Code = "drg", Type = 1, Data = other => DogTable<DRG1_Response>(room, other) });
             return DogTable<DRG1_Response>(room, user);
@@ -362,8 +373,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Pays each winning stake times its slot's rate; each player who bet in the room gets its
-        /// winning slots and their win (drg 6); one who bet nowhere gets the Ring room's.
+        /// Pays each winning stake times its slot's rate; each user gets the winning slots and the win
+        /// of the room it plays (drg 6), the Ring room's when it has none.
         /// </summary>
         private void PayDogRoom(DogRacingRoom room)
         {
@@ -383,9 +394,8 @@ namespace GameServer
             room.LastPaid = players.Sum(u => won(u));
             PushRound(DogRacingRingRoom, "drg", 6, user =>
             {
-                bool betHere = players.Contains(user);
-                bool betNowhere = !DogRooms.Values.Any(r => r.Bets.Any(b => b.User == user));
-                if (!betHere && !(betNowhere && room.RoomId == DogRacingRingRoom))
+                int played;
+                if (room.RoomId != (user != null && DogPlayRooms.TryGetValue(user.userId, out played) ? played : DogRacingRingRoom))
                 {
                     return null;
                 }
