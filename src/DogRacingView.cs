@@ -86,6 +86,7 @@ public class DogRacingView : SceneBase
 
     private DRGEnterApi DRGEnterApi;
     private DRGBetApi DRGBetApi;
+    private DRGCancelBetApi DRGCancelBetApi;
     private DRGStepPushApi DRGStepPushApi;
     private DRGBetPushApi DRGBetPushApi;
     private DRGStartRacingPushApi DRGStartRacingPushApi;
@@ -100,6 +101,10 @@ public class DogRacingView : SceneBase
         DRGBetApi = new DRGBetApi();
         DRGBetApi.attackViewBase(this);
         DRGBetApi.handler = HandleBetSlotResponse;
+
+        DRGCancelBetApi = new DRGCancelBetApi();
+        DRGCancelBetApi.attackViewBase(this);
+        DRGCancelBetApi.handler = HandleGameEnterResponse;
 
         DRGStepPushApi = new DRGStepPushApi();
         DRGStepPushApi.attackViewBase(this);
@@ -168,7 +173,7 @@ public class DogRacingView : SceneBase
             startPos.Add(lstDogRacingAnim[i].transform.localPosition.x);
         }
 
-        UpdateMoney();
+        SetUserMoney(response.info.user);
         UpdateTotalMoney();
     }
 
@@ -301,6 +306,7 @@ public class DogRacingView : SceneBase
 
     public void OnBtnCancelBetClicked()
     {
+        DRGCancelBetApi.sendRequest(CurrentRoomId);
     }
 
     public void OnBtnPlayByMoneyClicked()

@@ -94,6 +94,34 @@ namespace Tests
         }
 
         [Fact]
+        public void CancelAfterARefusedStakeLetsTheNextStakeThrough()
+        {
+            using (var world = Fresh())
+            {
+                User user = world.LogInAsNew("dograce03");
+                world.Click("LobbyMainView.OnBtnDogRacingClicked");
+                world.Until(() => LobbyMainView.Instance.GameDRG.IsAvailable, "the dog racing bundle");
+                world.Click("LobbyMainView.OnBtnDogRacingClicked");
+                world.Until(() => SceneManager.GetActiveScene().name == "DogRacing" && Object.FindObjectOfType<DogCageItemView>().txtDogName.text != "", "the cages");
+                var view = Object.FindObjectOfType<DogRacingView>();
+                // The round's step push (drg 3) fetches the table again, which would clear the cages by itself.
+                world.Until(() => World.Field<List<float>>(view, "startPos").Count == 12, "the table after the step push");
+                world.Click("DogRacingView.OnBtnSelectBetClicked 500000");
+                world.Click("DogCageItemView[1].OnBtnBetClicked 0");
+                world.Click("DogRacingView.OnBtnAcceptBetClicked");
+                world.Until(() => World.Dialog().Contains("không đủ tiền"), "the refusal (drg 1)");
+
+                world.Click("DogRacingView.OnBtnCancelBetClicked");
+                world.Until(() => Object.FindObjectsOfType<DogCageItemView>()[1].lstSlot[0].totalUserBet == 0, "the cancel (drg 2)");
+                world.Click("DogRacingView.OnBtnSelectBetClicked 10000");
+                world.Click("DogCageItemView[1].OnBtnBetClicked 0");
+                world.Click("DogRacingView.OnBtnAcceptBetClicked");
+                world.Until(() => view.txtMoney.text == "90.000", "the stake taken");
+                Assert.Equal(90000, world.Money(user));
+            }
+        }
+
+        [Fact]
         public void WinningSlotsPayStakeTimesRateAndABetIsRefusedOutsideItsRulesWithNothingTaken()
         {
             var state = new State(1);

@@ -1,11 +1,11 @@
-// Game server stand-in (the real game server is not available here): dog racing handlers (drg 0 enter, drg 1 bet) and
-// its round timer.
+// Game server stand-in (the real game server is not available here): dog racing handlers (drg 0 enter, drg 1 bet,
+// drg 2 cancel) and its round timer.
 using Assets.Scripts.XocDia.Network.DRG;
 
 namespace GameServer
 {
     /// <summary>
-    /// drg 0 enter, drg 1 bet. A timer runs the rounds (State.DogRacingTick) and sends their pushes:
+    /// drg 0 enter, drg 1 bet, drg 2 cancel. A timer runs the rounds (State.DogRacingTick) and sends their pushes:
     /// drg 3 steps, drg 1 the table after another player's bet, drg 5 the race, drg 6 the result.
     /// </summary>
     public class DogRacingHandlers : IHandlers
@@ -14,6 +14,7 @@ namespace GameServer
         {
             table.Add<DRG0_Request>("drg", 0, (context, request) => context.State.DogEnter(Accounts.UserOrNull(context), request.roomId, context.Session.Id));
             table.Add<DRG1_Request>("drg", 1, Bet);
+            table.Add<DRG0_Request>("drg", 2, (context, request) => context.State.DogCancel(Accounts.UserOf(context), context.Session.Id, request.roomId));
             table.Every(100, "dog racing round", host =>
             {
                 host.State.DogRacingTick();

@@ -361,6 +361,22 @@ namespace GameServer
         }
 
         /// <summary>
+        /// Gives back the user's stakes of this round in the room during BET, and the room as on entering.
+        /// </summary>
+        public DRG0_Response DogCancel(User user, int connectionId, int roomId)
+        {
+            DogRacingRoom room = FindDogRoom(roomId);
+            if (DogStep != "BET")
+            {
+                throw new GameError(4, "Đã hết thời gian đặt cược, vui lòng chờ lượt sau");
+            }
+
+            Accounts.ChangeMoney(user, room.Bets.Where(b => b.User == user).Sum(b => b.Bet), room.MoneyType);
+            room.Bets.RemoveAll(b => b.User == user);
+            return DogEnter(user, roomId, connectionId);
+        }
+
+        /// <summary>
         /// The slots the race won: each of the first three dogs in its place, and the forest of the
         /// first two.
         /// </summary>
