@@ -479,6 +479,7 @@ public class MiniPokerMainView : MiniGameSelect
         if (response != null)
         {
             ClientConfigs.User.UpdateUser(response);
+            Broadcast.UpdateUserInfo();
         }
         HideDialog();
     }

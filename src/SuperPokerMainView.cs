@@ -228,6 +228,7 @@ public class SuperPokerMainView : UIPopUp
         UpdateBetRewards(lstBet[currentBetIndex]);
         txtBetMoney.text = StringClass.FormatFormMoney(lstBet[currentBetIndex]);
         panelSelectRoom.HideDialog();
+        UpdateCredit();
         SetState(PKJGameState.DEAL);
     }
 
@@ -519,6 +520,7 @@ public class SuperPokerMainView : UIPopUp
         if (response != null)
         {
             ClientConfigs.User.UpdateUser(response);
+            Broadcast.UpdateUserInfo();
         }
         this.HideDialog();
     }

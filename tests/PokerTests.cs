@@ -167,6 +167,25 @@ namespace Tests
             }
         }
 
+        [Fact]
+        public void AReconnectThatSettlesAHandShowsTheServersBalance()
+        {
+            using (var world = LoggedIn("superpoker04", out User user, Deck("b0", "b2", "23", "41", "93", "b3", "c0", "c1")))
+            {
+                var view = OpenSuperPoker(world);
+                world.Click("SuperPokerMainView.OnBtnDealClicked");
+                world.Until(() => ClientConfigs.User.money == 99900, "the deal (pkj 1)");
+                world.Run(4);
+                world.Click("SuperPokerMainView.OnBtnDealClicked");
+                world.Until(() => view.btnDouble.interactable, "the full house waiting for collect (pkj 8)");
+
+                world.Click("TopManager.CallAllGameReconnect");
+                world.Until(() => view.btnDeal.interactable, "the room again (pkj 99)");
+                Assert.Equal(100800, world.Money(user));
+                Assert.Equal("100.800", view.txtAllMoney.text);
+            }
+        }
+
         // ---- hold selection: taps toggle, sent sorted, held cards stay, the rest drawn in deck order ----
 
         [Fact]

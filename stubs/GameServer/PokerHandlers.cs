@@ -24,7 +24,17 @@ namespace GameServer
             table.Add<HIS3_Request>("HIS", 3, (context, request) => context.State.MiniPokerHistory(Accounts.UserOf(context), request.gameId, request.moneyType));
 
             table.Add<PKJ0_Request>("pkj", 0, (context, request) => SuperPokerEntered(context, context.State.SuperPokerEnter(Accounts.UserOf(context), request.moneyType, context.Session.Id)));
-            table.Add<PKJ99_Request>("pkj", 99, (context, request) => SuperPokerEntered(context, context.State.SuperPokerReconnect(Accounts.UserOf(context), request.roomId, context.Session.Id)));
+            table.Add<PKJ99_Request>("pkj", 99, (context, request) =>
+            {
+                // A hand left unfinished is paid here; the client hears its new balance (inf 0) before the room.
+                User user = Accounts.UserOf(context);
+                if (context.State.SuperPokerSettle(user) > 0)
+                {
+                    Accounts.PushUserInfo(context, user);
+                }
+
+                return SuperPokerEntered(context, context.State.SuperPokerReconnect(user, request.roomId, context.Session.Id));
+            });
             table.Add<PKJ1_Request>("pkj", 1, SuperPokerDeal);
             table.Add<PKJ8_Request>("pkj", 8, (context, request) => SuperPokerPaid(context, context.State.SuperPokerHold(Accounts.UserOf(context), request.roomId, request.selection)));
             table.Add<PKJ6_Request>("pkj", 6, (context, request) => context.State.SuperPokerDouble(Accounts.UserOf(context), request.roomId));
