@@ -396,6 +396,10 @@ namespace Player
             var go = Root("MiniGameLauncher", typeof(MiniGameLauncher));
             var launcher = go.GetComponent<MiniGameLauncher>();
             launcher.btnMiniGame = Child(go, "btnMiniGame");
+            // The Tai Xiu badge: the last round's side, shown after its pay (TXM 5).
+            launcher.objShowResult = PokerLabel(go, "Kết quả", false);
+            launcher.objTai = PokerLabel(launcher.objShowResult, "Tài", false);
+            launcher.objXiu = PokerLabel(launcher.objShowResult, "Xỉu", false);
             launcher.GameDownloaders = new List<GameDownloader>();
             foreach (var game in new[] { GameEnum.TaiXiu, GameEnum.PokerMini, GameEnum.VQMM, GameEnum.SlotsMari, GameEnum.SlotsHK, GameEnum.PokerLongHo, GameEnum.SuperPoker })
             {
