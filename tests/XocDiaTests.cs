@@ -252,8 +252,8 @@ namespace Tests
         {
             using (var world = InLobby("khoa_xd", out User user))
             {
-                // The last table was a Kim one; the room picked is in the Kim khoá lobby.
-                ClientConfigs.BetType = 0;
+                // The last table was a Kim one (and is left); the room picked is in the Kim khoá lobby.
+                ClientConfigs.BetType = ClientConfigs.RoomId = 0;
                 world.Until(() => Object.FindObjectsOfType<LobbyItemView>().Length == 2, "the lobby list (lbl 0)");
                 Object.FindObjectsOfType<LobbyItemView>().Single(l => l.itemTitle.text == "Kim khoá").OnLobbyItemClicked();
                 world.Until(() => Object.FindObjectsOfType<RoomItemView>().Count(r => Field<Room>(r, "room").roomEntity.lobbyId == "1") == State.XocDiaBetLevels.Length, "the Kim khoá rooms (rol 0)");
