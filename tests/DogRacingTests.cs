@@ -32,6 +32,16 @@ namespace Tests
             return new World(server).InLobby();
         }
 
+        /// <summary>Opens dog racing from its lobby tile (the first click downloads it) and waits for the cages.</summary>
+        static DogRacingView Open(World world)
+        {
+            world.Click("LobbyMainView.OnBtnDogRacingClicked");
+            world.Until(() => LobbyMainView.Instance.GameDRG.IsAvailable, "the dog racing bundle");
+            world.Click("LobbyMainView.OnBtnDogRacingClicked");
+            world.Until(() => SceneManager.GetActiveScene().name == "DogRacing" && Object.FindObjectOfType<DogCageItemView>().txtDogName.text != "", "the cages");
+            return Object.FindObjectOfType<DogRacingView>();
+        }
+
         static void NextStep(World world)
         {
             lock (world.Server.Sync) world.Server.State.DogNextStep();
@@ -43,11 +53,7 @@ namespace Tests
             using (var world = Fresh())
             {
                 User user = world.LogInAsNew("dograce01");
-                world.Click("LobbyMainView.OnBtnDogRacingClicked");
-                world.Until(() => LobbyMainView.Instance.GameDRG.IsAvailable, "the dog racing bundle");
-                world.Click("LobbyMainView.OnBtnDogRacingClicked");
-                world.Until(() => SceneManager.GetActiveScene().name == "DogRacing" && Object.FindObjectOfType<DogCageItemView>().txtDogName.text != "", "the cages");
-                var view = Object.FindObjectOfType<DogRacingView>();
+                var view = Open(world);
                 var cages = Object.FindObjectsOfType<DogCageItemView>();
                 Assert.Equal(State.DogNames, cages.Select(c => c.txtDogName.text));
                 Assert.Equal("100.000", view.txtMoney.text);
@@ -99,11 +105,7 @@ namespace Tests
             using (var world = Fresh())
             {
                 User user = world.LogInAsNew("dograce03");
-                world.Click("LobbyMainView.OnBtnDogRacingClicked");
-                world.Until(() => LobbyMainView.Instance.GameDRG.IsAvailable, "the dog racing bundle");
-                world.Click("LobbyMainView.OnBtnDogRacingClicked");
-                world.Until(() => SceneManager.GetActiveScene().name == "DogRacing" && Object.FindObjectOfType<DogCageItemView>().txtDogName.text != "", "the cages");
-                var view = Object.FindObjectOfType<DogRacingView>();
+                var view = Open(world);
                 // The round's step push (drg 3) fetches the table again, which would clear the cages by itself.
                 world.Until(() => World.Field<List<float>>(view, "startPos").Count == 12, "the table after the step push");
                 world.Click("DogRacingView.OnBtnSelectBetClicked 500000");
