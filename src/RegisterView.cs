@@ -173,6 +173,8 @@ public class RegisterView : ViewBase {
     public void handleUserResponse(User response) {
         DialogManager.ShowLoading(false);
         ClientConfigs.User = response;
+        if (response.activeConfig != null)
+            ServerConfigs.ActiveConfig = response.activeConfig;
         // The session id is persisted so it is available after a restart.
         PlayerPrefs.SetString("sessionId", response.sessionId);
         PlayerPrefs.Save();

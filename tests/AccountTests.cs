@@ -180,6 +180,7 @@ namespace Tests
                 world.Click("RegisterView.register");
                 world.Until(() => ClientConfigs.User != null, "the login after registering");
                 Assert.Equal("newbie02", ClientConfigs.User.userName);
+                Assert.True(ServerConfigs.ActiveConfig.iap, "the server's feature switches kept");
             }
         }
 

@@ -35,6 +35,7 @@ namespace Tests
             typeof(NetworkProcessor).GetField("isCheckingDisconnect", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
             TopManager.Instance = null;
             ClientConfigs.User = null;
+            ServerConfigs.ActiveConfig = new ActiveConfig();
             Server = server ?? StartServer();
             Prefs = prefs ?? NewPrefs();
             Player = new PlayerHost(Server.ConfigUrl, Prefs);

@@ -138,7 +138,6 @@ namespace Tests
         /// <summary>A client in the lobby, logged in with the login form as a new user; rounds wait for the test to move them.</summary>
         static World InLobby(string name, out User user, long money = 100000)
         {
-            ServerConfigs.ActiveConfig = new ActiveConfig();
             var server = World.StartServer(s => s.XocDiaStepSeconds = Enumerable.Repeat(1000.0, 9).ToArray());
             server.Log = line => { };
             var world = new World(server).InLobby();
