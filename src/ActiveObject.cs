@@ -105,12 +105,12 @@ public class ActiveObject : MonoBehaviour
     }
 
     /// <summary>
-    /// Reapplies or hides after the switches change. FindObjectsOfType returns only active objects,
-    /// so self-hidden ones are missed.
+    /// Reapplies or hides after the switches change. FindObjectsOfType includes inactive objects here,
+    /// so self-hidden ones are reached too.
     /// </summary>
     public static void UpdateState(bool isActive = true)
     {
-        ActiveObject[] objects = UnityEngine.Object.FindObjectsOfType<ActiveObject>();
+        ActiveObject[] objects = UnityEngine.Object.FindObjectsOfType<ActiveObject>(true);
         foreach (ActiveObject o in objects)
         {
             if (isActive)

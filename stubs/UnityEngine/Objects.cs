@@ -45,6 +45,7 @@ namespace UnityEngine
         public static T FindObjectOfType<T>(bool includeInactive) => Engine.FindAll(typeof(T), includeInactive).OfType<T>().FirstOrDefault();
         public static Object FindObjectOfType(Type type, bool includeInactive) => Engine.FindAll(type, includeInactive).FirstOrDefault();
         public static T[] FindObjectsOfType<T>() => Engine.FindAll(typeof(T)).OfType<T>().ToArray();
+        public static T[] FindObjectsOfType<T>(bool includeInactive) => Engine.FindAll(typeof(T), includeInactive).OfType<T>().ToArray();
         public static Object[] FindObjectsOfType(Type type) => Engine.FindAll(type).ToArray();
     }
 
