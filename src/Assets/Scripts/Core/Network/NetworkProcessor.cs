@@ -235,7 +235,10 @@ namespace Assets.Scripts.Core.Network
             // Removing the saved session id makes HandleCRTResponse skip CheckReconnect after the
             // reconnect below.
             PlayerPrefs.DeleteKey("sessionId");
-            LobbyMainView.Instance.UpdateUserInfo();
+            if (LobbyMainView.Instance != null)
+            {
+                LobbyMainView.Instance.UpdateUserInfo();
+            }
 
 
             // Stop first: Reconnect only restarts the client when it reports disconnected.
