@@ -18,15 +18,14 @@ namespace Assets.Scripts.XocDia.Controllers.Api.INF
         {
         }
         /// <summary>
-        /// Errors go only to handlerError, and the base handling is never called. Both branches
-        /// make the same call, so a null handlerError throws a NullReferenceException.
+        /// Errors go to handlerError when one is set; otherwise the base handling is called.
         /// </summary>
         public override void HandleErrorMessage(ErrorMessage errorMessage)
         {
             if (handlerError != null)
                 this.handlerError(errorMessage);
             else
-                this.handlerError(errorMessage);
+                base.HandleErrorMessage(errorMessage);
 
         }
         internal override void OnDestroy()
