@@ -19,7 +19,7 @@ namespace Assets.Scripts.XocDia.Views.Lobby.Cash
 
 		private void UpdateVip(int vipLevel)
 		{
-			if (gameObject.activeSelf)
+			if (gameObject.activeSelf && data.type == 3)
 			{
 				// A VIP player (vip > 0) sees kimVip instead of kim. Updates are skipped while the
 				// object is inactive.
