@@ -39,7 +39,7 @@ namespace Assets.Scripts.XocDia.Views.Lobby.Cash
             VipImageView.ShowVipImage(data.id);
             // The button is greyed according to the tier's active flag, and only the row matching
             // the user's current VIP level shows it.
-            btn.SetGrayScale(data.active);
+            btn.SetGrayScale(!data.active);
 
             if (ClientConfigs.User.vip == data.id)
             {
