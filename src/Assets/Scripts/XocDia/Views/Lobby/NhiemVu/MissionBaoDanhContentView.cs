@@ -160,8 +160,8 @@ namespace Assets.Scripts.XocDia.Views.Lobby.NhiemVu
                     OnItemSlectionChanged);
             }
 
-            // Both branches give active_day, so the selection starts on the current day.
-            OnItemSlectionChanged(response.active_day == 0 ? 0 : response.active_day);
+            // Both branches give active_day, capped at the last day, so the selection starts on the current day.
+            OnItemSlectionChanged(Mathf.Min(response.active_day == 0 ? 0 : response.active_day, lstMissionItem.Count - 1));
         }
 
         public void OnLoadData()
