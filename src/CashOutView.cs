@@ -125,8 +125,8 @@ public class CashOutView : ViewBase
 
     public void OnBtnAcceptClicked()
     {
-        // The amount sent comes from the fixed table in GetPriceFromIndex, not from telPriceOut,
-        // so the price button order must match that table.
+        // The amount sent comes from telPriceOut when it has an entry for the chosen index,
+        // otherwise from the fixed table in GetPriceFromIndex.
         if (CheckValidate())
             cashOutAPI.sendRequest(ClientConfigs.User.userId, GetTelNameFromIndex(telNameIndex), GetPriceFromIndex(telPrice), 1);
     }
@@ -156,10 +156,14 @@ public class CashOutView : ViewBase
     } 
 
     /// <summary>
-    /// Maps index 0→50000, 1→100000, 2→200000 and 3→500000. Any other index gives 50000.
+    /// Returns telPriceOut[index] when the list has that index. Otherwise maps index 0→50000,
+    /// 1→100000, 2→200000 and 3→500000, and any other index gives 50000.
     /// </summary>
     int GetPriceFromIndex(int index)
     {
+        if (index < ServerConfigs.TeleconService.telPriceOut.Count)
+            return (int)ServerConfigs.TeleconService.telPriceOut[index];
+
         switch (index)
         {
             case 0:
