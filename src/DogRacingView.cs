@@ -55,6 +55,7 @@ public class DogRacingView : SceneBase
         "Phập"
     };
     private float startRacingTime;
+    private int dogsRunning;
     /// <summary>
     /// Set once the dogs start running for the current race (ShowDogRuningAnim).
     /// </summary>
@@ -449,6 +450,7 @@ public class DogRacingView : SceneBase
         yield return new WaitForFixedUpdate();
         // racingData[i] drives lstDogRacingAnim[i], so the animator order must match dog indexes.
         RacingPath[] racingData = DogRacingLogic.CanculateDogRacingPosition(finishRank);
+        dogsRunning = racingData.Length;
         for (int i = 0; i < racingData.Length; ++i)
         {
             StartCoroutine(IEDogRun(lstDogRacingAnim[i].transform, racingData[i], racingTime));
@@ -480,7 +482,8 @@ public class DogRacingView : SceneBase
 
         runSequence.AppendCallback(() =>
         {
-            StartCoroutine(FinishRace());
+            if (--dogsRunning == 0)
+                StartCoroutine(FinishRace());
         });
         runSequence.Play();
     }

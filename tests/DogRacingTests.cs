@@ -77,10 +77,13 @@ namespace Tests
                 Assert.Equal("4.000", view.txtTotalMoneyBet.text);
                 Assert.Equal("2.000", cages[2].lstDogCageBet[0].txtCurrentBet.text);
 
+                int played = DarkTonic.MasterAudio.MasterAudio.Played.Count;
                 NextStep(world);
                 world.Until(() => view.objUIRacing.activeSelf, "the start of the race");
                 world.Until(() => view.finishPopUp.gameObject.activeSelf, "the finish", 60);
                 Assert.True(view.lstDogRacingAnim[2].transform.localPosition.x > view.lstDogRacingAnim[0].transform.localPosition.x);
+                // One finish, whose three photos are the first three places.
+                Assert.Equal(3, DarkTonic.MasterAudio.MasterAudio.Played.Skip(played).Count(p => p == "DogRacingSound/photo"));
 
                 NextStep(world);
                 long won = (long)(2000 * (decimal)rate) + (long)(1000 * (decimal)rates.drForestSlots[10].rate);
