@@ -60,9 +60,8 @@ public class GameDownloader : MonoBehaviour
                 isAvailable = true;
                 if (!isMaintenance)
                 {
-                    // When the hashes match, this call still passes true, unlike the other
-                    // grayscale updates.
-                    SetGrayScale(true);
+                    // When the hashes match, the content is shown as playable.
+                    SetGrayScale(false);
                 }
                 // fillAmountImage is used here without a null check, so it must be assigned in the
                 // inspector.
