@@ -85,7 +85,7 @@ public class ChatPannel : UIPopUp
             {
                 var removeItem = chatContent.GetChild(0);
                 removeItem.parent = PoolManager.Pools["MiniGameChat"].transform;
-                PoolManager.Pools["MiniGameChat"].Despawn(removeItem, chatContent);
+                PoolManager.Pools["MiniGameChat"].Despawn(removeItem, PoolManager.Pools["MiniGameChat"].transform);
             }
         }
     }
@@ -104,7 +104,7 @@ public class ChatPannel : UIPopUp
         {
             var removeItem = chatContent.GetChild(0);
             removeItem.parent = PoolManager.Pools["MiniGameChat"].transform;
-            PoolManager.Pools["MiniGameChat"].Despawn(removeItem, chatContent);
+            PoolManager.Pools["MiniGameChat"].Despawn(removeItem, PoolManager.Pools["MiniGameChat"].transform);
         }
 
         yield return new WaitForSeconds(0.01f);

@@ -84,7 +84,7 @@ public class LobbyChatView : ViewBase
             if (chatContent.childCount > MAX_CHAT)
             {
                 var NextChild = chatContent.GetChild(0);
-                PoolManager.Pools["MiniGameChat"].Despawn(NextChild, chatContent);
+                PoolManager.Pools["MiniGameChat"].Despawn(NextChild, PoolManager.Pools["MiniGameChat"].transform);
             }
         }
     }
