@@ -87,7 +87,12 @@ public class LobbyRoomView : UIPopUp
 
     void OnDisable()
     {
-        PoolManager.Pools["Lobby"].DespawnAll();
+        var pool = PoolManager.Pools["Lobby"];
+        for (var i = 0; i < lstRoom.Count; i++)
+        {
+            pool.Despawn(lstRoom[i].transform);
+        }
+        lstRoom.Clear();
     }
 
     public void OnSwitchKim(int id)
