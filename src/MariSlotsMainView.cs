@@ -750,7 +750,7 @@ public class MariSlotsMainView : UIPage
 
     public void OnBtnPlusClicked()
     {
-        if (!isSpinning && canBigSmall)
+        if (!isSpinning && canBigSmall && totalCredits >= winCredit * 2 - betBigSmallCredit)
         {
             MariSlotsPlaySound.StopWinSound();
             // Raises the double-up stake to twice the current win and takes the difference from

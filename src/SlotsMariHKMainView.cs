@@ -1023,7 +1023,7 @@ public class SlotsMariHKMainView : UIPage
                 return;
             }
 
-            if (canBigSmall)
+            if (canBigSmall && totalCredits >= winCredit * 2 - betBigSmallCredit)
             {
                 MariSlotsHKPlaySound.StopWinSound();
 
