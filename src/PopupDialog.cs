@@ -36,6 +36,9 @@ public class PopupDialog : MonoBehaviour
 
     private Color originalColor;
 
+    // Set once a button starts hiding the dialog; cleared when it is shown again.
+    private bool isHiding;
+
     // Animations
     Vector3 scaleInVector = new Vector3(0.3f, 0.3f, 1);
     float scaleIn = 0.3f;
@@ -97,6 +100,7 @@ public class PopupDialog : MonoBehaviour
         // Alpha and scale are reset before activating so the dialog never flashes at full size
         // before the tween starts.
         this.canvasGroup.alpha = 0;
+        isHiding = false;
         gameObject.SetActive(true);
         this.dialog.localScale = this.scaleInVector;
         // Scale and fade both take 0.4 s so they finish together.
@@ -153,6 +157,11 @@ public class PopupDialog : MonoBehaviour
     #region COMPONENTS_BUTTON
     public void OnBtnOKClicked()
     {
+        if (isHiding)
+        {
+            return;
+        }
+        isHiding = true;
         // Plain callbacks are tried before checkbox ones; with neither set the dialog just closes.
         if (actionOkCallback != null)
         {
@@ -170,6 +179,11 @@ public class PopupDialog : MonoBehaviour
 
     public void OnBtnCancelClicked()
     {
+        if (isHiding)
+        {
+            return;
+        }
+        isHiding = true;
         if (actionCancelCallback != null)
         {
             HideDialog(actionCancelCallback);

@@ -211,6 +211,8 @@ namespace Tests
                 world.Until(() => Object.FindObjectsOfType<CashInExchangeItemView>().Length == 4, "the Xu packs (tra 9)");
                 Object.FindObjectsOfType<CashInExchangeItemView>()[1].OnBtnClick();
                 Assert.Equal(GameMessage.CashoutConfirm, Dialog());
+                // A second tap while the dialog closes buys nothing more.
+                Object.FindObjectOfType<DialogManager>().popupDialog.OnBtnOKClicked();
                 world.DialogOk();
                 world.Until(() => ClientConfigs.User.money_k == 52000, "the Xu bought (tra 10)");
                 Assert.Equal(100000, ClientConfigs.User.money);
