@@ -32,6 +32,7 @@ public class PopupNotification : MonoBehaviour
 
         this.lbContent.text = content;
         // Always restarts from the hidden position, even if forced mid-tween.
+        this.rectTransform.DOKill();
         this.rectTransform.anchoredPosition = new Vector2(this.rectTransform.anchoredPosition.x, NormalTop);
         gameObject.SetActive(true);
         this.rectTransform.DOAnchorPosY(ShowingTop, EffectConfigs.NotificationTweenTime).SetEase(Ease.Linear).OnComplete(() =>
