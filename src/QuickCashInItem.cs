@@ -28,7 +28,7 @@ public class QuickCashInItem : MonoBehaviour
         // reused.
         if (this.gameObject.activeSelf)
         {
-            txtKim.text = StringClass.FormatFormMoney(ClientConfigs.User.vip > 0 ? data.kimVip : data.kim);
+            txtKim.text = data.type == 2 ? GetKimFromMoney(index) : StringClass.FormatFormMoney(ClientConfigs.User.vip > 0 ? data.kimVip : data.kim);
         }
     }
 
