@@ -26,6 +26,7 @@ public class RoomListView : ViewBase
     private int currentIndex;
     private Lobby currentLobby;
     private List<Room> rooms = new List<Room>();
+    private Coroutine spawnRoutine;
 
     protected override void AwakeView()
     {
@@ -56,6 +57,8 @@ public class RoomListView : ViewBase
             }
         }
 
+        ClearAllCurrentRoom();
+
         objLoading.SetActive(true);
 
         RequestRoomApi(lobby.lobbyId);
@@ -63,6 +66,11 @@ public class RoomListView : ViewBase
 
     private void ClearAllCurrentRoom()
     {
+        if (spawnRoutine != null)
+        {
+            StopCoroutine(spawnRoutine);
+            spawnRoutine = null;
+        }
         int length = lstRoom.Count;
         for (int i = 0; i < length; i++)
         {
@@ -89,7 +97,7 @@ public class RoomListView : ViewBase
 
         this.rooms.AddRange(rooms);
 
-        StartCoroutine(SpawnRooms(rooms));
+        spawnRoutine = StartCoroutine(SpawnRooms(rooms));
     }
 
     private IEnumerator SpawnRooms(List<Room> rooms)
