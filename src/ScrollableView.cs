@@ -342,7 +342,7 @@ public abstract class ScrollableView<T, R> : ViewBase, IPointerDownHandler, IDra
         // Only indexes at or after position are reachable; a negative or larger offset is not
         // moved to.
         var child = index - position;
-        if (child < childs.Count)
+        if (child >= 0 && child < childs.Count)
         {
             Transform item = childs.ElementAt(child);
             var y = item.localPosition.y;
@@ -418,12 +418,10 @@ public abstract class ScrollableView<T, R> : ViewBase, IPointerDownHandler, IDra
         {
             if (first.localPosition.y > 0)
             {
+                int before = childs.Count;
                 fillUp(first, position - 1);
-                // position is kept at or above 0 even if fillUp added nothing.
-                if (position > 0)
-                {
-                    position--;
-                }
+                // position drops by the number of children fillUp added.
+                position -= childs.Count - before;
             }
             if (last.localPosition.y - last.GetComponent<RectTransform>().rect.height > parentTransformRect.rect.height)
             {
@@ -445,7 +443,7 @@ public abstract class ScrollableView<T, R> : ViewBase, IPointerDownHandler, IDra
     {
         // The clicked row's place in childs, not its data index.
         int index = childs.IndexOf(transform);
-        T obj = data[index];
+        T obj = data[position + index];
         if (itemClickCallback != null)
             itemClickCallback(obj, index);
     }
@@ -482,6 +480,7 @@ public abstract class ScrollableView<T, R> : ViewBase, IPointerDownHandler, IDra
         }
         childs.Clear();
         data.Clear();
+        position = 0;
     }
 
     /// <summary>
