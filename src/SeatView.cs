@@ -106,7 +106,7 @@ public class SeatView : MonoBehaviour
     {
         LogManager.Log("BtnSeatClicked " + Index);
 
-        if (Index == 0)
+        if (Index == 0 && !XocDiaMainView.Instance.IsMasterRegisted)
         {
             DialogManager.ShowPopupDialog(PopupDialog.DialogType.OK_CANCEL, "Thông báo", "Đại gia có muốn đăng ký làm cái không?",
             () =>
@@ -115,6 +115,7 @@ public class SeatView : MonoBehaviour
                 LogManager.Log("MasterRequest");
                 XocDiaGameManager.Instance.MasterRequest(0);
             });
+            return;
         }
 
         // On an empty seat, a viewer sits down and a seated player or the dealer invites someone
