@@ -486,6 +486,10 @@ public class MariSlotsMainView : UIPage
     private void XESPlayErrorResponse(ErrorMessage response)
     {
         isSpinning = false;
+        if (!isNewBet)
+        {
+            totalBetCredit = 0;
+        }
         if (response.code == 3)
         {
             DialogManager.ShowPopupDialog(PopupDialog.DialogType.OK_CANCEL, "Thông báo", response.message, () =>
@@ -814,6 +818,7 @@ public class MariSlotsMainView : UIPage
         MariSlotsPlaySound.StopCommonSound();
         MariSlotsPlaySound.StopWinSound();
         txtBigSmall.text = "0";
+        isNewBet = totalBetCredit > 0;
         if (totalBetCredit > 0)
         {
             lstOldBet = (int[])lstCurrentBet.Clone();

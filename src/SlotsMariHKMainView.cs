@@ -650,6 +650,10 @@ public class SlotsMariHKMainView : UIPage
     private void XHKPlayErrorResponse(ErrorMessage response)
     {
         isSpinning = false;
+        if (!isNewBet)
+        {
+            totalBetCredit = 0;
+        }
         if (response.code == 3)
         {
             DialogManager.ShowPopupDialog(PopupDialog.DialogType.OK_CANCEL, "Thông báo", response.message, () =>
@@ -1121,6 +1125,7 @@ public class SlotsMariHKMainView : UIPage
 
         // If chips are on the table, they are saved as the bet to repeat. With no chips placed,
         // the last saved bet is restored, but only if the credits can cover it.
+        isNewBet = totalBetCredit > 0;
         if (totalBetCredit > 0)
         {
             lstOldBet = (int[])lstCurrentBet.Clone();

@@ -202,6 +202,11 @@ namespace Tests
                 world.Until(() => world.Screen("DialogManager").Contains("Bạn không đủ Ring để cược"), "the refusal");
                 Assert.Contains("Nạp sau", world.Screen("DialogManager"));
                 Assert.False(Field<bool>(view, "isSpn"));
+
+                // Cancel after the refused repeat gives back nothing: those credits were never staked.
+                world.Click("MariSlotsMainView.OnBtnCancelBetClicked");
+                Assert.Equal("0", view.txtTotalCredit.text);
+                Assert.Equal(0, ClientConfigs.User.money);
             }
         }
 
