@@ -24,8 +24,8 @@ public class SubContentTitleView : ViewBase
     {
         Debug.LogError("Top panel view update title: " + title);
 
-        // An empty title is written and the bar is shown; any real title hides it.
-        if (string.IsNullOrEmpty(title))
+        // A real title is written and the bar is shown; an empty title hides it.
+        if (!string.IsNullOrEmpty(title))
         {
             text.text = title;
             Show();
