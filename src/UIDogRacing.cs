@@ -32,6 +32,7 @@ public class UIDogRacing : MonoBehaviour
     {
         // Color is reset to opaque because the previous flash left alpha at 0.
         takePhotoEffect.color = Color.white;
+        takePhotoEffect.canvasRenderer.SetAlpha(1f);
         takePhotoEffect.gameObject.SetActive(true);
         // Fading ignores timeScale, and the hide is scheduled for the same length so the image is
         // off once faded.

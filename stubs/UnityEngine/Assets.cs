@@ -1,5 +1,5 @@
 // Stand-in for Unity's UnityEngine assets and built-in components (engine not available here): blank textures,
-// sprites, materials, clips and bundles; Renderer, Animator, Canvas, Camera, CanvasGroup, AudioSource hold state only;
+// sprites, materials, clips and bundles; Renderer, Animator, Canvas, Camera, CanvasRenderer, CanvasGroup, AudioSource hold state only;
 // Inspector attributes.
 using System;
 using System.Collections.Generic;
@@ -157,6 +157,13 @@ namespace UnityEngine
         {
             if (transform.parent == null && transform is RectTransform rt) rt.sizeDelta = new Vector2(Screen.width, Screen.height);
         }
+    }
+
+    public sealed class CanvasRenderer : Component
+    {
+        float alpha = 1f;
+        public float GetAlpha() => alpha;
+        public void SetAlpha(float alpha) => this.alpha = alpha;
     }
 
     public sealed class CanvasGroup : Behaviour

@@ -41,8 +41,8 @@ namespace UnityEngine.UI
             get { return transform as RectTransform; }
         }
 
-        /// <summary>Alpha of the renderer (CrossFadeAlpha changes it; color is left alone).</summary>
-        public float canvasRendererAlpha { get; private set; } = 1f;
+        /// <summary>The renderer whose alpha CrossFadeAlpha changes; color is left alone.</summary>
+        public CanvasRenderer canvasRenderer => GetComponent<CanvasRenderer>() ?? gameObject.AddComponent<CanvasRenderer>();
 
         /// <summary>True when the graphic changed since it was last drawn; nothing draws here, so it stays set.</summary>
         public bool IsDirty { get; private set; }
@@ -74,7 +74,8 @@ namespace UnityEngine.UI
             {
                 crossFade.Kill();
             }
-            crossFade = DOTween.To(() => canvasRendererAlpha, a => canvasRendererAlpha = a, alpha, duration).SetEase(Ease.Linear);
+            CanvasRenderer renderer = canvasRenderer;
+            crossFade = DOTween.To(renderer.GetAlpha, renderer.SetAlpha, alpha, duration).SetEase(Ease.Linear);
         }
     }
 
