@@ -83,7 +83,7 @@ public class UILongPressButton : MonoBehaviour, IPointerExitHandler, IPointerDow
 			this.isPressing = false;
 			Singleton<IEnumeratorHelper>.Instance.StopCoroutine(this.clickCoroutine);
 			// Leaves the long-press sprite showing. Sprites are compared by name.
-			if (this.image != null && this.longPressSprite != null && this.image.sprite.name != this.longPressSprite.name)
+			if (this.image != null && (this.longPressSprite == null || this.image.sprite.name != this.longPressSprite.name))
 			{
 				this.SetSpriteImage(this.normalSprite);
 			}
