@@ -19,6 +19,10 @@ public class UIPagingScrollView : MonoBehaviour
 
 	private void LateUpdate()
 	{
+		if (!this.autoChange)
+		{
+			return;
+		}
 		this.currentTime += Time.deltaTime;
 		if (this.currentTime > this.delayTime)
 		{
