@@ -36,8 +36,10 @@ public class PlayerManager
 
     public Player GetPlayer(string playerId)
     {
-        // Throws KeyNotFoundException for an unknown id.
-        return Players[playerId];
+        // Gives null for an unknown id, as the callers expect.
+        Player player;
+        Players.TryGetValue(playerId, out player);
+        return player;
     }
 
     /// <summary>

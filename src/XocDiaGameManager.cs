@@ -360,13 +360,15 @@ public class XocDiaGameManager : ViewBase, XocDiaActiveInterface
             }
         }
 
-        this.xocDiaUIInterface.UpdateBetStatus(false);
+        if (response.userId == ClientConfigs.User.userId)
+        {
+            this.xocDiaUIInterface.UpdateBetStatus(false);
+        }
     }
 
 
     /// <summary>
-    /// Updates each paid player's balance. The dictionary indexer throws on a userId not in
-    /// Players, and AddPlayer runs even when the entry was null.
+    /// Updates each paid player's balance. A userId no longer in Players is skipped.
     /// </summary>
     void handlePayPush(PayResponse response)
     {
@@ -375,13 +377,12 @@ public class XocDiaGameManager : ViewBase, XocDiaActiveInterface
         for (var i = 0; i < playerResults.Count; i++)
         {
             var playerResult = playerResults[i];
-            Player player = this.playerManager.Players[playerResult.userId];
+            Player player = this.playerManager.GetPlayer(playerResult.userId);
             if (player != null)
             {
                 player.money = playerResult.money;
+                this.playerManager.AddPlayer(player);
             }
-
-            this.playerManager.AddPlayer(player);
         }
 
         this.xocDiaUIInterface.Pay(response);
