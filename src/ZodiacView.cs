@@ -42,8 +42,8 @@ public class ZodiacView : UIPage {
         // Folding z into 0..360 keeps the added rotation from piling up across spins.
         pivot.localEulerAngles = new Vector3 (0, 0, pivot.localEulerAngles.z % 360);
         // Example: index 3 gives -5*360 + 90 = -1710 degrees, five full turns then the segment's
-        // angle, added to the current angle.
-        float zOffset = -roundNumber * 360 + (360 * response.result.index / resultNumber) + offset;
+        // angle, less the current angle so the pivot ends on that segment.
+        float zOffset = -roundNumber * 360 + (360 * response.result.index / resultNumber) + offset - pivot.localEulerAngles.z;
         pivot.DORotate (new Vector3 (0, 0, zOffset), 5, RotateMode.LocalAxisAdd).OnComplete (() => {
             // Runs on a shared helper so the coroutine survives HidePage deactivating this object.
             Singleton<IEnumeratorHelper>.Instance.StartCoroutine (ShowResult (response));
