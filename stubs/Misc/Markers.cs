@@ -1,15 +1,7 @@
-// Stand-in for the Boomlagoon.JSON and JetBrains.Annotations libraries (not available here): marker types so their usings compile.
+// Stand-in for the Boomlagoon.JSON library (not available here): a marker type so its using compiles.
 namespace Boomlagoon.JSON
 {
     public static class BoomlagoonMarker
-    {
-    }
-}
-
-namespace JetBrains.Annotations
-{
-    [System.AttributeUsage(System.AttributeTargets.All)]
-    public sealed class UsedImplicitlyAttribute : System.Attribute
     {
     }
 }
