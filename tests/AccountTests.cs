@@ -14,12 +14,12 @@ using static Tests.World;
 namespace Tests
 {
     /// <summary>
-    /// Accounts (issue 4): log in, register, log out, restore the session, profile and settings,
+    /// Accounts: log in, register, log out, restore the session, profile and settings,
     /// through the views' own handlers against the server stand-in.
     /// </summary>
     public class AccountTests
     {
-        // ---- 1. log in with user name and password ----
+        // ---- log in with user name and password ----
 
         [Fact]
         public void LoginShowsTheUsersNameAndMoneyAndSavesTheSession()
@@ -99,7 +99,7 @@ namespace Tests
             Object.Destroy(input.gameObject);
         }
 
-        // ---- 2. quick login and Facebook ----
+        // ---- quick login and Facebook ----
 
         [Fact]
         public void QuickLoginKeepsOneAccountPerDevice()
@@ -133,7 +133,7 @@ namespace Tests
             }
         }
 
-        // ---- 3. register ----
+        // ---- register ----
 
         [Fact]
         public void RegisterThenLogsInAutomatically()
@@ -208,7 +208,7 @@ namespace Tests
             }
         }
 
-        // ---- 4. display name on first login ----
+        // ---- display name on first login ----
 
         [Fact]
         public void FirstLoginAsksForADisplayName()
@@ -231,7 +231,7 @@ namespace Tests
             }
         }
 
-        // ---- 5. forgot password, log out ----
+        // ---- forgot password, log out ----
 
         [Fact]
         public void ForgotPasswordComposesTheSms()
@@ -267,7 +267,7 @@ namespace Tests
             }
         }
 
-        // ---- 6. restore the session ----
+        // ---- restore the session ----
 
         [Fact]
         public void ARestartWithTheSamePrefsRestoresTheSession()
@@ -300,7 +300,7 @@ namespace Tests
             }
         }
 
-        // ---- 7. profile and settings ----
+        // ---- profile and settings ----
 
         [Fact]
         public void ChangeAvatarIsSavedAndShown()

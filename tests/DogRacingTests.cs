@@ -11,7 +11,7 @@ using Object = UnityEngine.Object;
 namespace Tests
 {
     /// <summary>
-    /// Dog racing (issue 14): the "DogRacing" scene from the lobby tile, the cages and a profile, a place bet,
+    /// Dog racing: the "DogRacing" scene from the lobby tile, the cages and a profile, a place bet,
     /// the race to the finish, the result and the pay, the next round and back to the lobby, through the
     /// views' own handlers against the server stand-in; and the rule the pay rests on (a winning slot pays
     /// its stake times its rate).

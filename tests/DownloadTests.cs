@@ -11,7 +11,7 @@ using Object = UnityEngine.Object;
 namespace Tests
 {
     /// <summary>
-    /// Game download (issue 8): the lobby bundle at start and a game tile's bundle, kept by hash across
+    /// Game download: the lobby bundle at start and a game tile's bundle, kept by hash across
     /// starts, against the server stand-in's manifest and bundles.
     /// </summary>
     public class DownloadTests

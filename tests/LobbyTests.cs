@@ -24,7 +24,7 @@ using static Tests.World;
 namespace Tests
 {
     /// <summary>
-    /// Lobby services (issue 5): notices, news, events, mail, jackpots, leaderboards, chat, zodiac, agents,
+    /// Lobby services: notices, news, events, mail, jackpots, leaderboards, chat, zodiac, agents,
     /// gift code, Facebook share, tol and the local buttons, through the views' own handlers against the
     /// server stand-in; plus the rules they rest on.
     /// </summary>
@@ -56,7 +56,7 @@ namespace Tests
             return Object.FindObjectOfType<DialogManager>().popupDialog.GetComponentsInChildren<UnityEngine.UI.Text>().Select(t => t.text).Aggregate("", (a, b) => a + "|" + b);
         }
 
-        // ---- 10. server notices ----
+        // ---- server notices ----
 
         [Fact]
         public void ServerNoticesShowTheirMessageTheGiftAndTheNewBalance()
@@ -111,7 +111,7 @@ namespace Tests
             }
         }
 
-        // ---- 16. news ----
+        // ---- news ----
 
         [Fact]
         public void NewsTickerShowsTheServerNewsAndPushedLines()
@@ -126,7 +126,7 @@ namespace Tests
             }
         }
 
-        // ---- 17. events ----
+        // ---- events ----
 
         [Fact]
         public void EventsAreCountedListedAndOpenTheirPage()
@@ -143,7 +143,7 @@ namespace Tests
             }
         }
 
-        // ---- 18. mail ----
+        // ---- mail ----
 
         [Fact]
         public void MailIsReadAndItsGiftClaimedAndTheMoneyChanges()
@@ -226,7 +226,7 @@ namespace Tests
             Assert.Equal(State.StartMoney + 10000, user.money);
         }
 
-        // ---- 19. jackpots ----
+        // ---- jackpots ----
 
         [Fact]
         public void JackpotValuesArriveAndGrowWithThePush()
@@ -245,7 +245,7 @@ namespace Tests
             }
         }
 
-        // ---- 20. leaderboards ----
+        // ---- leaderboards ----
 
         [Fact]
         public void LeaderboardRanksTheAccountsByMoney()
@@ -271,7 +271,7 @@ namespace Tests
             }
         }
 
-        // ---- 21. chat ----
+        // ---- chat ----
 
         [Fact]
         public void ChatLineGoesToTheOtherPlayerAndTheirsComesBack()
@@ -332,7 +332,7 @@ namespace Tests
             public void Dispose() { tcp.Close(); }
         }
 
-        // ---- 22. zodiac ----
+        // ---- zodiac ----
 
         [Fact]
         public void ZodiacOpensAtLoginAndSpinsOnceADay()
@@ -365,7 +365,7 @@ namespace Tests
             }
         }
 
-        // ---- 23. agents ----
+        // ---- agents ----
 
         [Fact]
         public void AgentsAreListedByLocation()
@@ -381,7 +381,7 @@ namespace Tests
             }
         }
 
-        // ---- 24. gift code ----
+        // ---- gift code ----
 
         [Fact]
         public void GiftCodeWorksOnceThenIsRefused()
@@ -404,7 +404,7 @@ namespace Tests
             }
         }
 
-        // ---- 25. Facebook share ----
+        // ---- Facebook share ----
 
         [Fact]
         public void FacebookSharePaysOncePerDay()
@@ -425,7 +425,7 @@ namespace Tests
             }
         }
 
-        // ---- 59. tol ----
+        // ---- tol ----
 
         [Fact]
         public void TolButtonIsAnswered()
@@ -440,7 +440,7 @@ namespace Tests
             }
         }
 
-        // ---- 60. local buttons ----
+        // ---- local buttons ----
 
         [Fact]
         public void LocalButtonsKeepTheSoundChoiceAndPrintTheirLinks()

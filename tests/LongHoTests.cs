@@ -9,7 +9,7 @@ using Object = UnityEngine.Object;
 namespace Tests
 {
     /// <summary>
-    /// Long Ho (issue 14): open from the mini-game launcher, bet on Long, the deal of both hands and the pay,
+    /// Long Ho: open from the mini-game launcher, bet on Long, the deal of both hands and the pay,
     /// the player's history and a round's detail, through the views' own handlers against the server stand-in;
     /// and the rule the pay rests on (poker hands compared, twice the stake on the winning side).
     /// </summary>

@@ -12,7 +12,7 @@ using static Tests.World;
 namespace Tests
 {
     /// <summary>
-    /// Slots Mari and Slots Mari HK (issue 12): room, credit, bets, spin, double, the HK tapping game
+    /// Slots Mari and Slots Mari HK: room, credit, bets, spin, double, the HK tapping game
     /// and its time-out, reconnect, top and pots, through the views' own handlers against the server
     /// stand-in; plus the credit rules of the server.
     /// </summary>
@@ -72,7 +72,7 @@ namespace Tests
             return view;
         }
 
-        // ---- 1. Slots Mari: room, credit, two bets, spin, double, top, leave ----
+        // ---- Slots Mari: room, credit, two bets, spin, double, top, leave ----
 
         [Fact]
         public void MariPaysTheLitSymbolByItsMultiplierAndDoublesOnBig()
@@ -127,7 +127,7 @@ namespace Tests
             }
         }
     
-        // ---- 2. Slots Mari HK: symbol and colour bets, then the tapping game, its time-out and a double ----
+        // ---- Slots Mari HK: symbol and colour bets, then the tapping game, its time-out and a double ----
 
         [Fact]
         public void MariHKPaysSymbolAndColourThenTheTappingGameUntilItsTimeOut()
@@ -181,7 +181,7 @@ namespace Tests
             }
         }
 
-        // ---- 3. a bet beyond the credit: its message and the cash-in offer ----
+        // ---- a bet beyond the credit: its message and the cash-in offer ----
 
         [Fact]
         public void ABetBeyondTheCreditShowsItsMessageAndOffersCashIn()
@@ -210,7 +210,7 @@ namespace Tests
             }
         }
 
-        // ---- 4. a big win in the top; reconnect: the room, its credit price and the win still to double come back ----
+        // ---- a big win in the top; reconnect: the room, its credit price and the win still to double come back ----
 
         [Fact]
         public void ABigWinIsInTheTopAndReconnectReturnsToTheRoomWithItsCreditAndTheWinToDouble()
@@ -253,7 +253,7 @@ namespace Tests
             }
         }
 
-        // ---- 5. the credit rules of the server ----
+        // ---- the credit rules of the server ----
 
         [Fact]
         public void CreditIsKeptPerRoomAndItsPriceStakesAndDoublesAreChecked()

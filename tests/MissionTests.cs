@@ -10,7 +10,7 @@ using static Tests.World;
 namespace Tests
 {
     /// <summary>
-    /// Missions (issue 7): daily check-in, daily missions with points, life-time missions, through the
+    /// Missions: daily check-in, daily missions with points, life-time missions, through the
     /// legacy lobby's missions page against the server stand-in.
     /// </summary>
     public class MissionTests

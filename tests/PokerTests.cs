@@ -9,7 +9,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Mini Poker and Super Poker (issue 11): open, play, pay, history and reconnect through the views' own
+    /// Mini Poker and Super Poker: open, play, pay, history and reconnect through the views' own
     /// handlers against the server stand-in, with the decks the tests lay out; the server's hand ranking and
     /// the hold selection rules.
     /// </summary>

@@ -10,7 +10,7 @@ using static Tests.World;
 namespace Tests
 {
     /// <summary>
-    /// Slot machine N with its bonus games, Slot 33 and the VQMM lucky wheel (issue 13), through the views' own
+    /// Slot machine N with its bonus games, Slot 33 and the VQMM lucky wheel, through the views' own
     /// handlers against the server stand-in; the reels are fixed by the test where the outcome matters.
     /// </summary>
     public class SlotTests

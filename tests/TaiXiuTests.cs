@@ -10,7 +10,7 @@ using static Tests.World;
 namespace Tests
 {
     /// <summary>
-    /// Tai Xiu mini (issue 10): open, bet, balance, result and pay, history and round detail, storm,
+    /// Tai Xiu mini: open, bet, balance, result and pay, history and round detail, storm,
     /// top players, reconnect and the lobby badge, through the views' own handlers against the
     /// server stand-in. The round's steps only move when a test ends them.
     /// </summary>
@@ -98,7 +98,7 @@ namespace Tests
             world.Until(() => TaiXiuMiniView.Instance.objResult.activeSelf, "the result");
         }
 
-        // ---- 1. open, bet, cancel, bet all; step push, refund, dice and pay ----
+        // ---- open, bet, cancel, bet all; step push, refund, dice and pay ----
 
         [Fact]
         public void BetOnBigWinsItsStakeAgainAfterTheDice()
@@ -196,7 +196,7 @@ namespace Tests
             }
         }
 
-        // ---- 2. history and round detail, storm, top players, reconnect ----
+        // ---- history and round detail, storm, top players, reconnect ----
 
         [Fact]
         public void HistoryDotOpensTheRoundDetailAndTheGraphShowsTheTotals()
@@ -296,7 +296,7 @@ namespace Tests
             }
         }
 
-        // ---- 3. the lobby badge ----
+        // ---- the lobby badge ----
 
         [Fact]
         public void LobbyBadgeCountsDownAndShowsTheLastResult()

@@ -203,7 +203,7 @@ namespace Tests
             return body;
         }
 
-        // ---- 41. pick a room and enter the table ----
+        // ---- pick a room and enter the table ----
 
         [Fact]
         public void PickARoomAndEnterTheTable()
@@ -263,7 +263,7 @@ namespace Tests
             }
         }
 
-        // ---- 42. bet, cancel, re-bet, double; the round ----
+        // ---- bet, cancel, re-bet, double; the round ----
 
         [Fact]
         public void BetCancelDoubleRebetAndThePayOfTheRound()
@@ -339,7 +339,7 @@ namespace Tests
             }
         }
 
-        // ---- 43. seats, the dealer and the sold side ----
+        // ---- seats, the dealer and the sold side ----
 
         [Fact]
         public void SitStandBecomeDealerAndSellASide()
@@ -403,7 +403,7 @@ namespace Tests
             }
         }
 
-        // ---- 44. invite a player / accept an invitation ----
+        // ---- invite a player / accept an invitation ----
 
         [Fact]
         public void InviteAPlayerAndAcceptAnInvitationToItsSeat()
@@ -485,7 +485,7 @@ namespace Tests
             }
         }
 
-        // ---- 47. play and dealer history ----
+        // ---- play and dealer history ----
 
         [Fact]
         public void PlayAndDealerHistory()
