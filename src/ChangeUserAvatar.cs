@@ -51,8 +51,8 @@ public class ChangeUserAvatar : UIPage
         // back to the first avatar.
         if (!string.IsNullOrEmpty(avatar) && avatar.StartsWith("avatar_"))
         {
-            var num = avatar.Replace("avatar_", string.Empty);
-            avatarIndex = int.Parse(num) - 1;
+            var number = avatar.Replace("avatar_", string.Empty);
+            avatarIndex = int.Parse(number) - 1;
         }
         else
         {

@@ -152,8 +152,8 @@ public class LoadingView : ILoadingView
 	public void SliderValueChange()
 	{
 		// The slider runs from 0 to 1; 0.457 shows as 45 because the cast truncates.
-		int num = (int)(slider.value * 100f);
-		txtProcessPercent.text = "Vui lòng đợi trong giây lát... <color=yellow>" + num.ToString() + "%</color>";
+		int percent = (int)(slider.value * 100f);
+		txtProcessPercent.text = "Vui lòng đợi trong giây lát... <color=yellow>" + percent.ToString() + "%</color>";
 	}
 
 	/// <summary>

@@ -18,7 +18,7 @@ public class MissionPointController : MonoBehaviour
     {
         DespawnAll();
         // max of zero divides by zero and gives a non-finite slider value.
-        slider.value = ((float)current) / ((float)max);
+        slider.value = (float)current / max;
         // Markers sit at 10, 20, up to max; e.g. max 45 gives 10 to 40, and values not a multiple
         // of 10 never get one.
         for (int i = 10; i <= max; i = i + 10)

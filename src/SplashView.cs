@@ -32,7 +32,7 @@ public class SplashView : MonoBehaviour
     void DownloadingCallback(int percent)
     {
         // Converts a 0–100 percent to the slider's 0–1 range, e.g. 42 becomes 0.42.
-        slider.value = (float)percent / 100f;
+        slider.value = percent / 100f;
         // Keeps at least 5% of the bar filled so it never looks empty, e.g. 2% shows as 0.05.
         if (slider.value < 0.05f)
         {

@@ -80,16 +80,16 @@ public class UIPage : ViewBase
 		}
 		// Screen width scaled to a 1920-tall reference, computed in integers so the fraction is
 		// dropped. For example, 1080x2340 gives 886.
-		float num = (float)(Screen.width * 1920 / Screen.height);
+		float width = Screen.width * 1920 / Screen.height;
 		float x = 0f;
 		// Center keeps x at 0, so the page appears without sliding.
 		switch (direction)
 		{
 		case Direction.LeftToRight:
-			x = -num;
+			x = -width;
 			break;
 		case Direction.RightToLeft:
-			x = num;
+			x = width;
 			break;
 		}
 		this.rectContent.anchoredPosition = new Vector2(x, this.rectContent.anchoredPosition.y);
@@ -107,15 +107,15 @@ public class UIPage : ViewBase
 
 	private void HidePage(Direction direction, UnityAction finishCallback = null)
 	{
-		float num = (float)(Screen.width * 1920 / Screen.height);
+		float width = Screen.width * 1920 / Screen.height;
 		float x = 0f;
 		switch (direction)
 		{
 		case Direction.LeftToRight:
-			x = num;
+			x = width;
 			break;
 		case Direction.RightToLeft:
-			x = -num;
+			x = -width;
 			break;
 		}
 		this.rectContent.DOAnchorPosX(x, 0.3f, false).OnComplete(delegate()

@@ -107,7 +107,7 @@ namespace GameServer
                 throw new GameError(1, refusal);
             }
 
-            if (request.cardPrice != 0 && Array.IndexOf(State.CardPrices, (long)request.cardPrice) < 0)
+            if (request.cardPrice != 0 && Array.IndexOf(State.CardPrices, request.cardPrice) < 0)
             {
                 throw new GameError(2, "Mệnh giá thẻ không hợp lệ");
             }

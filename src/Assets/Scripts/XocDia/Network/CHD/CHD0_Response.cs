@@ -24,11 +24,11 @@ namespace Assets.Scripts.XocDia.Network.CHD
             string text = string.Empty;
             if (this.money > 0)
             {
-                text = text + "+" + StringClass.FormatFormMoney((long) this.money) + " Ring\n";
+                text = text + "+" + StringClass.FormatFormMoney(this.money) + " Ring\n";
             }
             if (this.moneyK > 0)
             {
-                text = text + "+" + StringClass.FormatFormMoney((long) this.moneyK) + " Xu\n";
+                text = text + "+" + StringClass.FormatFormMoney(this.moneyK) + " Xu\n";
             }
             if (this.exp > 0)
             {

@@ -182,8 +182,7 @@ namespace Assets.Scripts.XocDia.Controllers.Api.SLO
         internal override void addParameterForRequest(SLO99_Request requestBase, object[] input)
         {
             // Unboxing needs a boxed int; a long or a string throws InvalidCastException.
-            int num = (int)input[0];
-            requestBase.roomId = num;
+            requestBase.roomId = (int)input[0];
         }
 
         internal override void OnDestroy()

@@ -18,10 +18,8 @@ namespace Assets.Scripts.XocDia.Controllers.Api.SPN
         {
             // Both values are unboxed exactly: input[0] must be a boxed int and input[1] a boxed
             // long, or the cast throws.
-            int roomId = (int)input[0];
-            long num2 = (long)input[1];
-            requestBase.roomId = roomId;
-            requestBase.bet = num2;
+            requestBase.roomId = (int)input[0];
+            requestBase.bet = (long)input[1];
         }
 
         public override void HandleErrorMessage(ErrorMessage errorMessage)

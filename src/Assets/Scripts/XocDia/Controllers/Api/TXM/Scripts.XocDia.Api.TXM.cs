@@ -21,15 +21,11 @@ namespace Assets.Scripts.XocDia.Controllers.Api.TXM
 
             // All five inputs are unboxed exactly: room and slot as int, user as any object, bet
             // as long, money type as int.
-            int num = (int)input[0];
-            int num2 = (int)input[1];
-            string userId = input[2].ToString();
-            long num3 = (long)input[3];
+            requestBase.roomId = (int)input[0];
+            requestBase.slotId = (int)input[1];
+            requestBase.userId = input[2].ToString();
+            requestBase.bet = (long)input[3];
             requestBase.moneyType = (int)input[4];
-            requestBase.roomId = num;
-            requestBase.slotId = num2;
-            requestBase.userId = userId;
-            requestBase.bet = num3;
         }
 
         internal override void OnDestroy()
