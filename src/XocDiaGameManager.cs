@@ -301,8 +301,7 @@ public class XocDiaGameManager : ViewBase, XocDiaActiveInterface
     /// </summary>
     void handlePlayerBuySlot(BuySlotPush response)
     {
-        Player player = null;
-        player = this.playerManager.GetPlayer(response.userId);
+        Player player = this.playerManager.GetPlayer(response.userId);
         if (player != null)
         {
             Seat seat = this.seatManager.GetSeatForUserId(response.userId);
@@ -394,10 +393,8 @@ public class XocDiaGameManager : ViewBase, XocDiaActiveInterface
     /// </summary>
     void handlePlayerBet(Bet bet)
     {
-        XDSlot xdSlot = null;
-        xdSlot = this.slotManager.GetSlot(bet.slotId);
-        Player player = null;
-        player = this.playerManager.GetPlayer(bet.userId);
+        XDSlot xdSlot = this.slotManager.GetSlot(bet.slotId);
+        Player player = this.playerManager.GetPlayer(bet.userId);
         if (xdSlot != null && player != null)
         {
             Seat seat = this.seatManager.GetSeatForUserId(bet.userId);
