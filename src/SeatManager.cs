@@ -42,7 +42,7 @@ public class SeatManager
 
         var seat = getSeat(seatId);
         // Seat 0 is the master seat; its id must also be 0 to be taken here.
-        if (seat.Available() && (!IsMaster(seatId) || seat.id == 0))
+        if (seat.Available() && (!IsMaster(seatId) || seat.id == Seat.MASTER))
         {
             // The user's old seat is freed only after the new one is confirmed free.
             var seatOld = GetSeatForUserId(userId);
@@ -60,7 +60,7 @@ public class SeatManager
 
     private bool IsMaster(int seatId)
     {
-        return seatId == 0;
+        return seatId == Seat.MASTER;
     }
 
     private Seat addUser(string userId, bool master)
@@ -71,7 +71,7 @@ public class SeatManager
             var seat = seats[i];
 
             // master picks only seat 0, otherwise any seat but 0, in list order.
-            if (seat.Available() && (master ? seat.id == 0 : seat.id != 0))
+            if (seat.Available() && (master ? seat.id == Seat.MASTER : seat.id != Seat.MASTER))
             {
                 seat.userId = userId;
                     return seat;

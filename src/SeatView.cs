@@ -106,7 +106,7 @@ public class SeatView : MonoBehaviour
     {
         LogManager.Log("BtnSeatClicked " + Index);
 
-        if (Index == 0 && !XocDiaMainView.Instance.IsMasterRegisted)
+        if (Index == Seat.MASTER && !XocDiaMainView.Instance.IsMasterRegisted)
         {
             DialogManager.ShowPopupDialog(PopupDialog.DialogType.OK_CANCEL, "Thông báo", "Đại gia có muốn đăng ký làm cái không?",
             () =>
@@ -122,7 +122,7 @@ public class SeatView : MonoBehaviour
         // into it. Clicks on an occupied seat go no further.
         if (player == null)
         {
-            if (Index == 0 && !XocDiaMainView.Instance.IsMasterRegisted)
+            if (Index == Seat.MASTER && !XocDiaMainView.Instance.IsMasterRegisted)
             {
                 DialogManager.ShowPopupDialog(PopupDialog.DialogType.OK_CANCEL, "Thông báo", "Đại gia có muốn đăng ký làm cái không?",
                     () =>
@@ -175,7 +175,7 @@ public class SeatView : MonoBehaviour
 
             vipImageView.ShowVipImage(player.vip);
 
-            if (Index == 0 && masterJointBtn != null)
+            if (Index == Seat.MASTER && masterJointBtn != null)
             {
                 if (player.userId == ClientConfigs.User.userId)
                 {
@@ -295,7 +295,7 @@ public class SeatView : MonoBehaviour
             {
                 // Exp is shown only to the local user, and only as dealer or after staking this
                 // round. It is 10 when BetType is 0, otherwise 1.
-                if (this.Index == 0 || XocDiaBottomView.Instance.totalMoneyBet > 0)
+                if (this.Index == Seat.MASTER || XocDiaBottomView.Instance.totalMoneyBet > 0)
                 {
                     ShowExpAnim(ClientConfigs.BetType == 0 ? 10 : 1);
                 }
