@@ -30,7 +30,7 @@ public class BannerEventView : ViewBase
     private void Awake()
     {
         getEventApi = new GetEventApi();
-        getEventApi.attackViewBase(this);
+        getEventApi.attachViewBase(this);
         getEventApi.handler = new OnResponse<List<EventEntity>>(OnEventResponse);
     }
 

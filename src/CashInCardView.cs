@@ -45,7 +45,7 @@ public class CashInCardView : ViewBase
         if (traCadApi == null)
         {
             traCadApi = new TRACadApi();
-            traCadApi.attackViewBase(this);
+            traCadApi.attachViewBase(this);
             traCadApi.handler = OnTraResponse;
         }
     }

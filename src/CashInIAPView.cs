@@ -29,21 +29,21 @@ public class CashInIAPView : ViewBase
         if (collectionCardTypeApi == null)
         {
             collectionCardTypeApi = new CollectionCardTypeApi();
-            collectionCardTypeApi.attackViewBase(this);
+            collectionCardTypeApi.attachViewBase(this);
             collectionCardTypeApi.handler = OnCollectionCardTypeResponse;
         }
 
         if (traAndroidApi == null)
         {
             traAndroidApi = new TRAAndroidApi();
-            traAndroidApi.attackViewBase(this);
+            traAndroidApi.attachViewBase(this);
             traAndroidApi.handler = OnTraResponse;
         }
 
         if (traIOSApi == null)
         {
             traIOSApi = new TRAIOSApi();
-            traIOSApi.attackViewBase(this);
+            traIOSApi.attachViewBase(this);
             traIOSApi.handler = OnTraResponse;
         }
     }

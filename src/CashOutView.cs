@@ -30,7 +30,7 @@ public class CashOutView : ViewBase
     void Awake()
     {
         cashOutAPI = new CashOutConfirmApi();
-        cashOutAPI.attackViewBase(this);
+        cashOutAPI.attachViewBase(this);
         cashOutAPI.handler = CashOutResponse;
 
         InitCardRate();

@@ -48,11 +48,11 @@ public class ChangeBankInfoView : ViewBase
 		validators.Add(new DigitValidator(txtBankAccount, "Số thẻ ATM"));
 
 		updateInfoApi = new UpdateInfoApi();
-		updateInfoApi.attackViewBase(this);
+		updateInfoApi.attachViewBase(this);
 		updateInfoApi.handler = UpdateInfoResponse;
 
 		bankInfoApi = new BankInfoApi();
-		bankInfoApi.attackViewBase(this);
+		bankInfoApi.attachViewBase(this);
 		bankInfoApi.handler = BankInfoResponse;
 		bankInfoApi.sendRequest();
 	}

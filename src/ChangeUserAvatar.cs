@@ -27,7 +27,7 @@ public class ChangeUserAvatar : UIPage
     void Awake()
     {
         updateInfoApi = new UpdateInfoApi();
-        updateInfoApi.attackViewBase(this);
+        updateInfoApi.attachViewBase(this);
         updateInfoApi.handler = UpdateResponse;
     }
 

@@ -65,16 +65,16 @@ public class ChangeUserInfoView : ViewBase
 		passValidators.Add (new CompairValueComparator(txtPass, txtPassReInput, "Mật khẩu mới", "Mật khẩu nhập lại"));
 
 		updateInfoApi = new UpdateInfoApi();
-		updateInfoApi.attackViewBase(this);
+		updateInfoApi.attachViewBase(this);
 		updateInfoApi.handler = UpdateInfoResponse;
 
 		updatePhoneEmailApi = new UpdatePhoneEmailApi();
-		updatePhoneEmailApi.attackViewBase(this);
+		updatePhoneEmailApi.attachViewBase(this);
 		updatePhoneEmailApi.handler = UpdatePhoneEmailResponse;
 		updatePhoneEmailApi.handlerError = UpdatePhoneEmailErrorResponse;
 
 		updateOTPApi = new UpdateOTPApi();
-		updateOTPApi.attackViewBase(this);
+		updateOTPApi.attachViewBase(this);
 		updateOTPApi.handler = UpdateOTPResponse;
 		updateOTPApi.handlerError = UpdateOTPErrorResponse;
 	}

@@ -24,12 +24,12 @@ public class ChatPannel : UIPopUp
     {
         base.AwakeView();
         chatAPI = new ChatApi();
-        chatAPI.attackViewBase(this);
+        chatAPI.attachViewBase(this);
         chatAPI.handler = ChatResponse;
 
 
         chatPushAPI = new PlayerChatPushApi();
-        chatPushAPI.attackViewBase(this);
+        chatPushAPI.attachViewBase(this);
         chatPushAPI.handler = ChatPush;
     }
 

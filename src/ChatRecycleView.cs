@@ -20,12 +20,12 @@ public class ChatRecycleView : ScrollableView<CHA0_Push, MiniGameChatItem>
     {
         base.AwakeView();
         chatAPI = new ChatApi();
-        chatAPI.attackViewBase(this);
+        chatAPI.attachViewBase(this);
         chatAPI.handler = ChatResponse;
 
 
         chatPushAPI = new PlayerChatPushApi();
-        chatPushAPI.attackViewBase(this);
+        chatPushAPI.attachViewBase(this);
         chatPushAPI.handler = ChatPush;
     }
 

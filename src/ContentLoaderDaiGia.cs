@@ -26,7 +26,7 @@ using UnityEngine.Events;
 		if (topApi == null)
 		{
 			topApi = new TopApi();
-			topApi.attackViewBase(this);
+			topApi.attachViewBase(this);
 			topApi.handler += OnTopResult;
 		}
 	}

@@ -25,7 +25,7 @@ public class ContentLoaderLevel : ContentLoaderBaseView<TopPlayerResponse, TopLe
 		if (topApi == null)
 		{
 			topApi = new TopApi();
-			topApi.attackViewBase(this);
+			topApi.attachViewBase(this);
 			topApi.handler += OnTopResult;
 		}
 	}

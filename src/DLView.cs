@@ -29,7 +29,7 @@ public class DLView : ViewBase
     private void Awake()
     {
         getDLApi = new GetDLApi();
-        getDLApi.attackViewBase(this);
+        getDLApi.attachViewBase(this);
         getDLApi.handler = new OnResponse<List<DLI0_Response>>(OnDLResponse);
     }
 

@@ -96,31 +96,31 @@ public class DogRacingView : SceneBase
     private void Awake()
     {
         DRGEnterApi = new DRGEnterApi();
-        DRGEnterApi.attackViewBase(this);
+        DRGEnterApi.attachViewBase(this);
         DRGEnterApi.handler += HandleGameEnterResponse;
 
         DRGBetApi = new DRGBetApi();
-        DRGBetApi.attackViewBase(this);
+        DRGBetApi.attachViewBase(this);
         DRGBetApi.handler = HandleBetSlotResponse;
 
         DRGCancelBetApi = new DRGCancelBetApi();
-        DRGCancelBetApi.attackViewBase(this);
+        DRGCancelBetApi.attachViewBase(this);
         DRGCancelBetApi.handler = HandleGameEnterResponse;
 
         DRGStepPushApi = new DRGStepPushApi();
-        DRGStepPushApi.attackViewBase(this);
+        DRGStepPushApi.attachViewBase(this);
         DRGStepPushApi.handler = HandleStepPush;
 
         DRGBetPushApi = new DRGBetPushApi();
-        DRGBetPushApi.attackViewBase(this);
+        DRGBetPushApi.attachViewBase(this);
         DRGBetPushApi.handler = HandleBetPush;
 
         DRGStartRacingPushApi = new DRGStartRacingPushApi();
-        DRGStartRacingPushApi.attackViewBase(this);
+        DRGStartRacingPushApi.attachViewBase(this);
         DRGStartRacingPushApi.handler = HandleStartRacingPush;
 
         DRGResultPushApi = new DRGResultPushApi();
-        DRGResultPushApi.attackViewBase(this);
+        DRGResultPushApi.attachViewBase(this);
         DRGResultPushApi.handler = HandleResultPushPush;
 
         // Both rooms are entered; each response overwrites roomInfo and lstDog, so the last reply

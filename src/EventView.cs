@@ -24,7 +24,7 @@ public class EventView : ViewBase
     private void Awake()
     {
         getEventApi = new GetEventApi();
-        getEventApi.attackViewBase(this);
+        getEventApi.attachViewBase(this);
         getEventApi.handler = new OnResponse<List<EventEntity>>(OnEventResponse);
     }
 

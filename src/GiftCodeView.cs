@@ -22,7 +22,7 @@ public class GiftCodeView : ViewBase
 	void Awake()
 	{
 		giftApi = new GIFApi();
-		giftApi.attackViewBase(this);
+		giftApi.attachViewBase(this);
 		giftApi.handler = OnGiftResponse;
 		giftApi.handlerError = OnGiftErrorResponse;
 	}

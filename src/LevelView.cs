@@ -24,7 +24,7 @@ public class LevelView : ViewBase
     private void Awake()
     {
         getMailsApi = new GetMailsApi();
-        getMailsApi.attackViewBase(this);
+        getMailsApi.attachViewBase(this);
         getMailsApi.handler = new OnResponse<List<Mail>>(OnMailResponse);
     }
 

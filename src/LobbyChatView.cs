@@ -28,11 +28,11 @@ public class LobbyChatView : ViewBase
 		base.AwakeView();
 
 		chatAPI = new ChatApi();
-		chatAPI.attackViewBase(this);
+		chatAPI.attachViewBase(this);
 		chatAPI.handler = ChatResponse;
 
 		chatPushAPI = new PlayerChatPushApi();
-		chatPushAPI.attackViewBase(this);
+		chatPushAPI.attachViewBase(this);
 		chatPushAPI.handler = ChatPush;
 	}
 

@@ -37,7 +37,7 @@ public class LobbyListView : ViewBase
 	{
 		base.AwakeView();
 		lobbyApi = new LobbyListApics();
-		lobbyApi.attackViewBase(this);
+		lobbyApi.attachViewBase(this);
 		lobbyApi.handler = handleListLobbyResponse;
 		delegateLobby = ChangeLobbySelected;
 		lobbyApi.sendRequest(new object[] { "XDG" });

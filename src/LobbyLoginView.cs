@@ -32,19 +32,19 @@ public class LobbyLoginView : ViewBase
     protected override void AwakeView()
     {
         loginApi = new LoginApi();
-        loginApi.attackViewBase(this);
+        loginApi.attachViewBase(this);
         loginApi.handler += HandleUserLoginResponse;
 
         fastLoginApi = new FastLoginApi();
-        fastLoginApi.attackViewBase(this);
+        fastLoginApi.attachViewBase(this);
         fastLoginApi.handler = HandleUserResponse;
 
         loginTokenApi = new LoginTokenApi();
-        loginTokenApi.attackViewBase(this);
+        loginTokenApi.attachViewBase(this);
         loginTokenApi.handler = HandleLoginTokenResponse;
 
         logOutApi = new LogOutApi();
-        logOutApi.attackViewBase(this);
+        logOutApi.attachViewBase(this);
         logOutApi.handler = LogOutResponse;
 
         validators = new List<AbstractValidator>();

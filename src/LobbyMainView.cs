@@ -108,29 +108,29 @@ public class LobbyMainView : SceneBase
         notifyMessageApi = new NotifyMessageApi();
         // Each API is attached to this view before its handler is assigned. The handlers are set
         // up here in AwakeView so they exist before StartView sends the first requests.
-        notifyMessageApi.attackViewBase(this);
+        notifyMessageApi.attachViewBase(this);
         notifyMessageApi.handler = OnNotifyMessageResponse;
 
         pushNotifyMessageApi = new PushNotifyMessageApi();
-        pushNotifyMessageApi.attackViewBase(this);
+        pushNotifyMessageApi.attachViewBase(this);
         pushNotifyMessageApi.handler = OnPushNotifyMessage;
 
         huApi = new HuAllApi();
-        huApi.attackViewBase(this);
+        huApi.attachViewBase(this);
         // This uses += where the other APIs use =, so a handler already attached to huApi stays
         // attached as well.
         huApi.handler += OnHuUpdate;
 
         huAllPushApi = new HuAllPushApi();
-        huAllPushApi.attackViewBase(this);
+        huAllPushApi.attachViewBase(this);
         huAllPushApi.handler = OnHuUpdate;
 
         getEventApi = new GetEventApi();
-        getEventApi.attackViewBase(this);
+        getEventApi.attachViewBase(this);
         getEventApi.handler = OnEventResponse;
 
         getMailsApi = new GetMailsApi();
-        getMailsApi.attackViewBase(this);
+        getMailsApi.attachViewBase(this);
         getMailsApi.handler = OnMailResponse;
 
         // Setup game maintenance

@@ -43,15 +43,15 @@ public class LobbyRegisterView : ViewBase
         validators.Add(new SizeValidator(tbDisplayName, "Tên hiển thị",4, 32));
 
         this.registerApi = new Assets.Scripts.XocDia.Controllers.Api.LGI.RegisterApi();
-        this.registerApi.attackViewBase(this);
+        this.registerApi.attachViewBase(this);
         this.registerApi.handler += this.HandleOkResponse;
 
         this.loginApi = new Assets.Scripts.XocDia.Controllers.Api.LGI.LoginApi();
-        this.loginApi.attackViewBase(this);
+        this.loginApi.attachViewBase(this);
         this.loginApi.handler = this.HandleUserResponse;
 
         this.captchaApi = new Assets.Scripts.XocDia.Controllers.Api.LGI.CaptchaApi();
-        this.captchaApi.attackViewBase(this);
+        this.captchaApi.attachViewBase(this);
         this.captchaApi.handler += CaptchaResponse;
     }
 

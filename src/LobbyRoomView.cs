@@ -39,7 +39,7 @@ public class LobbyRoomView : UIPopUp
         }
 
         roomByBetListApi = new RoomByBetListApi();
-        roomByBetListApi.attackViewBase(this);
+        roomByBetListApi.attachViewBase(this);
         roomByBetListApi.handler = this.RoomByBetResponse;
 
         apiInited = true;

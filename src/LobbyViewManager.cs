@@ -52,19 +52,19 @@ public class LobbyViewManager : SceneBase
 
         //// init
         gameInvitePushApi = new GameInvitePushApi();
-        gameInvitePushApi.attackViewBase(this);
+        gameInvitePushApi.attachViewBase(this);
         gameInvitePushApi.handler = GameInvitePush;
 
         logOutApi = new LogOutApi();
-        logOutApi.attackViewBase(this);
+        logOutApi.attachViewBase(this);
         logOutApi.handler = this.LogOutResponse;
 
         pushNotifyMessageApi = new PushNotifyMessageApi();
-        pushNotifyMessageApi.attackViewBase(this);
+        pushNotifyMessageApi.attachViewBase(this);
         pushNotifyMessageApi.handler = OnPushNotifyMessage;
 
         notifyMessageApi = new NotifyMessageApi();
-        notifyMessageApi.attackViewBase(this);
+        notifyMessageApi.attachViewBase(this);
         notifyMessageApi.handler = OnNotifyMessageResponse;
 
         var soundMute = PlayerPrefs.GetInt("SoundMute", 0);

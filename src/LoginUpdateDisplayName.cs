@@ -20,7 +20,7 @@ public class LoginUpdateDisplayName : UIPopUp
     protected override void StartView()
     {
         updateInfoApi = new UpdateInfoApi();
-        updateInfoApi.attackViewBase(this);
+        updateInfoApi.attachViewBase(this);
         updateInfoApi.handler += this.HandleResponse;
         validators = new List<AbstractValidator>();
         validators.Add(new NonNullValidator(displayName, "Tên hiển thị"));

@@ -25,7 +25,7 @@ public class LoginView : ViewBase
     protected override void AwakeView()
     {
         loginApi = new LoginApi();
-        loginApi.attackViewBase(this);
+        loginApi.attachViewBase(this);
         loginApi.handler += this.handleUserResponse;
         leftPos = new List<float>();
         rightPos = new List<float>();

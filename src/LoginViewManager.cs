@@ -46,10 +46,10 @@ public class LoginViewManager : UIPopUp
         if (!initedAPI)
         {
             fastLoginApi = new FastLoginApi();
-            fastLoginApi.attackViewBase(this);
+            fastLoginApi.attachViewBase(this);
             fastLoginApi.handler = this.handleUserResponse;
             loginTokenApi = new LoginTokenApi();
-            loginTokenApi.attackViewBase(this);
+            loginTokenApi.attachViewBase(this);
             loginTokenApi.handler = this.HandleLoginTokenResponse;
             initedAPI = true;
         }

@@ -79,7 +79,7 @@ public class LongHoHistoryDetail : UIPopUp
         if (historyApi == null)
         {
             historyApi = new LHOHistoryDetailApi();
-            historyApi.attackViewBase(this);
+            historyApi.attachViewBase(this);
             historyApi.handler = HandleHistoryDetailResponse;
         }
     }

@@ -24,7 +24,7 @@ public class LongHoHistoryView : ViewBase
         gameId = GameHelper.GetGameId(Game);
         Instance = this;
         historyApi = new LhoHistoryApi();
-        historyApi.attackViewBase(this);
+        historyApi.attachViewBase(this);
         historyApi.handler = HistoryResponse;
 
     }

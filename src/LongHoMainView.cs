@@ -75,27 +75,27 @@ public class LongHoMainView : MiniGameSelect
         Instance = this;
 
         lhoEnterApi = new LhoEnterApi();
-        lhoEnterApi.attackViewBase(this);
+        lhoEnterApi.attachViewBase(this);
         lhoEnterApi.handler = LhoEnterResponse;
 
         lhoReconnectApi = new LhoReconnectApi();
-        lhoReconnectApi.attackViewBase(this);
+        lhoReconnectApi.attachViewBase(this);
         lhoReconnectApi.handler = LhoEnterResponse;
 
         lhoBetApi = new LHOBetApi();
-        lhoBetApi.attackViewBase(this);
+        lhoBetApi.attachViewBase(this);
         lhoBetApi.handler = LhoBetResponse;
 
         lhoStepPushApi = new LhoStepPushApi();
-        lhoStepPushApi.attackViewBase(this);
+        lhoStepPushApi.attachViewBase(this);
         lhoStepPushApi.handler = LhoStepPush;
 
         lhoBetPushApi = new LhoBetPushApi();
-        lhoBetPushApi.attackViewBase(this);
+        lhoBetPushApi.attachViewBase(this);
         lhoBetPushApi.handler = LhoBetPush;
 
         lhoPayPushApi = new LhoPayPushApi();
-        lhoPayPushApi.attackViewBase(this);
+        lhoPayPushApi.attachViewBase(this);
         lhoPayPushApi.handler = LhoPayPush;
     }
 

@@ -103,7 +103,7 @@ public class MailContentView : BaseContentView
         if (this.api == null)
         {
             this.api = new NhanMailApi();
-            this.api.attackViewBase(this);
+            this.api.attachViewBase(this);
             this.api.handler = new OnResponse<NhanMailResponse>(OnNhanMailResponse);
         }
     }

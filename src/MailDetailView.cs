@@ -26,7 +26,7 @@ public class MailDetailView : UIPage
     private void Awake()
     {
         nhanMailApi = new NhanMailApi();
-        nhanMailApi.attackViewBase(this);
+        nhanMailApi.attachViewBase(this);
         nhanMailApi.handler = new OnResponse<Assets.Scripts.XocDia.Controllers.Api.TML.NhanMailResponse>(OnMailResponse);
     }
 

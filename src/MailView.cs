@@ -39,11 +39,11 @@ public class MailView : ViewBase
     private void Awake()
     {
         getMailsApi = new GetMailsApi();
-        getMailsApi.attackViewBase(this);
+        getMailsApi.attachViewBase(this);
         getMailsApi.handler = new OnResponse<List<Mail>>(OnMailResponse);
 
         readMailApi = new ReadMailApi();
-        readMailApi.attackViewBase(this);
+        readMailApi.attachViewBase(this);
         // The handler is added with += instead of being assigned as in the other APIs.
         readMailApi.handler += new OnResponse<EmptyResponse>(OnReadMailResponse);
     }

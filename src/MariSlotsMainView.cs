@@ -141,28 +141,28 @@ public class MariSlotsMainView : UIPage
         Instance = this;
 
         xesReconnectApi = new XESReconnectApi();
-        xesReconnectApi.attackViewBase(this);
+        xesReconnectApi.attachViewBase(this);
         xesReconnectApi.handler += XESReconnectResponse;
 
         xesEnterApi = new XESEnterApi();
-        xesEnterApi.attackViewBase(this);
+        xesEnterApi.attachViewBase(this);
         xesEnterApi.handler += XESEnterResponse;
 
         xesBuyInApi = new XESBuyInApi();
-        xesBuyInApi.attackViewBase(this);
+        xesBuyInApi.attachViewBase(this);
         xesBuyInApi.handler += XESBuyInResponse;
 
         xesPlayApi = new XESPlayApi();
-        xesPlayApi.attackViewBase(this);
+        xesPlayApi.attachViewBase(this);
         xesPlayApi.handler += XESPlayResponse;
         xesPlayApi.handlerError = XESPlayErrorResponse;
 
         xesDoubleApi = new XESDoubleApi();
-        xesDoubleApi.attackViewBase(this);
+        xesDoubleApi.attachViewBase(this);
         xesDoubleApi.handler += XESDoubleResponse;
 
         roomMiniGameOutApi = new RoomMiniGameOutApi();
-        roomMiniGameOutApi.attackViewBase(this);
+        roomMiniGameOutApi.attachViewBase(this);
         roomMiniGameOutApi.handler += RoomMiniGameOutResponse;
 
         txtBetMoney.text = "0";

@@ -21,7 +21,7 @@ public class MasterHistoryView : ViewBase
         base.AwakeView();
 
         historyApi = new MasterHistoryApi();
-        historyApi.attackViewBase(this);
+        historyApi.attachViewBase(this);
         historyApi.handler = HistoryResponse;
     }
 

@@ -48,13 +48,13 @@ public class MiniGameLauncher : ViewBase
         Instance = this;
 
         this.txmEnterAPI = new TXMEnterApi();
-        this.txmEnterAPI.attackViewBase(this);
+        this.txmEnterAPI.attachViewBase(this);
         this.txmEnterAPI.handler = new ResponseDelegate.OnResponse<TXM0_Response>(TXMEnterResponse);
         this.txmStepPushApi = new TXMStepPushApi();
-        this.txmStepPushApi.attackViewBase(this);
+        this.txmStepPushApi.attachViewBase(this);
         this.txmStepPushApi.handler = new ResponseDelegate.OnResponse<TXM2_Push>(TXMStepPush);
         this.txmPayPushApi = new TXMPayPushApi();
-        this.txmPayPushApi.attackViewBase(this);
+        this.txmPayPushApi.attachViewBase(this);
         this.txmPayPushApi.handler = new ResponseDelegate.OnResponse<TXM5_Push>(TXMPayPush);
 
         // Availability is checked before maintenance flags are applied, so server maintenance is

@@ -26,7 +26,7 @@ public class MiniPokerHistoryView : ViewBase
         gameId = GameHelper.GetGameId(Game);
         Instance = this;
         historyApi = new PKMHistoryApi();
-        historyApi.attackViewBase(this);
+        historyApi.attachViewBase(this);
         historyApi.handler = HistoryResponse;
     }
 

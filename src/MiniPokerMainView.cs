@@ -62,24 +62,24 @@ public class MiniPokerMainView : MiniGameSelect
         }
         Instance = this;
         pkmEnterApi = new PKMEnterApi();
-        pkmEnterApi.attackViewBase(this);
+        pkmEnterApi.attachViewBase(this);
         pkmEnterApi.handler = PKMEnterResponse;
 
         pkmReconnectApi = new PKMReconnectApi();
-        pkmReconnectApi.attackViewBase(this);
+        pkmReconnectApi.attachViewBase(this);
         // Reconnect reuses the enter handler, so both paths reset roomInfo and wait for a new step
         // push.
         pkmReconnectApi.handler = PKMEnterResponse;
 
         pkmBetApi = new PKMBetApi();
-        pkmBetApi.attackViewBase(this);
+        pkmBetApi.attachViewBase(this);
         pkmBetApi.handler = PKMBetResponse;
 
         pkmStepPushApi = new PKMStepPushApi();
-        pkmStepPushApi.attackViewBase(this);
+        pkmStepPushApi.attachViewBase(this);
         pkmStepPushApi.handler = PKMStepPush;
         roomMiniGameOutApi = new RoomMiniGameOutApi();
-        roomMiniGameOutApi.attackViewBase(this);
+        roomMiniGameOutApi.attachViewBase(this);
         roomMiniGameOutApi.handler = RoomMiniGameOutResponse;
         // Hides the result panel two seconds after load.
         Invoke("HideResult", 2);

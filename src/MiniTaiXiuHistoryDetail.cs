@@ -67,7 +67,7 @@ public class MiniTaiXiuHistoryDetail : UIPopUp
         if (historyApi == null)
         {
             historyApi = new TXMHistoryDetailApi();
-            historyApi.attackViewBase(this);
+            historyApi.attachViewBase(this);
             historyApi.handler = HandleHistoryDetailResponse;
         }
     }

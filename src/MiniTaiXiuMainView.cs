@@ -61,52 +61,52 @@ public class MiniTaiXiuMainView : ViewBase
         txmEntity = new TXMEntity();
 
         txmEnterApi = new TXMEnterApi();
-        txmEnterApi.attackViewBase(this);
+        txmEnterApi.attachViewBase(this);
         txmEnterApi.handler = TXMEnterResponse;
 
         // A reconnect reply carries the same room state as entering, so it shares the handler.
         txmReconnectApi = new TXMReconnectApi();
-        txmReconnectApi.attackViewBase(this);
+        txmReconnectApi.attachViewBase(this);
         txmReconnectApi.handler = TXMEnterResponse;
 
         txmBetApi = new TXMBetApi();
-        txmBetApi.attackViewBase(this);
+        txmBetApi.attachViewBase(this);
         txmBetApi.handler = TXMBetResponse;
 
         txmHistoryApi = new TXMHistoryApi();
-        txmHistoryApi.attackViewBase(this);
+        txmHistoryApi.attachViewBase(this);
         txmHistoryApi.handler = TXMHistoryResponse;
 
         txmStepPushApi = new TXMStepPushApi();
-        txmStepPushApi.attackViewBase(this);
+        txmStepPushApi.attachViewBase(this);
         txmStepPushApi.handler = TXMStepPush;
 
         txmBetPushApi = new TXMBetPushApi();
-        txmBetPushApi.attackViewBase(this);
+        txmBetPushApi.attachViewBase(this);
         txmBetPushApi.handler = TXMBetPush;
 
         txmRefundPushApi = new TXMRefundPushApi();
-        txmRefundPushApi.attackViewBase(this);
+        txmRefundPushApi.attachViewBase(this);
         txmRefundPushApi.handler = TXMRefundPush;
 
         txmPayPushApi = new TXMPayPushApi();
-        txmPayPushApi.attackViewBase(this);
+        txmPayPushApi.attachViewBase(this);
         txmPayPushApi.handler = TXMPayPush;
 
         stormApi = new StormApi();
-        stormApi.attackViewBase(this);
+        stormApi.attachViewBase(this);
         stormApi.handler = StormUpdate;
 
         stormRegisterApi = new StormRegisterApi();
-        stormRegisterApi.attackViewBase(this);
+        stormRegisterApi.attachViewBase(this);
         stormRegisterApi.handler = OnStormRegisterResponse;
 
         stormPushApi = new StormPushApi();
-        stormPushApi.attackViewBase(this);
+        stormPushApi.attachViewBase(this);
         stormPushApi.handler = StormUpdate;
 
         stormEndPushApi = new StormEndPushApi();
-        stormEndPushApi.attackViewBase(this);
+        stormEndPushApi.attachViewBase(this);
         stormEndPushApi.handler = StormEndPush;
     }
 

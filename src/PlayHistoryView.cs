@@ -17,7 +17,7 @@ public class PlayHistoryView : ViewBase
         base.AwakeView();
 
         historyApi = new HistoryApi();
-        historyApi.attackViewBase(this);
+        historyApi.attachViewBase(this);
         historyApi.handler = HistoryResponse;
     }
 

@@ -21,12 +21,12 @@ public class PushHandler : ViewBase
 	{
 		Instance = this;
 		this.huApi = new HuAllApi();
-		this.huApi.attackViewBase(this);
+		this.huApi.attachViewBase(this);
 		// The request API handler is added with +=, while the push API handler replaces any
 		// existing one with =.
 		this.huApi.handler += new ResponseDelegate.OnResponse<List<SLOPot_Response>>(this.OnHuUpdate);
 		this.huAllPushApi = new HuAllPushApi();
-		this.huAllPushApi.attackViewBase(this);
+		this.huAllPushApi.attachViewBase(this);
 		this.huAllPushApi.handler = new ResponseDelegate.OnResponse<List<SLOPot_Response>>(this.OnHuUpdate);
 	}
 

@@ -46,19 +46,19 @@ public class QuickCashIn : UIPopUp
         BillingAndroid.OnCreate(new BillingEventImpl(PurchaseSuccess, PurchaseError, PurchaseDebug));
 
         this.traCadApi = new TRACadApi();
-        this.traCadApi.attackViewBase(this);
+        this.traCadApi.attachViewBase(this);
         this.traCadApi.handler = new ResponseDelegate.OnResponse<TRA_Response>(OnTraResponse);
 
         this.traAndroidApi = new TRAAndroidApi();
-        this.traAndroidApi.attackViewBase(this);
+        this.traAndroidApi.attachViewBase(this);
         this.traAndroidApi.handler = new ResponseDelegate.OnResponse<TRA_Response>(OnTraResponse);
 
         this.traIOSApi = new TRAIOSApi();
-        this.traIOSApi.attackViewBase(this);
+        this.traIOSApi.attachViewBase(this);
         this.traIOSApi.handler = new ResponseDelegate.OnResponse<TRA_Response>(OnTraResponse);
 
         this.getListCardapi = new CollectionCardTypeApi();
-        this.getListCardapi.attackViewBase(this);
+        this.getListCardapi.attachViewBase(this);
         this.getListCardapi.handler = new ResponseDelegate.OnResponse<List<CardType>>(ListCardResponse);
 
         Broadcast.RegisterUpdateMoney(gameObject, UpdateUserMoney);

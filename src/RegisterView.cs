@@ -59,16 +59,16 @@ public class RegisterView : ViewBase {
 
 
         registerApi = new RegisterApi();
-        registerApi.attackViewBase(this);
+        registerApi.attachViewBase(this);
         registerApi.handler += handleOkResponse;
 
         loginApi = new LoginApi();
-        loginApi.attackViewBase(this);
+        loginApi.attachViewBase(this);
         // Assigned with "=" rather than "+=", so this replaces any handler already on loginApi.
         loginApi.handler = handleUserResponse;
 
         captchaApi = new CaptchaApi();
-        captchaApi.attackViewBase(this);
+        captchaApi.attachViewBase(this);
         captchaApi.handler += handleCaptchaResponse;
        
 

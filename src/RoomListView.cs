@@ -32,7 +32,7 @@ public class RoomListView : ViewBase
     {
         base.AwakeView();
         roomListApi = new RoomListApi();
-        roomListApi.attackViewBase(this);
+        roomListApi.attachViewBase(this);
         roomListApi.handler = handleListRoomResponse;
     }
 

@@ -68,24 +68,24 @@ public class Slot33MainView : MiniGameSelect
         Instance = this;
 
         sl3EnterApi = new SL3EnterApi();
-        sl3EnterApi.attackViewBase(this);
+        sl3EnterApi.attachViewBase(this);
         sl3EnterApi.handler = SL3EnterResponse;
 
         sl3ReconnectApi = new SL3ReconnectApi();
-        sl3ReconnectApi.attackViewBase(this);
+        sl3ReconnectApi.attachViewBase(this);
         sl3ReconnectApi.handler = SL3EnterResponse;
 
         sl3PlayApi = new SL3PlayApi();
-        sl3PlayApi.attackViewBase(this);
+        sl3PlayApi.attachViewBase(this);
         sl3PlayApi.handler = SL3PlayResponse;
         sl3PlayApi.handlerError = SL3PlayError;
 
         sl3StepPushApi = new SL3StepPushApi();
-        sl3StepPushApi.attackViewBase(this);
+        sl3StepPushApi.attachViewBase(this);
         sl3StepPushApi.handler = SL3StepPush;
 
         roomMiniGameOutApi = new RoomMiniGameOutApi();
-        roomMiniGameOutApi.attackViewBase(this);
+        roomMiniGameOutApi.attachViewBase(this);
         roomMiniGameOutApi.handler = RoomMiniGameOutResponse;
     }
 

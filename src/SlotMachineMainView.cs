@@ -91,39 +91,39 @@ public class SlotMachineMainView : ViewBase
         Instance = this;
 
         sloEnterApi = new SLOEnterApi();
-        sloEnterApi.attackViewBase(this);
+        sloEnterApi.attachViewBase(this);
         sloEnterApi.handler = SLOEnterResponse;
 
         sloReconnectApi = new SLOReconnectApi();
-        sloReconnectApi.attackViewBase(this);
+        sloReconnectApi.attachViewBase(this);
         sloReconnectApi.handler = SLOEnterResponse;
 
         sloPlayApi = new SLOPlayApi();
-        sloPlayApi.attackViewBase(this);
+        sloPlayApi.attachViewBase(this);
         sloPlayApi.handler = SLOPlayResponse;
         sloPlayApi.handlerError = SLOPlayError;
 
         sloMiniGameEnterApi = new SLOMiniGameEnterApi();
-        sloMiniGameEnterApi.attackViewBase(this);
+        sloMiniGameEnterApi.attachViewBase(this);
         sloMiniGameEnterApi.handler = StartMiniGame;
 
         sloMiniGamePlayApi = new SLOMiniGamePlayApi();
-        sloMiniGamePlayApi.attackViewBase(this);
+        sloMiniGamePlayApi.attachViewBase(this);
         sloMiniGamePlayApi.handlerOpenTreasure = OpenTreasureResponse;
         sloMiniGamePlayApi.handlerSlotSpin = MiniSlotSpinResponse;
         sloMiniGamePlayApi.handlerDouble = DoubleResponse;
         sloMiniGamePlayApi.handlerVQMMSpin = VQMMSpinResponse;
 
         sloPotApi = new SLOPotApi();
-        sloPotApi.attackViewBase(this);
+        sloPotApi.attachViewBase(this);
         sloPotApi.handler = OnPotUpdate;
 
         sloPotPushApi = new SLOPotPushApi();
-        sloPotPushApi.attackViewBase(this);
+        sloPotPushApi.attachViewBase(this);
         sloPotPushApi.handler = OnPotUpdate;
 
         roomMiniGameOutApi = new RoomMiniGameOutApi();
-        roomMiniGameOutApi.attackViewBase(this);
+        roomMiniGameOutApi.attachViewBase(this);
         roomMiniGameOutApi.handler = RoomMiniGameOutResponse;
 
         selectLineView.SetTarget(this);

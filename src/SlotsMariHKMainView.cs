@@ -188,42 +188,42 @@ public class SlotsMariHKMainView : UIPage
         }
         Instance = this;
         xesReconnectApi = new XHKReconnectApi();
-        xesReconnectApi.attackViewBase(this);
+        xesReconnectApi.attachViewBase(this);
         xesReconnectApi.handler = XHKReconnectResponse;
 
         xesEnterApi = new XHKEnterApi();
-        xesEnterApi.attackViewBase(this);
+        xesEnterApi.attachViewBase(this);
         xesEnterApi.handler = XHKEnterResponse;
 
         xesBuyInApi = new XHKBuyInApi();
-        xesBuyInApi.attackViewBase(this);
+        xesBuyInApi.attachViewBase(this);
         xesBuyInApi.handler = XHKBuyInResponse;
 
         xesPlayApi = new XHKPlayApi();
-        xesPlayApi.attackViewBase(this);
+        xesPlayApi.attachViewBase(this);
         xesPlayApi.handler = XHKPlayResponse;
         xesPlayApi.handlerError = XHKPlayErrorResponse;
 
         xesDoubleApi = new XHKDoubleApi();
-        xesDoubleApi.attackViewBase(this);
+        xesDoubleApi.attachViewBase(this);
         xesDoubleApi.handler = XHKDoubleResponse;
 
         xhkMiniGameEnterApi = new XHKMiniGameEnterApi();
-        xhkMiniGameEnterApi.attackViewBase(this);
+        xhkMiniGameEnterApi.attachViewBase(this);
         xhkMiniGameEnterApi.handler = XHKMiniGameEnterResponse;
         xhkMiniGameEnterApi.handlerError = XHKMiniGameEnterErrorResponse;
 
         xhkMiniGamePlayApi = new XHKMiniGamePlayApi();
-        xhkMiniGamePlayApi.attackViewBase(this);
+        xhkMiniGamePlayApi.attachViewBase(this);
         xhkMiniGamePlayApi.handlerPlayResponse = XHKMiniGamePlayResponse;
         xhkMiniGamePlayApi.handlerMiniGameTimeoutResponse = XHKMiniGameTimeOutResponse;
 
         miniGameTimeoutPush = new MiniGameTimeoutPush();
-        miniGameTimeoutPush.attackViewBase(this);
+        miniGameTimeoutPush.attachViewBase(this);
         miniGameTimeoutPush.handler = MiniGameTimeoutResponse;
 
         roomMiniGameOutApi = new RoomMiniGameOutApi();
-        roomMiniGameOutApi.attackViewBase(this);
+        roomMiniGameOutApi.attachViewBase(this);
         roomMiniGameOutApi.handler = RoomMiniGameOutResponse;
 
         txtBetMoney.text = "0";

@@ -81,49 +81,49 @@ public class SuperPokerMainView : UIPopUp
     {
         Instance = this;
         pkjReconnectApi = new PKJReconnectApi();
-        pkjReconnectApi.attackViewBase(this);
+        pkjReconnectApi.attachViewBase(this);
         // A reconnect reply is handled the same way as entering the room, so both rebuild bets and
         // state.
         pkjReconnectApi.handler = new OnResponse<PKJ0_Response>(PKJEnterResponse);
 
         pkjEnterApi = new PKJEnterApi();
-        pkjEnterApi.attackViewBase(this);
+        pkjEnterApi.attachViewBase(this);
         pkjEnterApi.handler = new OnResponse<PKJ0_Response>(PKJEnterResponse);
 
         pkjDealApi = new PKJDealApi();
-        pkjDealApi.attackViewBase(this);
+        pkjDealApi.attachViewBase(this);
         pkjDealApi.handler = new OnResponse<PKJ1_Response>(this.PKJDealResponse);
 
         pkjBigOrSmallApi = new PKJBigOrSmallApi();
-        pkjBigOrSmallApi.attackViewBase(this);
+        pkjBigOrSmallApi.attachViewBase(this);
         pkjBigOrSmallApi.handler = new OnResponse<PKJ7_Response>(PKJBigOrSmallResponse);
 
         pkjDoubleApi = new PKJDoubleApi();
-        pkjDoubleApi.attackViewBase(this);
+        pkjDoubleApi.attachViewBase(this);
         pkjDoubleApi.handler = new OnResponse<PKJ6_Response>(PKJDoubleResponse);
 
         pkjHoldApi = new PKJHoldApi();
-        pkjHoldApi.attackViewBase(this);
+        pkjHoldApi.attachViewBase(this);
         pkjHoldApi.handler = new OnResponse<PKJ8_Response>(PKJHoldResponse);
 
         pkjCollectApi = new PKJCollectApi();
-        pkjCollectApi.attackViewBase(this);
+        pkjCollectApi.attachViewBase(this);
         pkjCollectApi.handler = new OnResponse<PKJ9_Response>(PKJCollectResponse);
 
         huPushApi = new HuPushApi();
-        huPushApi.attackViewBase(this);
+        huPushApi.attachViewBase(this);
         huPushApi.handler = new OnResponse<HuInfo>(this.OnHuUpdate);
 
         huApi = new HuApi();
-        huApi.attackViewBase(this);
+        huApi.attachViewBase(this);
         huApi.handler = new OnResponse<HuInfo>(this.OnHuUpdate);
 
         roomMiniGameOutApi = new RoomMiniGameOutApi();
-        roomMiniGameOutApi.attackViewBase(this);
+        roomMiniGameOutApi.attachViewBase(this);
         roomMiniGameOutApi.handler = new OnResponse<User>(this.RoomMiniGameOutResponse);
 
         pkjStepPushApi = new PKJStepPushApi();
-        pkjStepPushApi.attackViewBase(this);
+        pkjStepPushApi.attachViewBase(this);
         pkjStepPushApi.handler = new OnResponse<PKJ2_Push>(this.PKJStepPush);
 
         txtBetMoney.text = "100";

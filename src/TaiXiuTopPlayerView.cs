@@ -17,7 +17,7 @@ public class TaiXiuTopPlayerView : ViewBase
 	private void Awake()
 	{
 		topApi = new TopTXApi();
-		topApi.attackViewBase(this);
+		topApi.attachViewBase(this);
 		topApi.handler = TopResponse;
 	}
 

@@ -32,7 +32,7 @@ public class TopHonorView : ViewBase
         if (topHonorApi == null)
         {
             topHonorApi = new TopHonorApi();
-            topHonorApi.attackViewBase(this);
+            topHonorApi.attachViewBase(this);
             topHonorApi.handler = TopHonorResponse;
         }
     }

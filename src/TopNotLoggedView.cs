@@ -25,11 +25,11 @@ public class TopNotLoggedView : ViewBase
     {
 		base.AwakeView();
         loginApi = new LoginApi();
-        loginApi.attackViewBase(this);
+        loginApi.attachViewBase(this);
         loginApi.handler += handleUserResponse;
 
         loginTokenApi = new LoginTokenApi();
-        loginTokenApi.attackViewBase(this);
+        loginTokenApi.attachViewBase(this);
         // Assigned with "=" rather than "+=", so this replaces any handler already set on the
         // token login.
         loginTokenApi.handler = HandleLoginTokenResponse;

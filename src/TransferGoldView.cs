@@ -28,7 +28,7 @@ public class TransferGoldView : ViewBase
         if (cashTransferApi == null)
         {
             cashTransferApi = new CashTransferApi();
-            cashTransferApi.attackViewBase(this);
+            cashTransferApi.attachViewBase(this);
             cashTransferApi.handler = CashTransferResponse;
         }
     }

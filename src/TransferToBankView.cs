@@ -35,11 +35,11 @@ public class TransferToBankView : ViewBase
     void Awake()
     {
         bankTransferConfirmApi = new BankTransferConfirmApi();
-        bankTransferConfirmApi.attackViewBase(this);
+        bankTransferConfirmApi.attachViewBase(this);
         bankTransferConfirmApi.handler = BankTransferConfirmResponse;
 
         bankInfoApi = new BankTransferInfoApi();
-        bankInfoApi.attackViewBase(this);
+        bankInfoApi.attachViewBase(this);
         bankInfoApi.handler = BankInfoResponse;
 
         // Every response spawns more pooled price items into bankContainer.

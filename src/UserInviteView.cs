@@ -35,7 +35,7 @@ public class UserInviteView : UIPopUp
     {
         Instance = this;
         facebookApi = new FacebookApi();
-        facebookApi.attackViewBase(this);
+        facebookApi.attachViewBase(this);
         facebookApi.handler = FacebookApiResponse;
     }
 

@@ -60,28 +60,28 @@ public class VQMMMainView : MiniGameSelect
         Instance = this;
 
         spnEnterApi = new SPNEnterApi();
-        spnEnterApi.attackViewBase(this);
+        spnEnterApi.attachViewBase(this);
         spnEnterApi.handler = SPNEnterResponse;
 
         spnReconnectApi = new SPNReconnectApi();
-        spnReconnectApi.attackViewBase(this);
+        spnReconnectApi.attachViewBase(this);
         spnReconnectApi.handler = SPNEnterResponse;
 
         spnBetApi = new SPNBetApi();
-        spnBetApi.attackViewBase(this);
+        spnBetApi.attachViewBase(this);
         spnBetApi.handler = SPNBetResponse;
         spnBetApi.handlerError = SPNBetError;
 
         spnStepPushApi = new SPNStepPushApi();
-        spnStepPushApi.attackViewBase(this);
+        spnStepPushApi.attachViewBase(this);
         spnStepPushApi.handler = SPNStepPush;
 
         spnHistoryApi = new SPNHistoryApi();
-        spnHistoryApi.attackViewBase(this);
+        spnHistoryApi.attachViewBase(this);
         spnHistoryApi.handler = SPNHistoryResponse;
 
         roomMiniGameOutApi = new RoomMiniGameOutApi();
-        roomMiniGameOutApi.attackViewBase(this);
+        roomMiniGameOutApi.attachViewBase(this);
         roomMiniGameOutApi.handler = RoomMiniGameOutResponse;
     }
 

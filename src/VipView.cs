@@ -27,7 +27,7 @@ public class VipView : ViewBase
     private void Awake()
     {
         getMailsApi = new GetMailsApi();
-        getMailsApi.attackViewBase(this);
+        getMailsApi.attachViewBase(this);
         getMailsApi.handler = new OnResponse<List<Mail>>(OnMailResponse);
     }
 

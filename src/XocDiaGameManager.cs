@@ -94,7 +94,7 @@ public class XocDiaGameManager : ViewBase, XocDiaActiveInterface
 
     /// <summary>
     /// Creates the managers and wires every request and push to its handler. Each API must be
-    /// attached to a view with attackViewBase before it can send or receive.
+    /// attached to a view with attachViewBase before it can send or receive.
     /// </summary>
     internal void initView(ViewBase view)
     {
@@ -157,7 +157,7 @@ public class XocDiaGameManager : ViewBase, XocDiaActiveInterface
         this.cancelBetApi.handler = this.handleCancelBetResponse;
 
         this.skipIDLEApi = new SkipIDLERequestApi();
-        this.skipIDLEApi.attackViewBase(this);
+        this.skipIDLEApi.attachViewBase(this);
         this.skipIDLEApi.handler = this.ForceShakeBowlResponse;
 
         this.seatJointApi.handler = this.handlePlayerSeatDown;
@@ -170,96 +170,96 @@ public class XocDiaGameManager : ViewBase, XocDiaActiveInterface
         this.chatApi.handler = handleChatResponse;
         //push api
         this.userJointPushApi = new UserJoinPushApi();
-        this.userJointPushApi.attackViewBase(view);
+        this.userJointPushApi.attachViewBase(view);
         this.userJointPushApi.handler = this.HandlePlayerJoint;
 
         this.userOutPushApi = new UserOutPushApi();
-        this.userOutPushApi.attackViewBase(view);
+        this.userOutPushApi.attachViewBase(view);
         this.userOutPushApi.handler = this.handlePlayerOut;
 
         this.stepPushApi = new StepPushApi();
-        this.stepPushApi.attackViewBase(view);
+        this.stepPushApi.attachViewBase(view);
         this.stepPushApi.handler = this.handleStep;
 
         this.userBetPushApi = new UserBetPushApi();
-        this.userBetPushApi.attackViewBase(view);
+        this.userBetPushApi.attachViewBase(view);
         this.userBetPushApi.handler = this.handlePlayerBet;
 
         this.payPushApi = new PayPushApi();
-        this.payPushApi.attackViewBase(view);
+        this.payPushApi.attachViewBase(view);
         this.payPushApi.handler = this.handlePayPush;
 
         this.cancelPushApi = new CancelPushApi();
-        this.cancelPushApi.attackViewBase(view);
+        this.cancelPushApi.attachViewBase(view);
         this.cancelPushApi.handler = this.handlePlayerCancelBet;
 
         this.userBowlPushApi = new UserBowlPushApi();
-        this.userBowlPushApi.attackViewBase(view);
+        this.userBowlPushApi.attachViewBase(view);
         this.userBowlPushApi.handler = this.handlePlayerBowl;
 
         this.dicePushApi = new DicePushApi();
-        this.dicePushApi.attackViewBase(view);
+        this.dicePushApi.attachViewBase(view);
         this.dicePushApi.handler = this.handleDicePush;
 
         this.sellSlotPushApi = new SellSlotPushApi();
-        this.sellSlotPushApi.attackViewBase(view);
+        this.sellSlotPushApi.attachViewBase(view);
         this.sellSlotPushApi.handler = this.handleMasterPlayerSellSlot;
 
         this.buySlotPushApi = new BuySlotPushApi();
-        this.buySlotPushApi.attackViewBase(view);
+        this.buySlotPushApi.attachViewBase(view);
         this.buySlotPushApi.handler = this.handlePlayerBuySlot;
 
         this.seatJoinPushApi = new SeatJoinPushApi();
-        this.seatJoinPushApi.attackViewBase(view);
+        this.seatJoinPushApi.attachViewBase(view);
         this.seatJoinPushApi.handler = this.handlePlayerJointSeat;
 
         this.standPushApi = new StandPushApi();
-        this.standPushApi.attackViewBase(view);
+        this.standPushApi.attachViewBase(view);
         // The stand-up push and the stand-up response share one handler.
         this.standPushApi.handler = this.handlePlayerStandUp;
 
         this.seatJointMasterPushApi = new SeatJointMasterPushApi();
-        this.seatJointMasterPushApi.attackViewBase(view);
+        this.seatJointMasterPushApi.attachViewBase(view);
         this.seatJointMasterPushApi.handler = this.handlePlayerMasterJoin;
 
         this.buySlotStepPushApi = new BuySlotStepPushApi();
-        this.buySlotStepPushApi.attackViewBase(view);
+        this.buySlotStepPushApi.attachViewBase(view);
         this.buySlotStepPushApi.handler = this.handlePlayerBuySlotStep;
 
         this.playerChatPushApi = new PlayerChatPushApi();
-        this.playerChatPushApi.attackViewBase(view);
+        this.playerChatPushApi.attachViewBase(view);
         this.playerChatPushApi.handler = this.handlePlayerChatPush;
 
         this.inviteUserApi.handler = this.handlerInviteUser;
 
         multiBetApi = new MultiBetApi();
-        multiBetApi.attackViewBase(this);
+        multiBetApi.attachViewBase(this);
         multiBetApi.handler = this.MultiBetResponse;
 
         multiBetPushApi = new MultiBetPushApi();
-        multiBetPushApi.attackViewBase(this);
+        multiBetPushApi.attachViewBase(this);
         multiBetPushApi.handler = this.MultiBetPush;
 
         masterNeedCashInPushApi = new MasterNeedCashInPushApi();
-        masterNeedCashInPushApi.attackViewBase(this);
+        masterNeedCashInPushApi.attachViewBase(this);
         masterNeedCashInPushApi.handler = this.MasterNeedCashInPush;
 
         forceRoomOutApi = new ForceRoomOutPushApi();
-        forceRoomOutApi.attackViewBase(this);
+        forceRoomOutApi.attachViewBase(this);
         forceRoomOutApi.handler = this.ForceRoomOutPush;
 
         forceStandUpPushApi = new ForceStandUpPushApi();
-        forceStandUpPushApi.attackViewBase(this);
+        forceStandUpPushApi.attachViewBase(this);
         forceStandUpPushApi.handler = this.ForceStandUpPush;
 
         forceOutGamePushApi = new ForceOutGamePushApi();
-        forceOutGamePushApi.attackViewBase(this);
+        forceOutGamePushApi.attachViewBase(this);
         forceOutGamePushApi.handler = this.ForceOutGamePush;
     }
 
     private void InitForApi(ControllerBase controller)
     {
-        controller.attackViewBase(this);
+        controller.attachViewBase(this);
     }
 
     /// <summary>

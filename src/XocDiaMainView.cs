@@ -71,7 +71,7 @@ public class XocDiaMainView : SceneBase, XocDiaUIInterface
         base.AwakeView();
         Instance = this;
         playerStandApi = new PlayerStandApi();
-        playerStandApi.attackViewBase(this);
+        playerStandApi.attachViewBase(this);
         playerStandApi.handler = playerStandView.ShowPlayerViewLeft;
         CurrentStep = Steps.Start;
         IsMasterRegisted = false;

@@ -25,7 +25,7 @@ public class ZodiacView : UIPage {
     protected override void AwakeView () {
         base.AwakeView ();
         zodiacApi = new ZodiacApi ();
-        zodiacApi.attackViewBase (this);
+        zodiacApi.attachViewBase (this);
         zodiacApi.handler = ZodiacResponse;
         // Half a segment, e.g. 360/12/2 = 15 degrees, though ZodiacResponse resets it to 0 before
         // use.

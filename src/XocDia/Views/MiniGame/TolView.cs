@@ -15,7 +15,7 @@ namespace XocDia.Views.MiniGame
             if (tolApi == null)
             {
                 tolApi = new TolApi();
-                tolApi.attackViewBase(this);
+                tolApi.attachViewBase(this);
                 tolApi.handler += OnTolResponse;
             }
         }

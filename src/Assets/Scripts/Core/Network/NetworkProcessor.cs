@@ -84,45 +84,45 @@ namespace Assets.Scripts.Core.Network
 
                 this.reconnectApi = new ReconnectApi();
                 this.reconnectApi.handler = this.HandleReconnectResponse;
-                this.reconnectApi.attackViewBase(this);
+                this.reconnectApi.attachViewBase(this);
 
                 this.crtApi = new CRTApi();
                 this.crtApi.handler = this.HandleCRTResponse;
-                this.crtApi.attackViewBase(this);
+                this.crtApi.attachViewBase(this);
 
                 this.crtPushApi = new CRTPushApi();
-                this.crtPushApi.attackViewBase(this);
+                this.crtPushApi.attachViewBase(this);
                 this.crtPushApi.handler = this.CRT0_HandlePush;
 
                 this.userInfoPushApi = new UserInfoPushApi();
                 this.userInfoPushApi.handler = this.HandleUserInfoPush;
-                this.userInfoPushApi.attackViewBase(this);
+                this.userInfoPushApi.attachViewBase(this);
 
                 this.pingApi = new PingApi();
-                this.pingApi.attackViewBase(this);
+                this.pingApi.attachViewBase(this);
 
                 this.userInfoApi = new InfoApi();
-                this.userInfoApi.attackViewBase(this);
+                this.userInfoApi.attachViewBase(this);
                 this.userInfoApi.handler = this.handleGetUserInfo;
 
                 this.forceLogOutPushApi = new ForceLogOutPushApi();
-                this.forceLogOutPushApi.attackViewBase(this);
+                this.forceLogOutPushApi.attachViewBase(this);
                 this.forceLogOutPushApi.handler = this.HandleForceLogout;
 
                 this.receiveGiftApi = new ReceiveGiftApi();
-                this.receiveGiftApi.attackViewBase(this);
+                this.receiveGiftApi.attachViewBase(this);
                 this.receiveGiftApi.handler = this.ReceiveGiftPush;
 
                 this.serverPushMessageApi = new ServerPushMessageApi();
-                this.serverPushMessageApi.attackViewBase(this);
+                this.serverPushMessageApi.attachViewBase(this);
                 this.serverPushMessageApi.handler = this.ServerPushMessage;
 
                 this.gameMaintenancePushApi = new GameMaintenancePushApi();
-                this.gameMaintenancePushApi.attackViewBase(this);
+                this.gameMaintenancePushApi.attachViewBase(this);
                 this.gameMaintenancePushApi.handler = this.GameMaintenancePushMessage;
 
                 this.gameFinishMaintenancePushApi = new GameFinishMaintenancePushApi();
-                this.gameFinishMaintenancePushApi.attackViewBase(this);
+                this.gameFinishMaintenancePushApi.attachViewBase(this);
                 this.gameFinishMaintenancePushApi.handler = this.GameFinishMaintenancePushMessage;
 
                 // MailPushApi takes its owner and handler through the constructor instead of the

@@ -16,7 +16,7 @@ namespace Assets.Scripts.XocDia.Controllers
         /// <summary>
         /// Attaches the controller to the view; an active view makes it listen at once.
         /// </summary>
-        public virtual void attackViewBase(ViewBase view)
+        public virtual void attachViewBase(ViewBase view)
         {
             this.view = view;
             if (view == null)

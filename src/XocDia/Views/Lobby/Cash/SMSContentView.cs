@@ -33,7 +33,7 @@ namespace XocDia.Views.Lobby.Cash
             if (api == null)
             {
                 api = new SmsListApi();
-                api.attackViewBase(this);
+                api.attachViewBase(this);
                 api.handler = OnSmsListResponse;
             }
         }

@@ -43,10 +43,10 @@ namespace XocDia.Views.Lobby.Cash
         void initApi()
         {
             traAndroidApi = new TRAAndroidApi();
-            traAndroidApi.attackViewBase(this);
+            traAndroidApi.attachViewBase(this);
             traAndroidApi.handler = OnTraResponse;
             traIOSApi = new TRAIOSApi();
-            traIOSApi.attackViewBase(this);
+            traIOSApi.attachViewBase(this);
             traIOSApi.handler = OnTraResponse;
         }
 

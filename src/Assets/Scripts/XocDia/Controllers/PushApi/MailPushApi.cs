@@ -13,7 +13,7 @@ namespace Assets.Scripts.XocDia.Controllers.PushApi
         public MailPushApi(ViewBase view, OnResponse<TML3_Push> handler) : base(ApiConfig.TML, 3)
         {
             this.handler = handler;
-            attackViewBase(view);
+            attachViewBase(view);
         }
     }
 }

@@ -27,9 +27,9 @@ namespace Assets.Scripts.XocDia.Controllers.PushApi
         /// </summary>
         public bool IsPriority { get; set; }
 
-        public override void attackViewBase(ViewBase view)
+        public override void attachViewBase(ViewBase view)
         {
-            base.attackViewBase(view);
+            base.attachViewBase(view);
             if (view != null && registeredView != view)
             {
                 registeredView = view;

@@ -22,10 +22,10 @@ namespace Assets.Scripts.XocDia.Controllers.PushApi
         /// The inner ping api must share the view, or the reply it sends has no view to report
         /// through.
         /// </summary>
-        public override void attackViewBase(ViewBase view)
+        public override void attachViewBase(ViewBase view)
         {
-            base.attackViewBase(view);
-            this.pingApi.attackViewBase(view);
+            base.attachViewBase(view);
+            this.pingApi.attachViewBase(view);
         }
 
         /// <summary>

@@ -64,7 +64,7 @@ namespace Assets.Scripts.XocDia.Views.Lobby{
             // added twice.
             if (confirmApi == null){
                 confirmApi = new CashOutConfirmApi();
-                confirmApi.attackViewBase(this);
+                confirmApi.attachViewBase(this);
                 // The handler is added with += only here, inside the null check, so each confirm
                 // response reaches this view once.
                 confirmApi.handler += OnCashOutDetailConfirmResponse;
@@ -179,7 +179,7 @@ namespace Assets.Scripts.XocDia.Views.Lobby{
         void initApi(){
             if (api == null){
                 api = new CashOutDetailApi();
-                api.attackViewBase(this);
+                api.attachViewBase(this);
                 api.handler += OnCashOutDetailResponse;
             }
         }

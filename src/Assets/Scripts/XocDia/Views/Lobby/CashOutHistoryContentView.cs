@@ -29,7 +29,7 @@ namespace Assets.Scripts.XocDia.Views.Lobby{
         void initApi(){
             if (api == null){
                 api = new CashOutHistoryApi();
-                api.attackViewBase(this);
+                api.attachViewBase(this);
                 // Plain assignment, so only one handler is ever attached.
                 api.handler = OnHistoryResponse;
             }

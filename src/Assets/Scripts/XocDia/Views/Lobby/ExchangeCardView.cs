@@ -39,7 +39,7 @@ namespace Assets.Scripts.XocDia.Views.Lobby
         void initApi(){
             if (api == null){
                 api = new ListCashOutApi();
-                api.attackViewBase(this);
+                api.attachViewBase(this);
                 api.handler = OnListCashOutResponse;
             }
         }

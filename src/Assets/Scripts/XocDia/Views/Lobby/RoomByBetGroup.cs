@@ -26,7 +26,7 @@ namespace Assets.Scripts.XocDia.Views.Lobby
         protected override void AwakeView()
         {
             api = new RoomByBetListApi();
-            api.attackViewBase(this);
+            api.attachViewBase(this);
 
             api.handler += OnApiResponse;
             base.AwakeView();

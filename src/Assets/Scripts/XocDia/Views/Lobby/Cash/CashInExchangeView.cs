@@ -21,7 +21,7 @@ namespace Assets.Scripts.XocDia.Views.Lobby.Cash
 			if(_collectionApi == null)
 			{
 				_collectionApi = new CashInExchangeCollectionApi();
-				_collectionApi.attackViewBase(this);
+				_collectionApi.attachViewBase(this);
 				_collectionApi.handler = OnCashInExchangeCollectionResponse;
 			}
 		}
@@ -31,7 +31,7 @@ namespace Assets.Scripts.XocDia.Views.Lobby.Cash
 			if (exchangeApi == null)
 			{
 				exchangeApi = new CashInExchangeApi();
-				exchangeApi.attackViewBase(this);
+				exchangeApi.attachViewBase(this);
 				exchangeApi.handler = OnCashInExchangeResponse;
 			}
 		}

@@ -19,7 +19,7 @@ namespace Assets.Scripts.XocDia.Views.Lobby.Cash
 			if (api == null)
 			{
 				api = new CashInHistoryApi();
-				api.attackViewBase(this);
+				api.attachViewBase(this);
 				api.handler = OnHistoryResponse;
 			}
 		}

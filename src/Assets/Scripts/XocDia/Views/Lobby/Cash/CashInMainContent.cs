@@ -33,10 +33,10 @@ namespace Assets.Scripts.XocDia.Views.Lobby.Cash
             // reaches PurchaseSuccess.
             BillingAndroid.OnCreate(new BillingEventImpl(PurchaseSuccess, PurchaseError, PurchaseDebug));
             traAndroidApi = new TRAAndroidApi();
-            traAndroidApi.attackViewBase(this);
+            traAndroidApi.attachViewBase(this);
             traAndroidApi.handler = OnTraResponse;
             traIOSApi = new TRAIOSApi();
-            traIOSApi.attackViewBase(this);
+            traIOSApi.attachViewBase(this);
             traIOSApi.handler = OnTraResponse;
         }
 
@@ -164,7 +164,7 @@ namespace Assets.Scripts.XocDia.Views.Lobby.Cash
             if (api == null)
             {
                 api = new CollectionCardTypeApi();
-                api.attackViewBase(this);
+                api.attachViewBase(this);
                 // Subscribed with +=, so the null guard is what keeps the handler from being
                 // attached twice.
                 api.handler += OnApiResponse;

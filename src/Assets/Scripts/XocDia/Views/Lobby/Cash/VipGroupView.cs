@@ -19,7 +19,7 @@ namespace Assets.Scripts.XocDia.Views.Lobby.Cash
             if (api == null)
             {
                 api = new VipApi();
-                api.attackViewBase(this);
+                api.attachViewBase(this);
                 api.handler = OnVipResponse;
             }
         }
@@ -34,7 +34,7 @@ namespace Assets.Scripts.XocDia.Views.Lobby.Cash
             if (receivedApi == null)
             {
                 receivedApi = new VipReceiveApi();
-                receivedApi.attackViewBase(this);
+                receivedApi.attachViewBase(this);
                 receivedApi.handler = OnVipReceiveResponse;
             }
         }

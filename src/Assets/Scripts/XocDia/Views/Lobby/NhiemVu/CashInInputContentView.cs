@@ -32,7 +32,7 @@ namespace Assets.Scripts.XocDia.Views.Lobby.NhiemVu
             if (napTheApi == null)
             {
                 napTheApi = new TRACadApi();
-                napTheApi.attackViewBase(this);
+                napTheApi.attachViewBase(this);
                 napTheApi.handler = OnNapTheSuccess;
             }
         }
@@ -44,7 +44,7 @@ namespace Assets.Scripts.XocDia.Views.Lobby.NhiemVu
             if (MenhGiaTheApi == null)
             {
                 MenhGiaTheApi = new CollectionMenhGiaTheApi();
-                MenhGiaTheApi.attackViewBase(this);
+                MenhGiaTheApi.attachViewBase(this);
                 MenhGiaTheApi.handler =
                     OnResponse;
             }

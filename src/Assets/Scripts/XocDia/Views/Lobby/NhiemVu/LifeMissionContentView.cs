@@ -21,7 +21,7 @@ namespace Assets.Scripts.XocDia.Views.Lobby.NhiemVu
             if (api == null)
             {
                 api = new LifeMissionApi();
-                api.attackViewBase(this);
+                api.attachViewBase(this);
                 api.handler += OnLifeMissionResponse;
             }
         }
@@ -31,7 +31,7 @@ namespace Assets.Scripts.XocDia.Views.Lobby.NhiemVu
             if (ConfirmApi == null)
             {
                 ConfirmApi = new LifeMissionConfirmApi();
-                ConfirmApi.attackViewBase(this);
+                ConfirmApi.attachViewBase(this);
                 ConfirmApi.handler += OnLifeMissionConfirmResponse;
             }
         }

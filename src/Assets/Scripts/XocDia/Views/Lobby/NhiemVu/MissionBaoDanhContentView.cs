@@ -98,7 +98,7 @@ namespace Assets.Scripts.XocDia.Views.Lobby.NhiemVu
             if (_baoDanhApi == null)
             {
                 _baoDanhApi = new DailyMissionBaoDanhApi();
-                _baoDanhApi.attackViewBase(this);
+                _baoDanhApi.attachViewBase(this);
                 _baoDanhApi.handler += BaoDanhResponse;
             }
 
@@ -138,7 +138,7 @@ namespace Assets.Scripts.XocDia.Views.Lobby.NhiemVu
                 return;
 
             api = new DailyMissionBaoDanhInfoApi();
-            api.attackViewBase(this);
+            api.attachViewBase(this);
             api.handler += OnMissionResult;
         }
 

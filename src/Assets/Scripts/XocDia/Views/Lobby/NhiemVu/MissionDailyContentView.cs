@@ -37,7 +37,7 @@ namespace Assets.Scripts.XocDia.Views.Lobby.NhiemVu
             if (_api == null)
             {
                 _api = new DailyMissionApi();
-                _api.attackViewBase(this);
+                _api.attachViewBase(this);
                 // Assigned rather than added, so only this handler is ever attached.
                 _api.handler = OnDailyMissionResponse;
             }
@@ -58,7 +58,7 @@ namespace Assets.Scripts.XocDia.Views.Lobby.NhiemVu
             if (_infoApi == null)
             {
                 _infoApi = new DailyMissionInfoApi();
-                _infoApi.attackViewBase(this);
+                _infoApi.attachViewBase(this);
                 _infoApi.handler = DailyMissionInfoResponse;
             }
         }
