@@ -101,7 +101,6 @@ public class LobbyLoginView : ViewBase
     private void HandleUserLoginResponse(User response)
     {
         PlayerPrefs.SetString("username", userNameTv.text.ToLower());
-        PlayerPrefs.SetString("password", pwsdTv.text);
         PlayerPrefs.Save();
         HandleUserResponse(response);
     }

@@ -140,7 +140,6 @@ public class LobbyRegisterView : ViewBase
         
         PlayerPrefs.SetString("sessionId", response.sessionId);
         PlayerPrefs.SetString("username", this.userNameTv.text.ToLower());
-        PlayerPrefs.SetString("password", this.pwsdTv.text);
         PlayerPrefs.Save();
         LobbyMainView.Instance.UpdateUserInfo();
         this.GetComponent<UIPage>().ShowOtherPage(mainPage);

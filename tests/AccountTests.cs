@@ -32,6 +32,7 @@ namespace Tests
                 world.Run(0.5);
 
                 Assert.Equal(ClientConfigs.User.sessionId, PlayerPrefs.GetString("sessionId"));
+                Assert.False(PlayerPrefs.HasKey("password"), "the password is not kept on the device");
                 Assert.Same(world.Server.State.FindAccount("player01").User, world.Server.State.Sessions[ClientConfigs.User.sessionId]);
                 string screen = world.Screen("UserLobbyInfoView");
                 Assert.Contains("Anh Ba", screen);
@@ -153,7 +154,7 @@ namespace Tests
                 Assert.Equal("newbie01", ClientConfigs.User.userName);
                 Assert.Equal("Tan Binh", ClientConfigs.User.displayName);
                 Assert.Equal(State.StartMoney, ClientConfigs.User.money);
-                Assert.Equal("matkhau1", PlayerPrefs.GetString("password"));
+                Assert.False(PlayerPrefs.HasKey("password"), "the password is not kept on the device");
             }
         }
 
