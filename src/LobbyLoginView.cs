@@ -200,7 +200,7 @@ public class LobbyLoginView : ViewBase
     public void NormalLogin(string username, string pass)
     {
         DialogManager.ShowLoading(true, false);
-        loginApi.sendRequest(username.ToLower(), pass.ToLower());
+        loginApi.sendRequest(username.ToLower(), pass);
     }
 
     public void ClearUserName()

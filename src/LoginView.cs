@@ -118,16 +118,15 @@ public class LoginView : ViewBase
         if (!TryCheckValidate())
         {
             DialogManager.ShowLoading(true, false);
-            // Both user name and password are lowercased before sending, so login is
-            // case-insensitive on this side.
-            loginApi.sendRequest(userNameTv.text.ToLower(), pwsdTv.text.ToLower());
+            // The user name is lowercased before sending; the password goes as typed.
+            loginApi.sendRequest(userNameTv.text.ToLower(), pwsdTv.text);
         }
     }
 
     public void NormalLogin(string username, string pass)
     {
         DialogManager.ShowLoading(true, false);
-        loginApi.sendRequest(username.ToLower(), pass.ToLower());
+        loginApi.sendRequest(username.ToLower(), pass);
     }
 
     public void clearUserName()

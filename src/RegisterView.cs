@@ -138,9 +138,9 @@ public class RegisterView : ViewBase {
             return;
         }
         DialogManager.ShowLoading();
-        // The typed fields are lower-cased before sending, so upper and lower case are treated
-        // alike; this panel asks no display name (the name prompt follows the login).
-        registerApi.sendRequest(userNameTv.text.ToLower(), pwsdTv.text.ToLower(), captchaTv.text.ToLower(), string.Empty);
+        // The user name and captcha are lower-cased before sending, the password goes as typed;
+        // this panel asks no display name (the name prompt follows the login).
+        registerApi.sendRequest(userNameTv.text.ToLower(), pwsdTv.text, captchaTv.text.ToLower(), string.Empty);
     }
 
     private bool TryCheckValidate() {
@@ -152,7 +152,7 @@ public class RegisterView : ViewBase {
             }
         }
         // This compares the raw, case-sensitive text, while the registration request sends
-        // lower-cased values.
+        // the user name lower-cased.
         if (userNameTv.text.Equals(pwsdTv.text)) {
             DialogManager.ShowNotification("Tên đăng nhập và mật khẩu không được trùng nhau");
             return true;
@@ -166,8 +166,8 @@ public class RegisterView : ViewBase {
     }
 
     public void handleOkResponse(OkResponse response) {
-        // Lower-cased like the registration request, so the new account is found.
-        loginApi.sendRequest(userNameTv.text.ToLower(), pwsdTv.text.ToLower());
+        // Sent as the registration request sent them, so the new account is found.
+        loginApi.sendRequest(userNameTv.text.ToLower(), pwsdTv.text);
     }
 
     public void handleUserResponse(User response) {

@@ -112,9 +112,8 @@ public class TopNotLoggedView : ViewBase
         if (TryCheckValidate())
             return;
         DialogManager.ShowLoading();
-        // Both fields are lowercased before sending, so login is case-insensitive on the client
-        // side.
-        loginApi.sendRequest(tbUsername.text.ToLower(), tbPassword.text.ToLower());
+        // The user name is lowercased before sending; the password goes as typed.
+        loginApi.sendRequest(tbUsername.text.ToLower(), tbPassword.text);
     }
 
     public void OnBtnRegisterClicked()

@@ -65,14 +65,22 @@ namespace Tests
         {
             using (var world = new World().InLobby())
             {
-                world.NewUser("player03", "secret3", "Co Nam");
+                world.NewUser("player03", "Secret3", "Co Nam");
                 View<TopNotLoggedView>();
                 world.Type("TopNotLoggedView.tbUsername", "Player03");
-                world.Type("TopNotLoggedView.tbPassword", "secret3");
+                world.Type("TopNotLoggedView.tbPassword", "Secret3");
                 world.Click("TopNotLoggedView.OnBtnLoginClicked");
                 world.Until(() => ClientConfigs.User != null, "the login from the top bar");
                 Assert.Equal("Co Nam", ClientConfigs.User.displayName);
                 Assert.Equal(ClientConfigs.User.sessionId, PlayerPrefs.GetString("sessionId"));
+
+                // The login pop-up sends the password as typed too.
+                ClientConfigs.User = null;
+                View<LoginView>();
+                world.Type("LoginView.userNameTv", "player03");
+                world.Type("LoginView.pwsdTv", "Secret3");
+                world.Click("LoginView.login");
+                world.Until(() => ClientConfigs.User != null, "the login from the login pop-up");
             }
         }
 
@@ -167,20 +175,21 @@ namespace Tests
                 world.Click("RegisterView.refreshCaptcha");
                 world.Until(() => !string.IsNullOrEmpty(view.captchaTxt.text), "the captcha");
                 world.Type("RegisterView.userNameTv", "newbie02");
-                world.Type("RegisterView.pwsdTv", "matkhau2");
-                world.Type("RegisterView.rePwsdTv", "matkhau2");
+                world.Type("RegisterView.pwsdTv", "Matkhau2");
+                world.Type("RegisterView.rePwsdTv", "Matkhau2");
                 world.Type("RegisterView.captchaTv", "nope");
                 world.Click("RegisterView.register");
                 Assert.Contains("Captcha không đúng!", world.Screen("DialogManager"));
                 Assert.Null(world.Server.State.FindAccount("newbie02"));
 
                 world.Until(() => !string.IsNullOrEmpty(view.captchaTxt.text), "a new captcha");
-                world.Type("RegisterView.pwsdTv", "matkhau2");
-                world.Type("RegisterView.rePwsdTv", "matkhau2");
+                world.Type("RegisterView.pwsdTv", "Matkhau2");
+                world.Type("RegisterView.rePwsdTv", "Matkhau2");
                 world.Type("RegisterView.captchaTv", view.captchaTxt.text);
                 world.Click("RegisterView.register");
                 world.Until(() => ClientConfigs.User != null, "the login after registering");
                 Assert.Equal("newbie02", ClientConfigs.User.userName);
+                Assert.Equal("Matkhau2", world.Server.State.FindAccount("newbie02").Password);
                 Assert.True(ServerConfigs.ActiveConfig.iap, "the server's feature switches kept");
             }
         }
