@@ -27,8 +27,7 @@ public class TimeLine
 }
 
 /// <summary>
-/// totalBet and totalUserBet are int here but long on DRSlot, so amounts above 2,147,483,647 throw
-/// during deserialization.
+/// totalBet and totalUserBet are long, as on DRSlot.
 /// </summary>
 public class SlotWin
 {
@@ -36,7 +35,7 @@ public class SlotWin
     public int stt { get; set; }
     public int id { get; set; }
     public double rate { get; set; }
-    public int totalBet { get; set; }
-    public int totalUserBet { get; set; }
+    public long totalBet { get; set; }
+    public long totalUserBet { get; set; }
     public SlotWin() { }
 }

@@ -97,6 +97,11 @@ namespace Tests
                 world.Until(() => view.objUIBet.activeSelf && !view.objUIRacing.activeSelf && view.txtTotalMoneyBet.text == "0", "the next round");
                 Assert.Equal("0", cages[2].lstDogCageBet[0].txtCurrentBet.text);
 
+                // A result whose slot stakes pass the int range still shows.
+                world.Until(() => !Object.FindObjectOfType<DialogManager>().popupNotification.gameObject.activeSelf, "the last notification gone");
+                world.Server.PushAllRaw("drg", 6, "{\"win\":0,\"slotWins\":[{\"rank\":1,\"stt\":3,\"id\":6,\"rate\":2.5,\"totalBet\":3000000000,\"totalUserBet\":3000000000}]}");
+                world.Until(() => World.Notification() == "Về nhất: Phọt", "the result with stakes past the int range");
+
                 world.Click("DogRacingView.OnBtnBackToLobbyClicked");
                 world.Until(() => SceneManager.GetActiveScene().name == "Lobby" && LobbyMainView.Instance != null, "the lobby");
             }

@@ -424,8 +424,8 @@ namespace GameServer
                     slotWins = winning.Select((id, i) => new SlotWin
                     {
                         rank = i < 3 ? i + 1 : 1, stt = (i < 3 ? DogResult[i] : DogResult[0]) + 1, id = id, rate = Math.Round(rate(id), 1),
-                        totalBet = (int)Math.Min(int.MaxValue, room.Bets.Where(b => b.SlotId == id).Sum(b => b.Bet)),
-                        totalUserBet = (int)Math.Min(int.MaxValue, room.Bets.Where(b => b.SlotId == id && b.User == user).Sum(b => b.Bet))
+                        totalBet = room.Bets.Where(b => b.SlotId == id).Sum(b => b.Bet),
+                        totalUserBet = room.Bets.Where(b => b.SlotId == id && b.User == user).Sum(b => b.Bet)
                     }).ToList()
                 };
             });
