@@ -72,20 +72,20 @@ public abstract class ScrollableView<T, R> : ViewBase, IPointerDownHandler, IDra
     /// <summary>
     /// Appends to data; with no children the first item is laid at y = 0 and the viewport is filled
     /// both ways, otherwise filling resumes below the last child. An empty list with no children
-    /// throws on data[0].
+    /// adds nothing.
     /// </summary>
     public void add(List<T> data)
     {
         int childNumber = childs.Count;
         this.data.AddRange(data);
         int addNumber = data.Count;
-        if (childs.Count == 0)
+        if (childs.Count == 0 && addNumber > 0)
         {
             Transform child = addChild(data[0], 0, 0, true);
             fillUp(child, -1);
             fillDown(child, 1);
         }
-        else
+        else if (childs.Count > 0)
         {
             Transform child = childs[childNumber - 1];
             fillDown(child, position + childNumber);
